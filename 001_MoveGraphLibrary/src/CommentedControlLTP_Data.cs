@@ -150,6 +150,12 @@ namespace MoveGraphLibrary
         public Color CommentColor =>
             this.clrCmnt;
 
+        public Font ControlFont =>
+            this.fontControl;
+
+        public long ParentID =>
+            this.idParent;
+
         public bool ControlColorChanged =>
             this.bControlColorChanged;
 

@@ -1,0 +1,163 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace MoveGraphLibrary
+{
+    /// <summary>
+    /// Movable and rotatable text. Location is the centre of the text; the angle is counted
+    /// counterclockwise in degrees. The left button moves the text, the right one turns it around
+    /// its centre.
+    /// </summary>
+    public class TextMR : GraphicalObject
+    {
+        Form formParent;
+        Point ptCenter;
+        string m_text;
+        Font m_font;
+        double m_angle;         // degrees
+        Color m_color;
+        SizeF sizeText;
+
+        public TextMR(Form form, Point pt, string txt, Font fnt, double angleDegree, Color clr)
+        {
+            formParent = form;
+            ptCenter = pt;
+            m_text = txt;
+            m_font = fnt;
+            m_angle = angleDegree;
+            m_color = clr;
+            MeasureText();
+        }
+
+        private void MeasureText()
+        {
+            sizeText = Auxi_Geometry.MeasureString(formParent, m_text, m_font);
+        }
+
+        public Form Form { get { return formParent; } }
+
+        public Point Location
+        {
+            get { return ptCenter; }
+            set { ptCenter = value; }
+        }
+
+        public string Text
+        {
+            get { return m_text; }
+            set { m_text = value; MeasureText(); }
+        }
+
+        public Font Font
+        {
+            get { return m_font; }
+            set { m_font = value; MeasureText(); }
+        }
+
+        public Color Color
+        {
+            get { return m_color; }
+            set { m_color = value; }
+        }
+
+        public double Angle_Degree
+        {
+            get { return m_angle; }
+            set { m_angle = value; }
+        }
+
+        public double Angle
+        {
+            get { return m_angle * Math.PI / 180; }
+            set { m_angle = value * 180 / Math.PI; }
+        }
+
+        /// <summary>
+        /// Corners of the turned rectangle of the text
+        /// </summary>
+        public PointF[] Frame
+        {
+            get
+            {
+                double cos = Math.Cos(Angle), sin = Math.Sin(Angle);
+                float w = sizeText.Width / 2, h = sizeText.Height / 2;
+                float[,] corners = { { -w, -h }, { w, -h }, { w, h }, { -w, h } };
+                PointF[] pts = new PointF[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    // screen y goes down, so a counterclockwise turn is x cos + y sin, -x sin + y cos
+                    pts[i] = new PointF((float)(ptCenter.X + corners[i, 0] * cos + corners[i, 1] * sin),
+                                        (float)(ptCenter.Y - corners[i, 0] * sin + corners[i, 1] * cos));
+                }
+                return pts;
+            }
+        }
+
+        /// <summary>
+        /// Rectangle around the turned text
+        /// </summary>
+        public Rectangle RectAround
+        {
+            get
+            {
+                PointF[] pts = Frame;
+                float left = pts[0].X, right = pts[0].X, top = pts[0].Y, bottom = pts[0].Y;
+                foreach (PointF pt in pts)
+                {
+                    left = Math.Min(left, pt.X); right = Math.Max(right, pt.X);
+                    top = Math.Min(top, pt.Y); bottom = Math.Max(bottom, pt.Y);
+                }
+                return Rectangle.FromLTRB((int)Math.Floor(left), (int)Math.Floor(top), (int)Math.Ceiling(right), (int)Math.Ceiling(bottom));
+            }
+        }
+
+        public void Draw(Graphics grfx)
+        {
+            if (!Visible || !VisibleAsMember)
+            {
+                return;
+            }
+            System.Drawing.Drawing2D.GraphicsState state = grfx.Save();
+            grfx.TranslateTransform(ptCenter.X, ptCenter.Y);
+            grfx.RotateTransform(-(float)m_angle);
+            using (SolidBrush brush = new SolidBrush(m_color))
+            {
+                grfx.DrawString(m_text, m_font, brush, -sizeText.Width / 2, -sizeText.Height / 2);
+            }
+            grfx.Restore(state);
+        }
+
+        public override void DefineCover()
+        {
+            cover = new Cover(new CoverNode[] { new CoverNode(0, Frame, Cursors.SizeAll) });
+            if (!Movable)
+            {
+                cover.SetBehaviourCursor(Behaviour.Frozen, Cursors.Default);
+            }
+        }
+
+        public override void Move(int dx, int dy)
+        {
+            ptCenter.X += dx;
+            ptCenter.Y += dy;
+        }
+
+        public override bool MoveNode(int i, int dx, int dy, Point ptM, MouseButtons catcher)
+        {
+            if (catcher == MouseButtons.Left)
+            {
+                Move(dx, dy);
+                return true;
+            }
+            if (catcher == MouseButtons.Right)
+            {
+                double angleWas = -Math.Atan2(ptM.Y - dy - ptCenter.Y, ptM.X - dx - ptCenter.X);
+                double angleNow = -Math.Atan2(ptM.Y - ptCenter.Y, ptM.X - ptCenter.X);
+                Angle = Angle + angleNow - angleWas;
+                return true;
+            }
+            return false;
+        }
+    }
+}
