@@ -153,5 +153,15 @@ namespace MoveGraphLibrary
                 return null;
             }
         }
+
+        /// <summary>
+        /// Font, colour and angle of another comment
+        /// </summary>
+        public void CopyView(CommentToRect src)
+        {
+            Font = src.Font;
+            Color = src.Color;
+            Angle_Degree = src.Angle_Degree;
+        }
     }
 }

@@ -79,6 +79,14 @@ namespace MoveGraphLibrary
             objects.Insert(iPos, new MovableObject(go));
         }
 
+        /// <summary>
+        /// A control alone goes into the mover as a SolitaryControl
+        /// </summary>
+        public void Insert(int iPos, Control ctrl)
+        {
+            Insert(iPos, new SolitaryControl(ctrl));
+        }
+
         public void Clear()
         {
             objects.Clear();

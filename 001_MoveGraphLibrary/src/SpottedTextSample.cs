@@ -1,0 +1,164 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace MoveGraphLibrary
+{
+    /// <summary>
+    /// Sample of a text placed by one of its points (TextBasis) at the anchor and turned around
+    /// it. Its nodes are the basis points in the order of TextBasis, then the text itself: the
+    /// left button moves the sample, the right one turns it.
+    /// </summary>
+    public class SpottedTextSample : GraphicalObject
+    {
+        // fractions of the width and height of the text rectangle for NW, N, NE, E, SE, S, SW, W, Center
+        static float[] xFrac = { 0, 0.5f, 1, 1, 1, 0.5f, 0, 0, 0.5f };
+        static float[] yFrac = { 0, 0, 0, 0.5f, 1, 1, 1, 0.5f, 0.5f };
+
+        Point ptAnchor;
+        TextBasis basis;
+        string m_text;
+        Font m_font;
+        double m_angle;     // radians
+        Color m_color;
+        SizeF sizeText;
+
+        public SpottedTextSample(Form form, Point pt, TextBasis tb, string txt, Font fnt, double angleDegree, Color clr)
+        {
+            ptAnchor = pt;
+            basis = tb;
+            m_text = txt;
+            m_font = fnt;
+            m_angle = Auxi_Convert.DegreeToRadian(angleDegree);
+            m_color = clr;
+            sizeText = Auxi_Geometry.MeasureString(form, txt, fnt);
+        }
+
+        public Point AnchorPoint
+        {
+            get { return ptAnchor; }
+        }
+
+        /// <summary>
+        /// Point of the text at the anchor; the anchor goes to the new point, the text stays
+        /// </summary>
+        public TextBasis TextBasis
+        {
+            get { return basis; }
+            set
+            {
+                ptAnchor = Point.Round(TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[(int)value], yFrac[(int)value]));
+                basis = value;
+            }
+        }
+
+        /// <summary>
+        /// Angle in radians, counterclockwise
+        /// </summary>
+        public double Angle
+        {
+            get { return m_angle; }
+        }
+
+        public double Angle_Degree
+        {
+            get { return Auxi_Convert.RadianToDegree(m_angle); }
+        }
+
+        public void Relocate(Point pt, TextBasis tb, double angleDegree)
+        {
+            ptAnchor = pt;
+            basis = tb;
+            m_angle = Auxi_Convert.DegreeToRadian(angleDegree);
+        }
+
+        /// <summary>
+        /// Point of the text rectangle at the fractions fx, fy of its width and height, when the
+        /// basis point of the rectangle is at the anchor and the rectangle is turned by angle
+        /// (radians, counterclockwise) around it
+        /// </summary>
+        static PointF TextPoint(Point anchor, SizeF size, TextBasis tb, double angle, float fx, float fy)
+        {
+            double u = (fx - xFrac[(int)tb]) * size.Width;
+            double v = (fy - yFrac[(int)tb]) * size.Height;
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            return new PointF((float)(anchor.X + u * cos + v * sin), (float)(anchor.Y - u * sin + v * cos));
+        }
+
+        /// <summary>
+        /// Corners of the turned text, clockwise from its top left corner
+        /// </summary>
+        internal static PointF[] TextCorners(Point anchor, SizeF size, TextBasis tb, double angle)
+        {
+            return new PointF[] { TextPoint(anchor, size, tb, angle, 0, 0), TextPoint(anchor, size, tb, angle, 1, 0),
+                                  TextPoint(anchor, size, tb, angle, 1, 1), TextPoint(anchor, size, tb, angle, 0, 1) };
+        }
+
+        /// <summary>
+        /// Text with its basis point at the anchor, turned by angle (radians) around it
+        /// </summary>
+        internal static void DrawText(Graphics grfx, string txt, Font fnt, Color clr, Point anchor, SizeF size, TextBasis tb, double angle)
+        {
+            GraphicsState state = grfx.Save();
+            grfx.TranslateTransform(anchor.X, anchor.Y);
+            grfx.RotateTransform(-(float)Auxi_Convert.RadianToDegree(angle));
+            using (SolidBrush brush = new SolidBrush(clr))
+            {
+                grfx.DrawString(txt, fnt, brush, -xFrac[(int)tb] * size.Width, -yFrac[(int)tb] * size.Height);
+            }
+            grfx.Restore(state);
+        }
+
+        public void Draw(Graphics grfx)
+        {
+            DrawText(grfx, m_text, m_font, m_color, ptAnchor, sizeText, basis, m_angle);
+            grfx.DrawPolygon(Pens.LightGray, TextCorners(ptAnchor, sizeText, basis, m_angle));
+            for (int i = 0; i < xFrac.Length; i++)
+            {
+                PointF pt = TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[i], yFrac[i]);
+                grfx.FillEllipse(i == (int)basis ? Brushes.Red : Brushes.DarkGray, pt.X - 2, pt.Y - 2, 4, 4);
+            }
+        }
+
+        /// <summary>
+        /// Nodes 0 to 8: small circles on the basis points in the order of TextBasis; node 9: the text
+        /// </summary>
+        public override void DefineCover()
+        {
+            CoverNode[] nodes = new CoverNode[xFrac.Length + 1];
+            for (int i = 0; i < xFrac.Length; i++)
+            {
+                nodes[i] = new CoverNode(i, TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[i], yFrac[i]), 3, Cursors.Hand);
+            }
+            nodes[xFrac.Length] = new CoverNode(xFrac.Length, TextCorners(ptAnchor, sizeText, basis, m_angle), Cursors.SizeAll);
+            cover = new Cover(nodes);
+        }
+
+        public override void Move(int dx, int dy)
+        {
+            ptAnchor.X += dx;
+            ptAnchor.Y += dy;
+        }
+
+        /// <summary>
+        /// Left button moves the sample, right button turns it around the anchor
+        /// </summary>
+        public override bool MoveNode(int i, int dx, int dy, Point ptM, MouseButtons catcher)
+        {
+            if (catcher == MouseButtons.Left)
+            {
+                Move(dx, dy);
+                return true;
+            }
+            if (catcher == MouseButtons.Right)
+            {
+                double angleWas = -Math.Atan2(ptM.Y - dy - ptAnchor.Y, ptM.X - dx - ptAnchor.X);
+                double angleNow = -Math.Atan2(ptM.Y - ptAnchor.Y, ptM.X - ptAnchor.X);
+                m_angle += angleNow - angleWas;
+                return true;
+            }
+            return false;
+        }
+    }
+}
