@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
 
 namespace MoveGraphLibrary
 {
@@ -23,6 +24,193 @@ namespace MoveGraphLibrary
                 path.AddArc(rc.Left, rc.Bottom - 2 * rad, 2 * rad, 2 * rad, 90, 90);
                 path.CloseFigure();
                 grfx.DrawPath(pen, path);
+            }
+        }
+
+        // Shares of the text width and height from the left top corner of the text to each TextBasis point
+        static float[] xBasis = { 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0f, 0f, 0.5f };
+        static float[] yBasis = { 0f, 0f, 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0.5f };
+
+        /// <summary>
+        /// Text whose basis point is at pt, turned around that point by the angle (radians,
+        /// counterclockwise); pts gets the corners of the turned text, clockwise from its left top
+        /// corner, and its centre as the fifth point
+        /// </summary>
+        public static void DrawText(Graphics grfx, string txt, Font fnt, double angle, Color clr, Point pt, TextBasis basis,
+                                    out Point[] pts)
+        {
+            SizeF size = grfx.MeasureString(txt, fnt);
+            float x0 = -size.Width * xBasis[(int)basis], y0 = -size.Height * yBasis[(int)basis];
+            float[,] xy = { { x0, y0 }, { x0 + size.Width, y0 }, { x0 + size.Width, y0 + size.Height }, { x0, y0 + size.Height },
+                            { x0 + size.Width / 2, y0 + size.Height / 2 } };
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            pts = new Point[5];
+            for (int i = 0; i < 5; i++)
+            {
+                // screen y goes down, so a counterclockwise turn is x cos + y sin, -x sin + y cos
+                pts[i] = Point.Round(new PointF((float)(pt.X + xy[i, 0] * cos + xy[i, 1] * sin),
+                                                (float)(pt.Y - xy[i, 0] * sin + xy[i, 1] * cos)));
+            }
+            GraphicsState state = grfx.Save();
+            grfx.TranslateTransform(pt.X, pt.Y);
+            grfx.RotateTransform(-(float)(angle * 180 / Math.PI));
+            using (SolidBrush brush = new SolidBrush(clr))
+            {
+                grfx.DrawString(txt, fnt, brush, x0, y0);
+            }
+            grfx.Restore(state);
+        }
+        public static void DrawText(Graphics grfx, string txt, Font fnt, double angle, Color clr, Point pt, TextBasis basis)
+        {
+            Point[] pts;
+            DrawText(grfx, txt, fnt, angle, clr, pt, basis, out pts);
+        }
+
+        /// <summary>
+        /// Text by the side of a control at the distance space, centred along that side
+        /// </summary>
+        public static void DrawTextToControl(Graphics grfx, Control ctrl, Side side, int space, string txt, Font fnt, Color clr)
+        {
+            Rectangle rc = ctrl.Bounds;
+            Point ptMid = Auxi_Geometry.Middle(rc);
+            switch (side)
+            {
+                case Side.N:
+                    DrawText(grfx, txt, fnt, 0.0, clr, new Point(ptMid.X, rc.Top - space), TextBasis.S);
+                    break;
+                case Side.S:
+                    DrawText(grfx, txt, fnt, 0.0, clr, new Point(ptMid.X, rc.Bottom + space), TextBasis.N);
+                    break;
+                case Side.E:
+                    DrawText(grfx, txt, fnt, 0.0, clr, new Point(rc.Right + space, ptMid.Y), TextBasis.W);
+                    break;
+                default:
+                    DrawText(grfx, txt, fnt, 0.0, clr, new Point(rc.Left - space, ptMid.Y), TextBasis.E);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Circle of the radius around the point filled with the colour
+        /// </summary>
+        public static void FillEllipse(Graphics grfx, Point pt, int radius, Color clr)
+        {
+            using (SolidBrush brush = new SolidBrush(clr))
+            {
+                grfx.FillEllipse(brush, pt.X - radius, pt.Y - radius, 2 * radius, 2 * radius);
+            }
+        }
+
+        /// <summary>
+        /// Polygon filled with colours that change from clrCenter at ptCenter to the colours of
+        /// its vertices
+        /// </summary>
+        public static void FillChatoyantPolygon(Graphics grfx, Point ptCenter, Point[] pts, Color clrCenter, Color[] clrs)
+        {
+            using (PathGradientBrush brush = new PathGradientBrush(pts))
+            {
+                brush.CenterPoint = ptCenter;
+                brush.CenterColor = clrCenter;
+                brush.SurroundColors = clrs;
+                grfx.FillPolygon(brush, pts);
+            }
+        }
+
+        /// <summary>
+        /// Marker of the type with its centre at the point; halfsize is half of its width
+        /// </summary>
+        public static void DrawMarker(Graphics grfx, Point pt, MarkerType type, Color clr, int halfsize)
+        {
+            int r = halfsize;
+            Rectangle rc = new Rectangle(pt.X - r, pt.Y - r, 2 * r, 2 * r);
+            Point[] diamond = { new Point(pt.X, pt.Y - r), new Point(pt.X + r, pt.Y), new Point(pt.X, pt.Y + r), new Point(pt.X - r, pt.Y) };
+            Point[] triangleUp = { new Point(pt.X, pt.Y - r), new Point(pt.X + r, pt.Y + r), new Point(pt.X - r, pt.Y + r) };
+            Point[] triangleDown = { new Point(pt.X, pt.Y + r), new Point(pt.X - r, pt.Y - r), new Point(pt.X + r, pt.Y - r) };
+            using (Pen pen = new Pen(clr))
+            using (SolidBrush brush = new SolidBrush(clr))
+            {
+                switch (type)
+                {
+                    case MarkerType.Circle: grfx.DrawEllipse(pen, rc); break;
+                    case MarkerType.Square: grfx.DrawRectangle(pen, rc); break;
+                    case MarkerType.Diamond: grfx.DrawPolygon(pen, diamond); break;
+                    case MarkerType.TriangleUp: grfx.DrawPolygon(pen, triangleUp); break;
+                    case MarkerType.TriangleDown: grfx.DrawPolygon(pen, triangleDown); break;
+                    case MarkerType.FilledCircle: grfx.FillEllipse(brush, rc.X, rc.Y, rc.Width + 1, rc.Height + 1); break;
+                    case MarkerType.FilledSquare: grfx.FillRectangle(brush, rc.X, rc.Y, rc.Width + 1, rc.Height + 1); break;
+                    case MarkerType.FilledDiamond: grfx.FillPolygon(brush, diamond); break;
+                    case MarkerType.FilledTriangleUp: grfx.FillPolygon(brush, triangleUp); break;
+                    case MarkerType.FilledTriangleDown: grfx.FillPolygon(brush, triangleDown); break;
+                    default:
+                        if (type != MarkerType.Cross)
+                        {
+                            grfx.DrawLine(pen, pt.X - r, pt.Y, pt.X + r, pt.Y);
+                            grfx.DrawLine(pen, pt.X, pt.Y - r, pt.X, pt.Y + r);
+                        }
+                        if (type != MarkerType.Plus)
+                        {
+                            grfx.DrawLine(pen, rc.Left, rc.Top, rc.Right, rc.Bottom);
+                            grfx.DrawLine(pen, rc.Left, rc.Bottom, rc.Right, rc.Top);
+                        }
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Samples of the five dash styles (Solid, Dash, Dot, DashDot, DashDotDot) in equal strips of
+        /// the rectangle: vertical lines side by side for LineDir.Ver, horizontal lines one under
+        /// another for Hor; with bShowSelected the strip of the style iSelected is highlighted
+        /// </summary>
+        public static void LineStyles(Graphics grfx, Rectangle rc, int iSelected, bool bShowSelected, LineDir dir)
+        {
+            StyleStrips(grfx, rc, 5, bShowSelected ? iSelected : -1, dir);
+        }
+        public static void LineStyles(Graphics grfx, Panel panel, int iSelected, bool bShowSelected, LineDir dir)
+        {
+            LineStyles(grfx, panel.ClientRectangle, iSelected, bShowSelected, dir);
+        }
+
+        /// <summary>
+        /// The five dash style samples and a sixth empty strip (no line); the strip of iSelected is
+        /// highlighted when bLine, the empty one otherwise
+        /// </summary>
+        public static void LineStyles_WithEmptyPosition(Graphics grfx, Rectangle rc, int iSelected, bool bLine, LineDir dir)
+        {
+            StyleStrips(grfx, rc, 6, bLine ? iSelected : 5, dir);
+        }
+        public static void LineStyles_WithEmptyPosition(Graphics grfx, Panel panel, int iSelected, bool bLine, LineDir dir)
+        {
+            LineStyles_WithEmptyPosition(grfx, panel.ClientRectangle, iSelected, bLine, dir);
+        }
+
+        static void StyleStrips(Graphics grfx, Rectangle rc, int nStrips, int iMarked, LineDir dir)
+        {
+            using (Pen pen = new Pen(Color.Black, 2))
+            {
+                for (int i = 0; i < nStrips; i++)
+                {
+                    Rectangle rcStrip = dir == LineDir.Ver
+                        ? Rectangle.FromLTRB(rc.Left + rc.Width * i / nStrips, rc.Top, rc.Left + rc.Width * (i + 1) / nStrips, rc.Bottom)
+                        : Rectangle.FromLTRB(rc.Left, rc.Top + rc.Height * i / nStrips, rc.Right, rc.Top + rc.Height * (i + 1) / nStrips);
+                    if (i == iMarked)
+                    {
+                        grfx.FillRectangle(Brushes.White, rcStrip);
+                    }
+                    if (i < 5)
+                    {
+                        pen.DashStyle = (DashStyle)i;
+                        Point ptMid = Auxi_Geometry.Middle(rcStrip);
+                        if (dir == LineDir.Ver)
+                        {
+                            grfx.DrawLine(pen, ptMid.X, rcStrip.Top + 3, ptMid.X, rcStrip.Bottom - 3);
+                        }
+                        else
+                        {
+                            grfx.DrawLine(pen, rcStrip.Left + 3, ptMid.Y, rcStrip.Right - 3, ptMid.Y);
+                        }
+                    }
+                }
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 
 namespace MoveGraphLibrary
@@ -66,6 +67,21 @@ namespace MoveGraphLibrary
             string name = br.ReadString();
             float size = br.ReadSingle();
             return new Font(name, size, (FontStyle)br.ReadInt32());
+        }
+
+        public static void Write_Pen(BinaryWriter bw, Pen pen)
+        {
+            Write_Color(bw, pen.Color);
+            bw.Write(pen.Width);
+            bw.Write((int)pen.DashStyle);
+        }
+
+        public static Pen Read_Pen(BinaryReader br)
+        {
+            Color clr = Read_Color(br);
+            Pen pen = new Pen(clr, br.ReadSingle());
+            pen.DashStyle = (DashStyle)br.ReadInt32();
+            return pen;
         }
     }
 }
