@@ -7,17 +7,18 @@ using Microsoft.Win32;
 namespace MoveGraphLibrary
 {
     /// <summary>
-    /// Control that follows its dominant control: it keeps its shift from the dominant's top left
-    /// corner. It can be moved on its own by its frame; dropped on the dominant control, it goes
-    /// back to its forced place (CheckLocation).
+    /// Control that follows its dominant control: its top left corner keeps its coefficients
+    /// against the dominant's bounds (see Auxi_Geometry.CoefficientByCoor), so it stays beside the
+    /// dominant control when that one is moved or resized. It can be moved on its own by its frame;
+    /// dropped on the dominant control, it goes back to its forced place (CheckLocation).
     /// </summary>
     public class SubordinateControl : GraphicalObject
     {
         Control m_control;
         DominantControl m_dominant;
         Rectangle rcParent;
-        Size shift;             // from the parent's top left corner
-        Size shiftForced;
+        PairCoef coefs;         // of the top left corner against the parent's bounds
+        PairCoef coefsForced;
         int m_framewidth = 4;
         int m_version = 602;
 
@@ -36,23 +37,23 @@ namespace MoveGraphLibrary
                 m_dominant = value;
                 ParentID = value.ID;
                 rcParent = value.Control.Bounds;
-                shift = new Size(m_control.Left - rcParent.Left, m_control.Top - rcParent.Top);
+                coefs = Auxi_Geometry.CoefficientsByLocation(rcParent, m_control.Location);
             }
         }
 
         /// <summary>
-        /// Bounds of the dominant control; the subordinate keeps its shift from them
+        /// Bounds of the dominant control; the subordinate keeps its coefficients against them
         /// </summary>
         public Rectangle ParentRect
         {
             get { return rcParent; }
-            set { rcParent = value; m_control.Location = rcParent.Location + shift; }
+            set { rcParent = value; m_control.Location = Auxi_Geometry.LocationByCoefficients(rcParent, coefs.Xcoef, coefs.Ycoef); }
         }
 
         public Point Location
         {
             get { return m_control.Location; }
-            set { m_control.Location = value; shift = new Size(value.X - rcParent.Left, value.Y - rcParent.Top); }
+            set { m_control.Location = value; coefs = Auxi_Geometry.CoefficientsByLocation(rcParent, value); }
         }
 
         public Font Font
@@ -75,7 +76,7 @@ namespace MoveGraphLibrary
 
         public void SaveCurrentPositionAsForced()
         {
-            shiftForced = shift;
+            coefsForced = coefs;
         }
 
         /// <summary>
@@ -91,8 +92,8 @@ namespace MoveGraphLibrary
             }
             if (rcDominant.IntersectsWith(m_control.Bounds))
             {
-                shift = shiftForced;
-                m_control.Location = rcParent.Location + shift;
+                coefs = coefsForced;
+                ParentRect = rcParent;
                 return true;
             }
             return false;
@@ -124,7 +125,7 @@ namespace MoveGraphLibrary
             {
                 regkey.SetValue(name, new string[] {
                     m_version.ToString(), Visible.ToString(), VisibleAsMember.ToString(), Movable.ToString(), ID.ToString(),
-                    shift.Width.ToString(), shift.Height.ToString(), shiftForced.Width.ToString(), shiftForced.Height.ToString(),
+                    coefs.Xcoef.ToString(), coefs.Ycoef.ToString(), coefsForced.Xcoef.ToString(), coefsForced.Ycoef.ToString(),
                     m_control.Font.Name, m_control.Font.SizeInPoints.ToString(), ((int)m_control.Font.Style).ToString(),
                     TransparentForMover.ToString() }, RegistryValueKind.MultiString);
             }
@@ -141,7 +142,8 @@ namespace MoveGraphLibrary
                     return null;
                 }
                 ctrl.Font = Auxi_Convert.ToFont(strs, 9);
-                return Restored(ctrl, dom, Convert.ToInt64(strs[4]), Auxi_Convert.ToSize(strs, 5), Auxi_Convert.ToSize(strs, 7),
+                return Restored(ctrl, dom, Convert.ToInt64(strs[4]),
+                                new PairCoef(Convert.ToDouble(strs[5]), Convert.ToDouble(strs[6])), new PairCoef(Convert.ToDouble(strs[7]), Convert.ToDouble(strs[8])),
                                 Convert.ToBoolean(strs[1]), Convert.ToBoolean(strs[2]), Convert.ToBoolean(strs[3]), Convert.ToBoolean(strs[12]));
             }
             catch
@@ -159,8 +161,10 @@ namespace MoveGraphLibrary
                 bw.Write(VisibleAsMember);
                 bw.Write(Movable);
                 bw.Write(ID);
-                Auxi_IO.Write_Size(bw, shift);
-                Auxi_IO.Write_Size(bw, shiftForced);
+                bw.Write(coefs.Xcoef);
+                bw.Write(coefs.Ycoef);
+                bw.Write(coefsForced.Xcoef);
+                bw.Write(coefsForced.Ycoef);
                 Auxi_IO.Write_Font(bw, m_control.Font);
                 bw.Write(TransparentForMover);
             }
@@ -179,10 +183,10 @@ namespace MoveGraphLibrary
                 bool bVisibleAsMember = br.ReadBoolean();
                 bool bMovable = br.ReadBoolean();
                 long id = br.ReadInt64();
-                Size shiftRead = Auxi_IO.Read_Size(br);
-                Size shiftForcedRead = Auxi_IO.Read_Size(br);
+                PairCoef coefsRead = new PairCoef(br.ReadDouble(), br.ReadDouble());
+                PairCoef coefsForcedRead = new PairCoef(br.ReadDouble(), br.ReadDouble());
                 ctrl.Font = Auxi_IO.Read_Font(br);
-                return Restored(ctrl, dom, id, shiftRead, shiftForcedRead, bVisible, bVisibleAsMember, bMovable, br.ReadBoolean());
+                return Restored(ctrl, dom, id, coefsRead, coefsForcedRead, bVisible, bVisibleAsMember, bMovable, br.ReadBoolean());
             }
             catch
             {
@@ -191,15 +195,15 @@ namespace MoveGraphLibrary
         }
 
         /// <summary>
-        /// Subordinate placed at its shift from the dominant control
+        /// Subordinate placed by its coefficients against the dominant control
         /// </summary>
-        private static SubordinateControl Restored(Control ctrl, DominantControl dom, long id, Size shiftRead, Size shiftForcedRead,
+        private static SubordinateControl Restored(Control ctrl, DominantControl dom, long id, PairCoef coefsRead, PairCoef coefsForcedRead,
                                                    bool bVisible, bool bVisibleAsMember, bool bMovable, bool bTransparent)
         {
-            ctrl.Location = dom.Control.Location + shiftRead;
+            ctrl.Location = Auxi_Geometry.LocationByCoefficients(dom.Control.Bounds, coefsRead.Xcoef, coefsRead.Ycoef);
             SubordinateControl sub = new SubordinateControl(ctrl);
             sub.ID = id;
-            sub.shiftForced = shiftForcedRead;
+            sub.coefsForced = coefsForcedRead;
             sub.Visible = bVisible;
             sub.VisibleAsMember = bVisibleAsMember;
             sub.Movable = bMovable;

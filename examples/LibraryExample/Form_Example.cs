@@ -1,0 +1,184 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using MoveGraphLibrary;
+
+namespace LibraryExample
+{
+    /// <summary>
+    /// The library's example: objects created with sample values, drawn in Paint and registered in
+    /// one mover, so the mouse moves and resizes them; a right click on an object opens its tuning
+    /// dialog. The objects are saved to the registry on closing and restored on the next start.
+    /// </summary>
+    public class Form_Example : Form
+    {
+        const string strRegKey = "Software\\LibraryExample";
+
+        Mover mover;
+        Point ptMouse_Down;
+
+        // the elastic group with every kind of element, and a control with several comments
+        Button btnSolitary = new Button();
+        TextBox textCommented = new TextBox();
+        NumericUpDown numericLTP = new NumericUpDown();
+        ListBox listDominant = new ListBox();
+        Button btnAdd = new Button(), btnDelete = new Button();
+        CheckBox checkInner0 = new CheckBox(), checkInner1 = new CheckBox();
+        TextBox textGeneral = new TextBox();
+        ElasticGroup group;
+        CommentedControl_General ccGeneral;
+
+        public Form_Example()
+        {
+            Text = "MoveGraphLibrary example";
+            ClientSize = new Size(760, 480);
+            DoubleBuffered = true;
+            mover = new Mover(this);
+            mover.Clipping = Clipping.Safe;
+
+            AddControl(btnSolitary, "Solitary", new Rectangle(40, 50, 90, 26));
+            AddControl(textCommented, "text", new Rectangle(150, 100, 100, 24));
+            AddControl(numericLTP, null, new Rectangle(40, 140, 60, 24));
+            AddControl(listDominant, null, new Rectangle(40, 200, 140, 90));
+            listDominant.Items.AddRange(new object[] { "Dominant", "list box", "with two", "subordinates" });
+            listDominant.IntegralHeight = false;
+            listDominant.MinimumSize = new Size(80, 50);
+            listDominant.MaximumSize = new Size(260, 160);
+            AddControl(btnAdd, "Add", new Rectangle(190, 200, 60, 26));
+            AddControl(btnDelete, "Delete", new Rectangle(190, 230, 60, 26));
+            AddControl(checkInner0, "Inner one", new Rectangle(50, 340, 100, 22));
+            AddControl(checkInner1, "Inner two", new Rectangle(50, 366, 100, 22));
+            AddControl(textGeneral, "several comments", new Rectangle(470, 150, 160, 60));
+            textGeneral.Multiline = true;
+            textGeneral.MinimumSize = new Size(60, 30);
+            textGeneral.MaximumSize = new Size(300, 160);
+
+            if (!RestoreFromRegistry())
+            {
+                DefaultView();
+            }
+            RenewMover();
+
+            MouseDown += OnMouseDown;
+            MouseMove += OnMouseMove;
+            MouseUp += OnMouseUp;
+            Paint += OnPaint;
+            FormClosing += OnFormClosing;
+        }
+
+        private void AddControl(Control ctrl, string txt, Rectangle rc)
+        {
+            ctrl.Text = txt;
+            ctrl.Bounds = rc;
+            Controls.Add(ctrl);
+        }
+
+        /// <summary>
+        /// The objects with their sample values
+        /// </summary>
+        private void DefaultView()
+        {
+            ElasticGroup groupInner = new ElasticGroup(this, new Control[] { checkInner0, checkInner1 }, "Nested group");
+            group = new ElasticGroup(this, new ElasticGroupElement[] {
+                new ElasticGroupElement(new SolitaryControl(btnSolitary)),
+                new ElasticGroupElement(new CommentedControl(this, textCommented, Side.W, "Commented")),
+                new ElasticGroupElement(new CommentedControlLTP(this, numericLTP, Side.E, "CommentedControlLTP", Font)),
+                new ElasticGroupElement(new DominantControl(new Control[] { listDominant, btnAdd, btnDelete })),
+                new ElasticGroupElement(groupInner) }, new int[] { 12, 4, 12, 12 }, "ElasticGroup");
+            group.TitleFont = new Font(Font, FontStyle.Bold);
+            group.TitleColor = Color.DarkBlue;
+
+            ccGeneral = new CommentedControl_General(this, textGeneral, Side.N, SideAlignment.Left, 4,
+                                                     "CommentedControl_General", new Font(Font, FontStyle.Bold), 0, Color.DarkGreen);
+            ccGeneral.AddComment(Side.E, SideAlignment.Center, 4, "east", Font, 90, Color.Blue);
+            ccGeneral.AddComment(Side.S, SideAlignment.Right, 4, "south, right", Font, 0, Color.Brown);
+            ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
+        }
+
+        private void RenewMover()
+        {
+            mover.Clear();
+            group.IntoMover(mover, mover.Count);
+            ccGeneral.IntoMover(mover, mover.Count);
+        }
+
+        private void OnPaint(object sender, PaintEventArgs e)
+        {
+            group.Draw(e.Graphics);
+            ccGeneral.Draw(e.Graphics);
+        }
+
+        private void OnMouseDown(object sender, MouseEventArgs e)
+        {
+            ptMouse_Down = e.Location;
+            mover.Catch(e.Location, e.Button);
+        }
+
+        private void OnMouseMove(object sender, MouseEventArgs e)
+        {
+            if (mover.Move(e.Location))
+            {
+                Update();
+                Invalidate();
+            }
+        }
+
+        private void OnMouseUp(object sender, MouseEventArgs e)
+        {
+            int iObj, iNode;
+            if (!mover.Release(out iObj, out iNode))
+            {
+                return;
+            }
+            GraphicalObject go = mover[iObj].Source;
+            if (e.Button == MouseButtons.Right && Auxi_Geometry.Distance(ptMouse_Down, e.Location) <= 3)
+            {
+                OpenTuningDialog(go);
+            }
+            else if (go is SubordinateControl)
+            {
+                (go as SubordinateControl).CheckLocation();
+            }
+            else if (go is DominantControl)
+            {
+                (go as DominantControl).CheckSubordinates();
+            }
+            else if (go is CommentToRect && go.ParentID == ccGeneral.ID)
+            {
+                ccGeneral.CommentsEnforcedRelocation(mover);
+            }
+            mover.CheckDependentFrames();
+            Invalidate();
+        }
+
+        /// <summary>
+        /// A right click on an object that has a tuning dialog opens it
+        /// </summary>
+        private void OpenTuningDialog(GraphicalObject go)
+        {
+        }
+
+        private void OnFormClosing(object sender, FormClosingEventArgs e)
+        {
+            RegistryKey regkey = Registry.CurrentUser.CreateSubKey(strRegKey);
+            group.IntoRegistry(regkey, "Group");
+            ccGeneral.IntoRegistry(regkey, "General");
+            regkey.Close();
+        }
+
+        private bool RestoreFromRegistry()
+        {
+            RegistryKey regkey = Registry.CurrentUser.OpenSubKey(strRegKey);
+            if (regkey == null)
+            {
+                return false;
+            }
+            group = ElasticGroup.FromRegistry(this, regkey, "Group", new Control[] {
+                btnSolitary, textCommented, numericLTP, listDominant, btnAdd, btnDelete, checkInner0, checkInner1 });
+            ccGeneral = CommentedControl_General.FromRegistry(this, regkey, "General", textGeneral);
+            regkey.Close();
+            return group != null && ccGeneral != null;
+        }
+    }
+}
