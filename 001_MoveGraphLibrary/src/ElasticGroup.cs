@@ -42,6 +42,7 @@ namespace MoveGraphLibrary
         }
         public ElasticGroup(Form form, ElasticGroupElement[] elems, string title) : this(form, elems, DefaultFrameSpaces(), title) { }
         public ElasticGroup(Form form, ElasticGroupElement[] elems) : this(form, elems, DefaultFrameSpaces(), null) { }
+        public ElasticGroup(Form form, List<ElasticGroupElement> elems, string title) : this(form, elems.ToArray(), DefaultFrameSpaces(), title) { }
         public ElasticGroup(Form form, CommentedControl[] ccs, int[] framespaces, string title)
             : this(form, Array.ConvertAll(ccs, cc => new ElasticGroupElement(cc)), framespaces, title) { }
         public ElasticGroup(Form form, CommentedControl[] ccs, string title) : this(form, ccs, DefaultFrameSpaces(), title) { }
@@ -369,6 +370,11 @@ namespace MoveGraphLibrary
             {
                 elements[i].IntoMover(mover, iPos);
             }
+        }
+
+        public void IntoMover(Mover mover)
+        {
+            IntoMover(mover, mover.Count);
         }
 
         public override void DefineCover()
