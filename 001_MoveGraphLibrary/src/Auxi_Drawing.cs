@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -212,6 +213,51 @@ namespace MoveGraphLibrary
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Curve through the points (fx[i], fy[i]) inside rc, whose borders have the values argLeft,
+        /// argRight, valTop, valBottom: nDot points (all of them when nDot &lt; 2), points with an
+        /// undefined value skipped, segments chosen by their place against rc
+        /// </summary>
+        public static void XYcurve(Graphics grfx, Rectangle rc, MarkedLine line, double argLeft, double argRight,
+                                   double valTop, double valBottom, double[] fx, double[] fy, int nDot, SegmentLocation segments)
+        {
+            int n = nDot < 2 ? Math.Min(fx.Length, fy.Length) : Math.Min(nDot, Math.Min(fx.Length, fy.Length));
+            Point[] pts = new Point[Math.Max(n, 0)];
+            bool[] bDefined = new bool[pts.Length];
+            for (int i = 0; i < n; i++)
+            {
+                bDefined[i] = !double.IsNaN(fx[i]) && !double.IsInfinity(fx[i]) && !double.IsNaN(fy[i]) && !double.IsInfinity(fy[i]);
+                if (bDefined[i])
+                {
+                    pts[i] = new Point(Math.Min(Math.Max(-9000, Auxi_Geometry.ValToCoor_Linear(rc.Left, rc.Right, argLeft, argRight, fx[i])), 10000),
+                                       Math.Min(Math.Max(-9000, Auxi_Geometry.ValToCoor_Linear(rc.Top, rc.Bottom, valTop, valBottom, fy[i])), 10000));
+                }
+            }
+            grfx.SetClip(rc);
+            for (int i = 0; i < n - 1 && line.Type != MarkedLineType.Markers; i++)
+            {
+                bool bIn0 = rc.Contains(pts[i]), bIn1 = rc.Contains(pts[i + 1]);
+                if (bDefined[i] && bDefined[i + 1] && (segments == SegmentLocation.Anywhere ||
+                    (segments == SegmentLocation.Fully_Inside ? bIn0 && bIn1 : bIn0 || bIn1)))
+                {
+                    grfx.DrawLine(line.Pen, pts[i], pts[i + 1]);
+                }
+            }
+            for (int i = 0; i < n && line.Type != MarkedLineType.PureLine; i++)
+            {
+                if (bDefined[i])
+                {
+                    line.Marker.Draw(grfx, pts[i]);
+                }
+            }
+            grfx.ResetClip();
+        }
+        public static void XYcurve(Graphics grfx, Rectangle rc, MarkedLine line, double argLeft, double argRight,
+                                   double valTop, double valBottom, List<double> fx, List<double> fy, int nDot, SegmentLocation segments)
+        {
+            XYcurve(grfx, rc, line, argLeft, argRight, valTop, valBottom, fx.ToArray(), fy.ToArray(), nDot, segments);
         }
     }
 }

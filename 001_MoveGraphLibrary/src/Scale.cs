@@ -821,9 +821,7 @@ namespace MoveGraphLibrary
             }
             foreach (double val in ShownValues())
             {
-                string str = val.ToString(strFormat);
-                SpottedTextSample.DrawText(grfx, str, fontNums, clrNums, NumberAnchor(val), grfx.MeasureString(str, fontNums),
-                                           basisNums, NumbersAngle_Radian);
+                Auxi_Drawing.DrawText(grfx, val.ToString(strFormat), fontNums, NumbersAngle_Radian, clrNums, NumberAnchor(val), basisNums);
             }
             foreach (CommentToRect cmnt in m_comments)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace MoveGraphLibrary
@@ -95,24 +94,9 @@ namespace MoveGraphLibrary
                                   TextPoint(anchor, size, tb, angle, 1, 1), TextPoint(anchor, size, tb, angle, 0, 1) };
         }
 
-        /// <summary>
-        /// Text with its basis point at the anchor, turned by angle (radians) around it
-        /// </summary>
-        internal static void DrawText(Graphics grfx, string txt, Font fnt, Color clr, Point anchor, SizeF size, TextBasis tb, double angle)
-        {
-            GraphicsState state = grfx.Save();
-            grfx.TranslateTransform(anchor.X, anchor.Y);
-            grfx.RotateTransform(-(float)Auxi_Convert.RadianToDegree(angle));
-            using (SolidBrush brush = new SolidBrush(clr))
-            {
-                grfx.DrawString(txt, fnt, brush, -xFrac[(int)tb] * size.Width, -yFrac[(int)tb] * size.Height);
-            }
-            grfx.Restore(state);
-        }
-
         public void Draw(Graphics grfx)
         {
-            DrawText(grfx, m_text, m_font, m_color, ptAnchor, sizeText, basis, m_angle);
+            Auxi_Drawing.DrawText(grfx, m_text, m_font, m_angle, m_color, ptAnchor, basis);
             grfx.DrawPolygon(Pens.LightGray, TextCorners(ptAnchor, sizeText, basis, m_angle));
             for (int i = 0; i < xFrac.Length; i++)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -29,10 +30,18 @@ namespace LibraryExample
         ElasticGroup group;
         CommentedControl_General ccGeneral;
 
+        // a plot with a function typed as a formula and one from a delegate whose amplitude is the
+        // value of the trackbar; Ctrl+C copies the plot
+        TextBox textFormula = new TextBox();
+        List<Elem> polishFormula = new List<Elem>();
+        string strFormulaError = "";
+        Plot plot;
+        Trackbar trackbar;
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
-            ClientSize = new Size(760, 480);
+            ClientSize = new Size(1140, 520);
             DoubleBuffered = true;
             mover = new Mover(this);
             mover.Clipping = Clipping.Safe;
@@ -53,6 +62,9 @@ namespace LibraryExample
             textGeneral.Multiline = true;
             textGeneral.MinimumSize = new Size(60, 30);
             textGeneral.MaximumSize = new Size(300, 160);
+            AddControl(textFormula, "sin(x)*x", new Rectangle(780, 390, 200, 24));
+            textFormula.TextChanged += delegate { AnalyseFormula(); Invalidate(); };
+            AnalyseFormula();
 
             if (!RestoreFromRegistry())
             {
@@ -65,6 +77,8 @@ namespace LibraryExample
             MouseUp += OnMouseUp;
             Paint += OnPaint;
             FormClosing += OnFormClosing;
+            KeyPreview = true;
+            KeyDown += OnKeyDown;
         }
 
         private void AddControl(Control ctrl, string txt, Rectangle rc)
@@ -94,6 +108,42 @@ namespace LibraryExample
             ccGeneral.AddComment(Side.E, SideAlignment.Center, 4, "east", Font, 90, Color.Blue);
             ccGeneral.AddComment(Side.S, SideAlignment.Right, 4, "south, right", Font, 0, Color.Brown);
             ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
+
+            plot = new Plot(this, new Rectangle(760, 60, 340, 250), Side.S, -10, 10, GridOrigin.ByStep, 2.5,
+                            Side.W, 10, -10, GridOrigin.ByMinLines, 4);
+            plot.AddComment(0.5, -14, "sin(x)*x and a*cos(x)", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
+            trackbar = new Trackbar(this, Side.N, new Point(780, 470), new Point(1040, 470), 0.5, true, 3, 5, 11, null);
+            trackbar.AddComment(0.5, -22, "amplitude a", Font, 0, Color.Black, true);
+        }
+
+        /// <summary>
+        /// Postfix form of the typed formula, or the message of its error
+        /// </summary>
+        private void AnalyseFormula()
+        {
+            List<Elem> polish = new List<Elem>();
+            int iError, iPlace;
+            if (FunctionInterpreter.Analyse(textFormula.Text, ref polish, out iError, out iPlace))
+            {
+                polishFormula = polish;
+                strFormulaError = "";
+            }
+            else
+            {
+                strFormulaError = FunctionInterpreter.GetErrorMessage(iError) + (iPlace >= 0 ? " (at " + iPlace + ")" : "");
+            }
+        }
+
+        private double Amplitude
+        {
+            get { return 10 * trackbar.SliderPositionCoefficient; }
+        }
+
+        private void DrawPlot(Graphics grfx)
+        {
+            plot.Draw(grfx);
+            plot.DrawYofX(grfx, new PlotAuxi(0, SegmentLocation.Anywhere), polishFormula);
+            plot.DrawYofX(grfx, new PlotAuxi(1, SegmentLocation.Anywhere), x => Amplitude * Math.Cos(x));
         }
 
         private void RenewMover()
@@ -101,12 +151,27 @@ namespace LibraryExample
             mover.Clear();
             group.IntoMover(mover, mover.Count);
             ccGeneral.IntoMover(mover, mover.Count);
+            plot.IntoMover(mover, mover.Count);
+            trackbar.IntoMover(mover, mover.Count);
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
         {
             group.Draw(e.Graphics);
             ccGeneral.Draw(e.Graphics);
+            DrawPlot(e.Graphics);
+            e.Graphics.DrawString("y =", Font, Brushes.Black, textFormula.Left - 30, textFormula.Top + 4);
+            e.Graphics.DrawString(strFormulaError, Font, Brushes.Red, textFormula.Left, textFormula.Bottom + 4);
+            trackbar.Draw(e.Graphics);
+            e.Graphics.DrawString("a = " + Amplitude.ToString("F2"), Font, Brushes.Black, trackbar.SliderArea.Right + 12, trackbar.SliderArea.Top);
+        }
+
+        private void OnKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Control && e.KeyCode == Keys.C)
+            {
+                plot.IntoClipboard(DrawPlot, CopyPart.FullPlotArea, Color.White, Color.White);
+            }
         }
 
         private void OnMouseDown(object sender, MouseEventArgs e)
@@ -157,6 +222,10 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
+            if (go == plot || go.ParentID == plot.ID)
+            {
+                plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+            }
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
@@ -164,6 +233,8 @@ namespace LibraryExample
             RegistryKey regkey = Registry.CurrentUser.CreateSubKey(strRegKey);
             group.IntoRegistry(regkey, "Group");
             ccGeneral.IntoRegistry(regkey, "General");
+            plot.IntoRegistry(regkey, "Plot");
+            trackbar.IntoRegistry(regkey, "Trackbar");
             regkey.Close();
         }
 
@@ -177,8 +248,10 @@ namespace LibraryExample
             group = ElasticGroup.FromRegistry(this, regkey, "Group", new Control[] {
                 btnSolitary, textCommented, numericLTP, listDominant, btnAdd, btnDelete, checkInner0, checkInner1 });
             ccGeneral = CommentedControl_General.FromRegistry(this, regkey, "General", textGeneral);
+            plot = Plot.FromRegistry(this, regkey, "Plot");
+            trackbar = Trackbar.FromRegistry(this, regkey, "Trackbar", null);
             regkey.Close();
-            return group != null && ccGeneral != null;
+            return group != null && ccGeneral != null && plot != null && trackbar != null;
         }
     }
 }
