@@ -494,10 +494,7 @@ namespace MoveGraphLibrary
                                 else return false;
                                 break;
                             case FuncName.Arctg:
-                                // Arctg accepts only arguments in [-pi/2, pi/2]; any other
-                                // argument makes the evaluation fail.
-                                if (Math.Abs(x) <= Math.PI / 2.0) stackDouble.Push(Math.Atan(x));
-                                else return false;
+                                stackDouble.Push(Math.Atan(x));
                                 break;
                             case FuncName.Exp:
                                 // Exp fails at |x| >= 709, so a large negative argument fails

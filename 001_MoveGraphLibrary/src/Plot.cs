@@ -2329,6 +2329,15 @@ namespace MoveGraphLibrary
 				// Plot itself
 				int into=1;
 
+				// Comments
+				foreach (CommentToRect ctr in this.Comments)
+				{
+					if (ctr.Visible)
+					{
+						into+=ctr.PositionsInMover;
+					}
+				}
+
 				// Scales
 				foreach (Scale scale in this.HorScales)
 				{

@@ -97,7 +97,6 @@ namespace MoveGraphLibrary
         public void Draw(Graphics grfx)
         {
             Auxi_Drawing.DrawText(grfx, m_text, m_font, m_angle, m_color, ptAnchor, basis);
-            grfx.DrawPolygon(Pens.LightGray, TextCorners(ptAnchor, sizeText, basis, m_angle));
             for (int i = 0; i < xFrac.Length; i++)
             {
                 PointF pt = TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[i], yFrac[i]);

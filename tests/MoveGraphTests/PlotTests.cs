@@ -34,6 +34,7 @@ namespace MoveGraphTests
                 Plot plot = NewPlot(form);
                 Mover mover = new Mover(form);
                 plot.IntoMover(mover, 0);
+                Assert.Equal(mover.Count, plot.PositionsInMover);
                 Scale hor = plot.HorScales[0];
                 Point ptComment = plot.Comments[0].Location;
 
@@ -119,7 +120,8 @@ namespace MoveGraphTests
         [InlineData("2^3^x", 2, 64)]
         [InlineData("1+sqrt(x)*2^2", 16, 17)]
         [InlineData("-x+ln(exp(2))*X", 3, 3)]
-        public void OperationsGoByTheirPriorities(string formula, double arg, double result)
+        [InlineData("arctg(x)", 2, 1.1071487177940904)]
+        public void OperationsGoByTheirPrioritiesAndFunctionsGiveTheirValues(string formula, double arg, double result)
         {
             List<Elem> polish = new List<Elem>();
             int iError, iPlace;
