@@ -22,6 +22,8 @@ namespace ElasticGroups
         static readonly string[] functionTexts = { "+", "−", "×", "÷", "=", "C", "CE", "←" };
 
         Mover mover;
+        Point ptMouse_Down, ptMouse_Up;
+        ContextMenuStrip menuOnEmpty = new ContextMenuStrip();
         TextBox textDisplay = new TextBox();
         SolitaryControl scDisplay;
         Button[] btnsDigits = new Button[digitTexts.Length];
@@ -69,6 +71,10 @@ namespace ElasticGroups
             ShowEntry();
             RenewMover();
 
+            menuOnEmpty.ShowImageMargin = false;
+            menuOnEmpty.Items.Add("Buttons for numbers...", null, Click_miNumbers);
+            menuOnEmpty.Items.Add("Buttons for functions...", null, Click_miFunctions);
+
             MouseDown += OnMouseDown;
             MouseMove += OnMouseMove;
             MouseUp += OnMouseUp;
@@ -98,6 +104,50 @@ namespace ElasticGroups
             }
         }
 
+        /// <summary>
+        /// Buttons go to the places of the chosen view with the chosen spaces; without places
+        /// (Arbitrary) they stay where they are
+        /// </summary>
+        private void Rearrange(Button[] btns, ElasticGroup group, int[] places, int horSpace, int verSpace)
+        {
+            if (places != null)
+            {
+                Point ptLT = btns[0].Location;
+                foreach (Button btn in btns)
+                {
+                    ptLT = new Point(Math.Min(ptLT.X, btn.Left), Math.Min(ptLT.Y, btn.Top));
+                }
+                PlaceButtons(btns, places, ptLT, horSpace, verSpace);
+            }
+            group.Update();
+            RenewMover();
+            Invalidate();
+        }
+
+        private void Click_miNumbers(object sender, EventArgs e)
+        {
+            Form_BtnsPlacement_Numbers form = new Form_BtnsPlacement_Numbers((int)viewDigits, horSpaceDigits, verSpaceDigits);
+            if (form.ShowDialog(this) == DialogResult.OK)
+            {
+                viewDigits = form.SelectedView;
+                horSpaceDigits = form.HorSpaces;
+                verSpaceDigits = form.VerSpaces;
+                Rearrange(btnsDigits, groupDigits, form.Places, horSpaceDigits, verSpaceDigits);
+            }
+        }
+
+        private void Click_miFunctions(object sender, EventArgs e)
+        {
+            Form_BtnsPlacement_Functions form = new Form_BtnsPlacement_Functions((int)viewFunctions, horSpaceFunctions, verSpaceFunctions);
+            if (form.ShowDialog(this) == DialogResult.OK)
+            {
+                viewFunctions = form.SelectedView;
+                horSpaceFunctions = form.HorSpaces;
+                verSpaceFunctions = form.VerSpaces;
+                Rearrange(btnsFunctions, groupFunctions, form.Places, horSpaceFunctions, verSpaceFunctions);
+            }
+        }
+
         private void RenewMover()
         {
             mover.Clear();
@@ -108,6 +158,7 @@ namespace ElasticGroups
 
         private void OnMouseDown(object sender, MouseEventArgs e)
         {
+            ptMouse_Down = e.Location;
             mover.Catch(e.Location, e.Button);
         }
 
@@ -122,7 +173,12 @@ namespace ElasticGroups
 
         private void OnMouseUp(object sender, MouseEventArgs e)
         {
-            mover.Release();
+            ptMouse_Up = e.Location;
+            // a right click (not a drag) on an empty place opens the menu
+            if (!mover.Release() && e.Button == MouseButtons.Right && Auxi_Geometry.Distance(ptMouse_Down, ptMouse_Up) <= 3)
+            {
+                menuOnEmpty.Show(this, ptMouse_Up);
+            }
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
