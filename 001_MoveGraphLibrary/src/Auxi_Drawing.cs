@@ -103,17 +103,40 @@ namespace MoveGraphLibrary
 
         /// <summary>
         /// Polygon filled with colours that change from clrCenter at ptCenter to the colours of
-        /// its vertices
+        /// its vertices (clrs[i] for pts[i]) and along its sides. It is filled by narrow triangles
+        /// from the centre, each with one colour at its outer side, so that it looks the same
+        /// where a gradient brush takes only one surrounding colour (Mono)
         /// </summary>
         public static void FillChatoyantPolygon(Graphics grfx, Point ptCenter, Point[] pts, Color clrCenter, Color[] clrs)
         {
-            using (PathGradientBrush brush = new PathGradientBrush(pts))
+            for (int i = 0; i < pts.Length; i++)
             {
-                brush.CenterPoint = ptCenter;
-                brush.CenterColor = clrCenter;
-                brush.SurroundColors = clrs;
-                grfx.FillPolygon(brush, pts);
+                int j = (i + 1) % pts.Length;
+                int nParts = Math.Max(1, Convert.ToInt32(Auxi_Geometry.Distance(pts[i], pts[j]) / 2));
+                for (int k = 0; k < nParts; k++)
+                {
+                    PointF[] triangle = { ptCenter, PointOfSide(pts[i], pts[j], (double)k / nParts),
+                                          PointOfSide(pts[i], pts[j], (double)(k + 1) / nParts) };
+                    float area = (triangle[1].X - ptCenter.X) * (triangle[2].Y - ptCenter.Y) -
+                                 (triangle[1].Y - ptCenter.Y) * (triangle[2].X - ptCenter.X);
+                    if (Math.Abs(area) < 0.5)
+                    {
+                        continue;
+                    }
+                    using (PathGradientBrush brush = new PathGradientBrush(triangle))
+                    {
+                        brush.CenterPoint = ptCenter;
+                        brush.CenterColor = clrCenter;
+                        brush.SurroundColors = new Color[] { Auxi_Colours.IntermediateClr((k + 0.5) / nParts, clrs[i], clrs[j]) };
+                        grfx.FillPolygon(brush, triangle);
+                    }
+                }
             }
+        }
+
+        static PointF PointOfSide(Point pt0, Point pt1, double coef)
+        {
+            return new PointF((float)(pt0.X + (pt1.X - pt0.X) * coef), (float)(pt0.Y + (pt1.Y - pt0.Y) * coef));
         }
 
         /// <summary>
