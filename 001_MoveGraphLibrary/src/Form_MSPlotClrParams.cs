@@ -537,7 +537,7 @@ namespace MoveGraphLibrary
 			{
 				moverLines.Release();
 				// Change lineSamples order
-				int iMovObj = moverLines.CaughtObject;
+				int iMovObj = moverLines.WasCaughtObject;
 				int iNewPos = 0;
 				// Look left for the first sample whose centre is at or right of the dropped one;
 				// if none is found, the sample stayed put or moved right.

@@ -24,6 +24,7 @@ namespace MoveGraphLibrary
         Color clrVerGrid = Color.LightGray;
         DashStyle styleVerGrid = DashStyle.Dot;
         bool bShowVerGrid = true;
+        Board board = Board.Opaque;
 
         public Underlayer(Rectangle rc)
         {
@@ -71,6 +72,15 @@ namespace MoveGraphLibrary
         {
             get { return Auxi_Colours.Transparency(clrBack); }
             set { clrBack = Color.FromArgb(Convert.ToInt32(255 * (1.0 - Math.Min(Math.Max(value, 0.0), 1.0))), clrBack); }
+        }
+
+        /// <summary>
+        /// An opaque area is filled with its back colour, a transparent one is not filled
+        /// </summary>
+        public Board Board
+        {
+            get { return board; }
+            set { board = value; }
         }
 
         public Color BorderColor
@@ -160,7 +170,7 @@ namespace MoveGraphLibrary
         /// </summary>
         public void Draw(Graphics grfx, int[] cx, int[] cy)
         {
-            if (clrBack.A > 0)
+            if (board == Board.Opaque && clrBack.A > 0)
             {
                 using (SolidBrush brush = new SolidBrush(clrBack))
                 {

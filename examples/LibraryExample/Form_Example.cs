@@ -38,10 +38,13 @@ namespace LibraryExample
         Plot plot;
         Trackbar trackbar;
 
+        // a plot of several scales: two horizontal (the top one for the second line), one vertical
+        MSPlot msplot;
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
-            ClientSize = new Size(1140, 520);
+            ClientSize = new Size(1260, 1000);
             DoubleBuffered = true;
             mover = new Mover(this);
             mover.Clipping = Clipping.Safe;
@@ -70,6 +73,8 @@ namespace LibraryExample
             {
                 DefaultView();
             }
+            msplot = new MSPlot(this, new Rectangle(1010, 675, 220, 280));
+            msplot.AddScale(this, Side.N, 0, -3, 3, GridOrigin.ByStep, 1);
             RenewMover();
 
             MouseDown += OnMouseDown;
@@ -146,6 +151,25 @@ namespace LibraryExample
             plot.DrawYofX(grfx, new PlotAuxi(1, SegmentLocation.Anywhere), x => Amplitude * Math.Cos(x));
         }
 
+        private void DrawMSPlot(Graphics grfx)
+        {
+            msplot.Draw(grfx);
+            msplot.DrawYofX(grfx, new PlotAuxi(0, 0, 0, SegmentLocation.Anywhere), x => 8 * Math.Sin(x / 8));
+            msplot.DrawYofX(grfx, new PlotAuxi(1, 1, 0, SegmentLocation.Anywhere), x => x * x * x / 3);
+        }
+
+        private void OpenMSPlotParams()
+        {
+            if (msplot.ParamsForm == null)
+            {
+                Form_MSPlotParams form = new Form_MSPlotParams(Font);
+                form.InitParams(msplot, "Plot of several scales", RenewMover);
+                form.Changed += delegate { Invalidate(); };
+                form.Owner = this;
+                form.Show();
+            }
+        }
+
         private void RenewMover()
         {
             mover.Clear();
@@ -153,6 +177,7 @@ namespace LibraryExample
             ccGeneral.IntoMover(mover, mover.Count);
             plot.IntoMover(mover, mover.Count);
             trackbar.IntoMover(mover, mover.Count);
+            msplot.IntoMover(mover, mover.Count);
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
@@ -160,6 +185,7 @@ namespace LibraryExample
             group.Draw(e.Graphics);
             ccGeneral.Draw(e.Graphics);
             DrawPlot(e.Graphics);
+            DrawMSPlot(e.Graphics);
             e.Graphics.DrawString("y =", Font, Brushes.Black, textFormula.Left - 30, textFormula.Top + 4);
             e.Graphics.DrawString(strFormulaError, Font, Brushes.Red, textFormula.Left, textFormula.Bottom + 4);
             trackbar.Draw(e.Graphics);
@@ -225,6 +251,10 @@ namespace LibraryExample
             if (go == plot || go.ParentID == plot.ID)
             {
                 plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+            }
+            else if (go == msplot || go.ParentID == msplot.ID)
+            {
+                OpenMSPlotParams();
             }
         }
 
