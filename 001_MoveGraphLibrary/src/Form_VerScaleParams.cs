@@ -760,9 +760,9 @@ namespace MoveGraphLibrary
       {
       int len = scale.TicksLen;
 
-      // A TicksSide of 0 puts the sample ticks on the other side by negating the length: TicksLen
-      // 8 gives -8.
-      if((int)scale.TicksSide == 0)
+      // Ticks on the west side of a vertical scale go to the left of the sample: TicksLen 8 gives
+      // -8.
+      if(scale.TicksSide == Side.W)
         // Против ориентира
         len *= -1;
 

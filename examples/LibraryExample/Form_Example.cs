@@ -222,9 +222,42 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
-            if (go == plot || go.ParentID == plot.ID)
+            Point ptScreen = PointToScreen(ptMouse_Down);
+            Scale scale = go as Scale;
+            if (scale != null && scale.ParentID == plot.ID)
             {
-                plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+                Form form;
+                if (scale.LineDirection == LineDir.Hor && scale.HorParamsForm == null)
+                {
+                    Form_HorScaleParams formHor = new Form_HorScaleParams(scale, "Horizontal scale", RenewMover, ptScreen);
+                    formHor.Changed += delegate { Invalidate(); };
+                    form = formHor;
+                }
+                else if (scale.LineDirection == LineDir.Ver && scale.VerParamsForm == null)
+                {
+                    Form_VerScaleParams formVer = new Form_VerScaleParams(scale, "Vertical scale", RenewMover, ptScreen);
+                    formVer.Changed += delegate { Invalidate(); };
+                    form = formVer;
+                }
+                else
+                {
+                    return;
+                }
+                form.Owner = this;
+                form.Show();
+            }
+            else if (go == plot || go.ParentID == plot.ID)
+            {
+                // the plot has two dialogs: its parameters and its line
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.Items.Add("Plot's parameters...", null,
+                               delegate { plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, ptScreen); });
+                menu.Items.Add("Line...", null, delegate
+                {
+                    new Form_MarkedLineParams(plot.Line(0), ptScreen).ShowDialog();
+                    Invalidate();
+                });
+                menu.Show(ptScreen);
             }
         }
 
