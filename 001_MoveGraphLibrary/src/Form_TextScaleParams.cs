@@ -400,7 +400,7 @@ namespace MoveGraphLibrary
 
     void FlipButtonsSelection()
      {
-       if ( scale.LineDirection == LineDirection.X )
+       if ( scale.LineDirection == LineDir.Hor )
         {
          btnFlipVerTicks.Enabled = true;
          btnFlipVerTicks.Show();
@@ -1001,7 +1001,7 @@ namespace MoveGraphLibrary
 
       Rectangle lineRect = scale.LineRect;
       // Comments on a horizontal line are drawn at 0 degrees, all others at 90.
-      int ang = (scale.LineDirection == LineDirection.X) ? 0 : 90;
+      int ang = (scale.LineDirection == LineDir.Hor) ? 0 : 90;
 
       Point lineRectMid = Auxi_Geometry.Middle( lineRect );
       Rectangle rectRel = scale.RelatedRect;

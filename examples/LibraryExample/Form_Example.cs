@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MoveGraphLibrary;
@@ -38,10 +40,14 @@ namespace LibraryExample
         Plot plot;
         Trackbar trackbar;
 
+        // a scale of the month names under a rectangle (not saved); a right click opens its dialog
+        Rectangle rcMonths = new Rectangle(660, 540, 580, 16);
+        TextScale scaleMonths;
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
-            ClientSize = new Size(1140, 520);
+            ClientSize = new Size(1260, 1000);
             DoubleBuffered = true;
             mover = new Mover(this);
             mover.Clipping = Clipping.Safe;
@@ -70,6 +76,9 @@ namespace LibraryExample
             {
                 DefaultView();
             }
+            scaleMonths = new TextScale(this, rcMonths, LineDir.Hor, CultureInfo.InvariantCulture.DateTimeFormat.MonthNames.Take(12).ToArray());
+            scaleMonths.TextsPositioning(TextBasis.NE, 0, 8);
+            scaleMonths.TextsAngle_Radian = Math.PI / 4;
             RenewMover();
 
             MouseDown += OnMouseDown;
@@ -153,6 +162,7 @@ namespace LibraryExample
             ccGeneral.IntoMover(mover, mover.Count);
             plot.IntoMover(mover, mover.Count);
             trackbar.IntoMover(mover, mover.Count);
+            scaleMonths.IntoMover(mover, mover.Count);
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
@@ -164,6 +174,8 @@ namespace LibraryExample
             e.Graphics.DrawString(strFormulaError, Font, Brushes.Red, textFormula.Left, textFormula.Bottom + 4);
             trackbar.Draw(e.Graphics);
             e.Graphics.DrawString("a = " + Amplitude.ToString("F2"), Font, Brushes.Black, trackbar.SliderArea.Right + 12, trackbar.SliderArea.Top);
+            e.Graphics.FillRectangle(Brushes.LightSteelBlue, rcMonths);
+            scaleMonths.Draw(e.Graphics);
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)
@@ -225,6 +237,13 @@ namespace LibraryExample
             if (go == plot || go.ParentID == plot.ID)
             {
                 plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+            }
+            else if ((go == scaleMonths || go.ParentID == scaleMonths.ID) && scaleMonths.ParamsForm == null)
+            {
+                Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, PointToScreen(ptMouse_Down));
+                form.Owner = this;
+                form.Changed += delegate { Invalidate(); };
+                form.Show();
             }
         }
 
