@@ -102,9 +102,13 @@ namespace MoveGraphLibrary
             {
                 top = rcFrame.Top; bottom = rcFrame.Bottom;
             }
-            Rectangle rcWas = rcFrame;
-            RectAround = Rectangle.FromLTRB(left, top, right, bottom);
-            return rcFrame != rcWas;
+            Rectangle rc = Rectangle.FromLTRB(left, top, right, bottom);
+            if (rc == rcFrame)
+            {
+                return false;
+            }
+            RectAround = rc;
+            return true;
         }
     }
 }

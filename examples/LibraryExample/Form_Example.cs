@@ -157,6 +157,7 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
+            // the elastic groups and commented controls have no tuning dialog
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
