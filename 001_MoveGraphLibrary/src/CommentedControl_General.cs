@@ -800,6 +800,7 @@ namespace MoveGraphLibrary
                         // ID is restored before the labels, since each stored label is accepted
                         // only if its ParentID equals this ID.
                         cmctrl.ID = Convert.ToInt64(pr[4]);
+                        cmctrl.FrameWidth = Convert.ToInt32(pr[15]);
                         cmctrl.ControlFont = Auxi_Convert.ToFont(pr, 17);
                         cmctrl.ControlColor = Auxi_Convert.ToColor(pr, 20);
                         cmctrl.Visible = Convert.ToBoolean(pr[1]); cmctrl.VisibleAsMember = Convert.ToBoolean(pr[2]);

@@ -20,6 +20,7 @@ namespace MoveGraphTests
             form.Controls.Add(ctrl);
             CommentedControl_General cc = new CommentedControl_General(form, ctrl, Side.N, SideAlignment.Left, 4, "north", form.Font, 0, Color.Green);
             cc.AddComment(-40, 1.0, "turned", new Font("Serif", 12, FontStyle.Italic), 30, Color.Red);
+            cc.FrameWidth = 9;
             return cc;
         }
 
@@ -57,7 +58,7 @@ namespace MoveGraphTests
                     Assert.Equal(new object[] { ltp.Comment, ltp.CommentFont, ltp.CommentColor.ToArgb(), ltp.CommentArea },
                                  new object[] { ltpNew.Comment, ltpNew.CommentFont, ltpNew.CommentColor.ToArgb(), ltpNew.CommentArea });
 
-                    Assert.Equal(cc.Control.Bounds, ccNew.Control.Bounds);
+                    Assert.Equal(new object[] { cc.Control.Bounds, 9 }, new object[] { ccNew.Control.Bounds, ccNew.FrameWidth });
                     Assert.Equal(2, ccNew.CommentsNumber);
                     AssertSameComment(cc.Comment(0), ccNew.Comment(0));
                     AssertSameComment(cc.Comment(1), ccNew.Comment(1));
