@@ -820,7 +820,7 @@ public class Form_BarChartParams :Form
      filler.Rectangle = Rectangle.FromLTRB(rcFill.Left   +spaceAroundFiller,
                                            rcFill.Top    +spaceAroundFiller,
                                            rcFill.Right  -spaceAroundFiller,
-                                           rcFill.Bottom -spaceAroundFiller);
+                                           rcFill.Top    +spaceAroundFiller +hFiller);
       } // closing of method Change_RR_Filling
 
 

@@ -76,6 +76,11 @@ namespace MoveGraphLibrary
         public Rectangle RelatedRect
         {
             get { return rcRelated; }
+            set
+            {
+                rcRelated = value;
+                InformComments();
+            }
         }
 
         /// <summary>

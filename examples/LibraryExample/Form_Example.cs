@@ -44,6 +44,9 @@ namespace LibraryExample
         Rectangle rcMonths = new Rectangle(660, 540, 580, 16);
         TextScale scaleMonths;
 
+        // a bar chart of three sets of four values (not saved); a right click opens its dialog
+        BarChart chart;
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
@@ -79,6 +82,8 @@ namespace LibraryExample
             scaleMonths = new TextScale(this, rcMonths, LineDir.Hor, CultureInfo.InvariantCulture.DateTimeFormat.MonthNames.Take(12).ToArray());
             scaleMonths.TextsPositioning(TextBasis.NE, 0, 8);
             scaleMonths.TextsAngle_Radian = Math.PI / 4;
+            chart = new BarChart(this, new Rectangle(690, 660, 230, 270),
+                                 new double[,] { { 12, 30, 25, 41 }, { 20, 17, 36, 28 }, { 8, 24, 31, 15 } });
             RenewMover();
 
             MouseDown += OnMouseDown;
@@ -163,6 +168,7 @@ namespace LibraryExample
             plot.IntoMover(mover, mover.Count);
             trackbar.IntoMover(mover, mover.Count);
             scaleMonths.IntoMover(mover, mover.Count);
+            chart.IntoMover(mover, mover.Count);
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
@@ -176,6 +182,7 @@ namespace LibraryExample
             e.Graphics.DrawString("a = " + Amplitude.ToString("F2"), Font, Brushes.Black, trackbar.SliderArea.Right + 12, trackbar.SliderArea.Top);
             e.Graphics.FillRectangle(Brushes.LightSteelBlue, rcMonths);
             scaleMonths.Draw(e.Graphics);
+            chart.Draw(e.Graphics);
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)
@@ -241,6 +248,13 @@ namespace LibraryExample
             else if ((go == scaleMonths || go.ParentID == scaleMonths.ID) && scaleMonths.ParamsForm == null)
             {
                 Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, PointToScreen(ptMouse_Down));
+                form.Owner = this;
+                form.Changed += delegate { Invalidate(); };
+                form.Show();
+            }
+            else if ((go == chart || go.ParentID == chart.ID) && chart.ParamsForm == null)
+            {
+                Form_BarChartParams form = new Form_BarChartParams(chart, "Bar chart", RenewMover, PointToScreen(ptMouse_Down));
                 form.Owner = this;
                 form.Changed += delegate { Invalidate(); };
                 form.Show();
