@@ -112,6 +112,14 @@ namespace MoveGraphLibrary
             }
         }
 
+        /// <summary>
+        /// Number of places that the text takes in a mover
+        /// </summary>
+        public int PositionsInMover
+        {
+            get { return 1; }
+        }
+
         public void Draw(Graphics grfx)
         {
             if (!Visible || !VisibleAsMember)
