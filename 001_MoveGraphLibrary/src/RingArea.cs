@@ -177,7 +177,7 @@ namespace MoveGraphLibrary
         /// </summary>
         public Point PointByCoefficient(double angle, double coef)
         {
-            return Point.Round(Auxi_Geometry.PointToPoint(ptCenter, angle, Auxi_Geometry.CoorByCoefficient(rInner, rOuter, coef)));
+            return Auxi_Geometry.PointToPoint(ptCenter, angle, Auxi_Geometry.CoorByCoefficient(rInner, rOuter, coef));
         }
 
         /// <summary>

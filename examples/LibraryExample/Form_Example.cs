@@ -28,6 +28,7 @@ namespace LibraryExample
         TextBox textGeneral = new TextBox();
         ElasticGroup group;
         CommentedControl_General ccGeneral;
+        RingSet ringset;
 
         public Form_Example()
         {
@@ -58,6 +59,7 @@ namespace LibraryExample
             {
                 DefaultView();
             }
+            NewRingSet();
             RenewMover();
 
             MouseDown += OnMouseDown;
@@ -96,9 +98,29 @@ namespace LibraryExample
             ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
         }
 
+        /// <summary>
+        /// A set of two rings with the texts of their sectors; the left button moves it by a ring and
+        /// changes a radius by a border, the right one turns a ring, a right click opens its dialog
+        /// </summary>
+        private void NewRingSet()
+        {
+            ringset = new RingSet(this, new Point(620, 330), new int[] { 30, 62, 100 },
+                                  new double[][] { new double[] { 5, 3, 2 }, new double[] { 40, 25, 20, 15 } });
+            string[][] texts = { new string[] { "Coal", "Gas", "Oil" }, new string[] { "North", "East", "South", "West" } };
+            for (int i = 0; i < texts.Length; i++)
+            {
+                for (int j = 0; j < texts[i].Length; j++)
+                {
+                    ringset.Rings[i].Comments[j].PureText = texts[i][j];
+                }
+            }
+            ringset.AddComment(-90, 20, "Ring set", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
+        }
+
         private void RenewMover()
         {
             mover.Clear();
+            ringset.IntoMover(mover, mover.Count);
             group.IntoMover(mover, mover.Count);
             ccGeneral.IntoMover(mover, mover.Count);
         }
@@ -107,6 +129,7 @@ namespace LibraryExample
         {
             group.Draw(e.Graphics);
             ccGeneral.Draw(e.Graphics);
+            ringset.Draw(e.Graphics);
         }
 
         private void OnMouseDown(object sender, MouseEventArgs e)
@@ -157,6 +180,10 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
+            if (go is RingSet)
+            {
+                ringset.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, "Ring set", MousePosition);
+            }
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
