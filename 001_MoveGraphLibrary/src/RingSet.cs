@@ -42,8 +42,6 @@ namespace MoveGraphLibrary
             }
         }
 
-        public Point Center { get { return ptCenter; } }
-
         public List<RingArea> Rings { get { return rings; } }
 
         public bool ShowBorders
