@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MoveGraphLibrary;
@@ -29,10 +30,15 @@ namespace LibraryExample
         ElasticGroup group;
         CommentedControl_General ccGeneral;
 
+        // the pie chart: texts of value and percent on its sectors, a title; it is also saved to a
+        // file, from which it comes back when the registry holds no view
+        PieChart pie;
+        string strPieFile = Path.Combine(Application.StartupPath, "PieChart.bin");
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
-            ClientSize = new Size(760, 480);
+            ClientSize = new Size(980, 480);
             DoubleBuffered = true;
             mover = new Mover(this);
             mover.Clipping = Clipping.Safe;
@@ -94,6 +100,23 @@ namespace LibraryExample
             ccGeneral.AddComment(Side.E, SideAlignment.Center, 4, "east", Font, 90, Color.Blue);
             ccGeneral.AddComment(Side.S, SideAlignment.Right, 4, "south, right", Font, 0, Color.Brown);
             ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
+
+            if (File.Exists(strPieFile))
+            {
+                using (BinaryReader br = new BinaryReader(File.OpenRead(strPieFile)))
+                {
+                    pie = PieChart.FromFile(this, br);
+                }
+            }
+            if (pie == null)
+            {
+                pie = new PieChart(this, new Point(850, 250), 90, new double[] { 35, 20, 15, 20, 10 });
+                foreach (CommentToCircleSector cmnt in pie.SectorComments)
+                {
+                    cmnt.TextView = RoundPlotTextView.ValuePercent;
+                }
+                pie.AddComment(90, 14, "PieChart", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
+            }
         }
 
         private void RenewMover()
@@ -101,18 +124,23 @@ namespace LibraryExample
             mover.Clear();
             group.IntoMover(mover, mover.Count);
             ccGeneral.IntoMover(mover, mover.Count);
+            pie.IntoMover(mover, mover.Count);
         }
 
         private void OnPaint(object sender, PaintEventArgs e)
         {
             group.Draw(e.Graphics);
             ccGeneral.Draw(e.Graphics);
+            pie.Draw(e.Graphics);
         }
 
         private void OnMouseDown(object sender, MouseEventArgs e)
         {
             ptMouse_Down = e.Location;
-            mover.Catch(e.Location, e.Button);
+            if (mover.Catch(e.Location, e.Button) && e.Button == MouseButtons.Right && mover.CaughtSource == pie)
+            {
+                pie.StartRotation(e.Location);
+            }
         }
 
         private void OnMouseMove(object sender, MouseEventArgs e)
@@ -148,6 +176,10 @@ namespace LibraryExample
             {
                 ccGeneral.CommentsEnforcedRelocation(mover);
             }
+            else if (go == pie && pie.ParamsForm != null)
+            {
+                pie.ParamsForm.RefreshView();
+            }
             mover.CheckDependentFrames();
             Invalidate();
         }
@@ -157,6 +189,10 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
+            if (go == pie)
+            {
+                pie.ParametersDialog(this, RenewMover, null, PointToScreen(ptMouse_Down));
+            }
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
@@ -164,7 +200,12 @@ namespace LibraryExample
             RegistryKey regkey = Registry.CurrentUser.CreateSubKey(strRegKey);
             group.IntoRegistry(regkey, "Group");
             ccGeneral.IntoRegistry(regkey, "General");
+            pie.IntoRegistry(regkey, "Pie");
             regkey.Close();
+            using (BinaryWriter bw = new BinaryWriter(File.Create(strPieFile)))
+            {
+                pie.IntoFile(bw);
+            }
         }
 
         private bool RestoreFromRegistry()
@@ -177,8 +218,9 @@ namespace LibraryExample
             group = ElasticGroup.FromRegistry(this, regkey, "Group", new Control[] {
                 btnSolitary, textCommented, numericLTP, listDominant, btnAdd, btnDelete, checkInner0, checkInner1 });
             ccGeneral = CommentedControl_General.FromRegistry(this, regkey, "General", textGeneral);
+            pie = PieChart.FromRegistry(this, regkey, "Pie");
             regkey.Close();
-            return group != null && ccGeneral != null;
+            return group != null && ccGeneral != null && pie != null;
         }
     }
 }
