@@ -114,7 +114,7 @@ namespace MoveGraphTests
                 cmnt.PureText = "B";
                 cmnt.TextView = RoundPlotTextView.TextValuePercent;
                 pie.PercentsFormat = "F1";
-                Assert.Equal("B - 3 (75.0%)", cmnt.Text);
+                Assert.Equal("B - 3 (" + 75.0.ToString("F1") + "%)", cmnt.Text);
             }
         }
 
