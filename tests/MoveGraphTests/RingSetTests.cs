@@ -140,7 +140,7 @@ namespace MoveGraphTests
                 Assert.Equal("Gas\n3 (30%)", ring.Comments[1].Text);
                 ring.ValuesFormat = "F2";
                 ring.PercentsFormat = "F1";
-                Assert.Equal("Gas\n3.00 (30.0%)", ring.Comments[1].Text);
+                Assert.Equal("Gas\n" + 3.0.ToString("F2") + " (" + 30.0.ToString("F1") + "%)", ring.Comments[1].Text);
             }
         }
     }
