@@ -100,7 +100,15 @@ namespace LibraryExample
             ccGeneral.AddComment(Side.E, SideAlignment.Center, 4, "east", Font, 90, Color.Blue);
             ccGeneral.AddComment(Side.S, SideAlignment.Right, 4, "south, right", Font, 0, Color.Brown);
             ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
+            NewPieChart();
+        }
 
+        /// <summary>
+        /// The pie chart as it was saved in its file, or with sample values
+        /// </summary>
+        private void NewPieChart()
+        {
+            pie = null;
             if (File.Exists(strPieFile))
             {
                 using (BinaryReader br = new BinaryReader(File.OpenRead(strPieFile)))
