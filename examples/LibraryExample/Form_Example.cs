@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MoveGraphLibrary;
@@ -36,10 +39,22 @@ namespace LibraryExample
         PieChart pie;
         string strPieFile = Path.Combine(Application.StartupPath, "PieChart.bin");
 
+        // a plot with a function typed as a formula and one from a delegate whose amplitude is the
+        // value of the trackbar; Ctrl+C copies the plot
+        TextBox textFormula = new TextBox();
+        List<Elem> polishFormula = new List<Elem>();
+        string strFormulaError = "";
+        Plot plot;
+        Trackbar trackbar;
+
+        // a scale of the month names under a rectangle (not saved); a right click opens its dialog
+        Rectangle rcMonths = new Rectangle(660, 540, 580, 16);
+        TextScale scaleMonths;
+
         public Form_Example()
         {
             Text = "MoveGraphLibrary example";
-            ClientSize = new Size(980, 480);
+            ClientSize = new Size(1260, 1000);
             DoubleBuffered = true;
             mover = new Mover(this);
             mover.Clipping = Clipping.Safe;
@@ -60,11 +75,17 @@ namespace LibraryExample
             textGeneral.Multiline = true;
             textGeneral.MinimumSize = new Size(60, 30);
             textGeneral.MaximumSize = new Size(300, 160);
+            AddControl(textFormula, "sin(x)*x", new Rectangle(780, 390, 200, 24));
+            textFormula.TextChanged += delegate { AnalyseFormula(); Invalidate(); };
+            AnalyseFormula();
 
             if (!RestoreFromRegistry())
             {
                 DefaultView();
             }
+            scaleMonths = new TextScale(this, rcMonths, LineDir.Hor, CultureInfo.InvariantCulture.DateTimeFormat.MonthNames.Take(12).ToArray());
+            scaleMonths.TextsPositioning(TextBasis.NE, 0, 8);
+            scaleMonths.TextsAngle_Radian = Math.PI / 4;
             NewRingSet();
             RenewMover();
 
@@ -73,6 +94,8 @@ namespace LibraryExample
             MouseUp += OnMouseUp;
             Paint += OnPaint;
             FormClosing += OnFormClosing;
+            KeyPreview = true;
+            KeyDown += OnKeyDown;
         }
 
         private void AddControl(Control ctrl, string txt, Rectangle rc)
@@ -102,6 +125,12 @@ namespace LibraryExample
             ccGeneral.AddComment(Side.E, SideAlignment.Center, 4, "east", Font, 90, Color.Blue);
             ccGeneral.AddComment(Side.S, SideAlignment.Right, 4, "south, right", Font, 0, Color.Brown);
             ccGeneral.AddComment(-40, 1.0, "turned", new Font(Font.FontFamily, 12), 30, Color.Red);
+
+            plot = new Plot(this, new Rectangle(760, 60, 340, 250), Side.S, -10, 10, GridOrigin.ByStep, 2.5,
+                            Side.W, 10, -10, GridOrigin.ByMinLines, 4);
+            plot.AddComment(0.5, -14, "sin(x)*x and a*cos(x)", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
+            trackbar = new Trackbar(this, Side.N, new Point(780, 470), new Point(1040, 470), 0.5, true, 3, 5, 11, null);
+            trackbar.AddComment(0.5, -22, "amplitude a", Font, 0, Color.Black, true);
             NewPieChart();
         }
 
@@ -120,7 +149,7 @@ namespace LibraryExample
             }
             if (pie == null)
             {
-                pie = new PieChart(this, new Point(850, 250), 90, new double[] { 35, 20, 15, 20, 10 });
+                pie = new PieChart(this, new Point(200, 620), 90, new double[] { 35, 20, 15, 20, 10 });
                 foreach (CommentToCircleSector cmnt in pie.SectorComments)
                 {
                     cmnt.TextView = RoundPlotTextView.ValuePercent;
@@ -135,7 +164,7 @@ namespace LibraryExample
         /// </summary>
         private void NewRingSet()
         {
-            ringset = new RingSet(this, new Point(620, 330), new int[] { 30, 62, 100 },
+            ringset = new RingSet(this, new Point(480, 640), new int[] { 30, 62, 100 },
                                   new double[][] { new double[] { 5, 3, 2 }, new double[] { 40, 25, 20, 15 } });
             string[][] texts = { new string[] { "Coal", "Gas", "Oil" }, new string[] { "North", "East", "South", "West" } };
             for (int i = 0; i < texts.Length; i++)
@@ -148,12 +177,45 @@ namespace LibraryExample
             ringset.AddComment(-90, 20, "Ring set", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
         }
 
+        /// <summary>
+        /// Postfix form of the typed formula, or the message of its error
+        /// </summary>
+        private void AnalyseFormula()
+        {
+            List<Elem> polish = new List<Elem>();
+            int iError, iPlace;
+            if (FunctionInterpreter.Analyse(textFormula.Text, ref polish, out iError, out iPlace))
+            {
+                polishFormula = polish;
+                strFormulaError = "";
+            }
+            else
+            {
+                strFormulaError = FunctionInterpreter.GetErrorMessage(iError) + (iPlace >= 0 ? " (at " + iPlace + ")" : "");
+            }
+        }
+
+        private double Amplitude
+        {
+            get { return 10 * trackbar.SliderPositionCoefficient; }
+        }
+
+        private void DrawPlot(Graphics grfx)
+        {
+            plot.Draw(grfx);
+            plot.DrawYofX(grfx, new PlotAuxi(0, SegmentLocation.Anywhere), polishFormula);
+            plot.DrawYofX(grfx, new PlotAuxi(1, SegmentLocation.Anywhere), x => Amplitude * Math.Cos(x));
+        }
+
         private void RenewMover()
         {
             mover.Clear();
             ringset.IntoMover(mover, mover.Count);
             group.IntoMover(mover, mover.Count);
             ccGeneral.IntoMover(mover, mover.Count);
+            plot.IntoMover(mover, mover.Count);
+            trackbar.IntoMover(mover, mover.Count);
+            scaleMonths.IntoMover(mover, mover.Count);
             pie.IntoMover(mover, mover.Count);
         }
 
@@ -161,8 +223,23 @@ namespace LibraryExample
         {
             group.Draw(e.Graphics);
             ccGeneral.Draw(e.Graphics);
+            DrawPlot(e.Graphics);
+            e.Graphics.DrawString("y =", Font, Brushes.Black, textFormula.Left - 30, textFormula.Top + 4);
+            e.Graphics.DrawString(strFormulaError, Font, Brushes.Red, textFormula.Left, textFormula.Bottom + 4);
+            trackbar.Draw(e.Graphics);
+            e.Graphics.DrawString("a = " + Amplitude.ToString("F2"), Font, Brushes.Black, trackbar.SliderArea.Right + 12, trackbar.SliderArea.Top);
+            e.Graphics.FillRectangle(Brushes.LightSteelBlue, rcMonths);
+            scaleMonths.Draw(e.Graphics);
             ringset.Draw(e.Graphics);
             pie.Draw(e.Graphics);
+        }
+
+        private void OnKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Control && e.KeyCode == Keys.C)
+            {
+                plot.IntoClipboard(DrawPlot, CopyPart.FullPlotArea, Color.White, Color.White);
+            }
         }
 
         private void OnMouseDown(object sender, MouseEventArgs e)
@@ -220,7 +297,18 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
-            if (go == pie)
+            if (go == plot || go.ParentID == plot.ID)
+            {
+                plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+            }
+            else if ((go == scaleMonths || go.ParentID == scaleMonths.ID) && scaleMonths.ParamsForm == null)
+            {
+                Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, PointToScreen(ptMouse_Down));
+                form.Owner = this;
+                form.Changed += delegate { Invalidate(); };
+                form.Show();
+            }
+            else if (go == pie)
             {
                 pie.ParametersDialog(this, RenewMover, null, PointToScreen(ptMouse_Down));
             }
@@ -235,6 +323,8 @@ namespace LibraryExample
             RegistryKey regkey = Registry.CurrentUser.CreateSubKey(strRegKey);
             group.IntoRegistry(regkey, "Group");
             ccGeneral.IntoRegistry(regkey, "General");
+            plot.IntoRegistry(regkey, "Plot");
+            trackbar.IntoRegistry(regkey, "Trackbar");
             pie.IntoRegistry(regkey, "Pie");
             regkey.Close();
             using (BinaryWriter bw = new BinaryWriter(File.Create(strPieFile)))
@@ -253,9 +343,11 @@ namespace LibraryExample
             group = ElasticGroup.FromRegistry(this, regkey, "Group", new Control[] {
                 btnSolitary, textCommented, numericLTP, listDominant, btnAdd, btnDelete, checkInner0, checkInner1 });
             ccGeneral = CommentedControl_General.FromRegistry(this, regkey, "General", textGeneral);
+            plot = Plot.FromRegistry(this, regkey, "Plot");
+            trackbar = Trackbar.FromRegistry(this, regkey, "Trackbar", null);
             pie = PieChart.FromRegistry(this, regkey, "Pie");
             regkey.Close();
-            return group != null && ccGeneral != null && pie != null;
+            return group != null && ccGeneral != null && plot != null && trackbar != null && pie != null;
         }
     }
 }
