@@ -20,7 +20,8 @@ namespace MoveGraphLibrary
         /// <summary>
         /// Cover of a rectangle. None: one node, the whole rectangle. WE: node 0 is the left border,
         /// 1 the right one, 2 the whole rectangle; NS: the same with the top and bottom borders.
-        /// Any: nodes 0 to 7 go clockwise from the top left corner, 8 is the whole rectangle.
+        /// Any: nodes 0 to 7 go clockwise from the top left corner (the sides end where the corners
+        /// begin), 8 is the whole rectangle.
         /// </summary>
         public Cover(RectangleF rc, Resizing resize)
         {
@@ -42,13 +43,13 @@ namespace MoveGraphLibrary
                 case Resizing.Any:
                     nodes = new CoverNode[] {
                         new CoverNode(0, new RectangleF(rc.Left - dh, rc.Top - dh, 2 * dh, 2 * dh), Cursors.SizeNWSE),
-                        new CoverNode(1, new RectangleF(rc.Left, rc.Top - dh, rc.Width, 2 * dh), Cursors.SizeNS),
+                        new CoverNode(1, new RectangleF(rc.Left + dh, rc.Top - dh, rc.Width - 2 * dh, 2 * dh), Cursors.SizeNS),
                         new CoverNode(2, new RectangleF(rc.Right - dh, rc.Top - dh, 2 * dh, 2 * dh), Cursors.SizeNESW),
-                        new CoverNode(3, new RectangleF(rc.Right - dh, rc.Top, 2 * dh, rc.Height), Cursors.SizeWE),
+                        new CoverNode(3, new RectangleF(rc.Right - dh, rc.Top + dh, 2 * dh, rc.Height - 2 * dh), Cursors.SizeWE),
                         new CoverNode(4, new RectangleF(rc.Right - dh, rc.Bottom - dh, 2 * dh, 2 * dh), Cursors.SizeNWSE),
-                        new CoverNode(5, new RectangleF(rc.Left, rc.Bottom - dh, rc.Width, 2 * dh), Cursors.SizeNS),
+                        new CoverNode(5, new RectangleF(rc.Left + dh, rc.Bottom - dh, rc.Width - 2 * dh, 2 * dh), Cursors.SizeNS),
                         new CoverNode(6, new RectangleF(rc.Left - dh, rc.Bottom - dh, 2 * dh, 2 * dh), Cursors.SizeNESW),
-                        new CoverNode(7, new RectangleF(rc.Left - dh, rc.Top, 2 * dh, rc.Height), Cursors.SizeWE),
+                        new CoverNode(7, new RectangleF(rc.Left - dh, rc.Top + dh, 2 * dh, rc.Height - 2 * dh), Cursors.SizeWE),
                         new CoverNode(8, rc, Cursors.SizeAll) };
                     break;
                 default:
