@@ -9,10 +9,6 @@ using Microsoft.Win32;
 using MoveGraphLibrary;
 using Xunit;
 
-// the tests of dialogs answer modal forms found in Application.OpenForms, which a test running
-// beside them would share
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MoveGraphTests
 {
     /// <summary>
