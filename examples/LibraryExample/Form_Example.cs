@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MoveGraphLibrary;
@@ -29,6 +32,12 @@ namespace LibraryExample
         TextBox textGeneral = new TextBox();
         ElasticGroup group;
         CommentedControl_General ccGeneral;
+        RingSet ringset;
+
+        // the pie chart: texts of value and percent on its sectors, a title; it is also saved to a
+        // file, from which it comes back when the registry holds no view
+        PieChart pie;
+        string strPieFile = Path.Combine(Application.StartupPath, "PieChart.bin");
 
         // a plot with a function typed as a formula and one from a delegate whose amplitude is the
         // value of the trackbar; Ctrl+C copies the plot
@@ -37,6 +46,13 @@ namespace LibraryExample
         string strFormulaError = "";
         Plot plot;
         Trackbar trackbar;
+
+        // a scale of the month names under a rectangle (not saved); a right click opens its dialog
+        Rectangle rcMonths = new Rectangle(660, 540, 580, 16);
+        TextScale scaleMonths;
+
+        // a bar chart of three sets of four values (not saved); a right click opens its dialog
+        BarChart chart;
 
         // a plot of several scales: two horizontal (the top one for the second line), one vertical
         MSPlot msplot;
@@ -73,6 +89,12 @@ namespace LibraryExample
             {
                 DefaultView();
             }
+            scaleMonths = new TextScale(this, rcMonths, LineDir.Hor, CultureInfo.InvariantCulture.DateTimeFormat.MonthNames.Take(12).ToArray());
+            scaleMonths.TextsPositioning(TextBasis.NE, 0, 8);
+            scaleMonths.TextsAngle_Radian = Math.PI / 4;
+            NewRingSet();
+            chart = new BarChart(this, new Rectangle(690, 660, 230, 270),
+                                 new double[,] { { 12, 30, 25, 41 }, { 20, 17, 36, 28 }, { 8, 24, 31, 15 } });
             msplot = new MSPlot(this, new Rectangle(1010, 675, 220, 280));
             msplot.AddScale(this, Side.N, 0, -3, 3, GridOrigin.ByStep, 1);
             RenewMover();
@@ -119,6 +141,50 @@ namespace LibraryExample
             plot.AddComment(0.5, -14, "sin(x)*x and a*cos(x)", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
             trackbar = new Trackbar(this, Side.N, new Point(780, 470), new Point(1040, 470), 0.5, true, 3, 5, 11, null);
             trackbar.AddComment(0.5, -22, "amplitude a", Font, 0, Color.Black, true);
+            NewPieChart();
+        }
+
+        /// <summary>
+        /// The pie chart as it was saved in its file, or with sample values
+        /// </summary>
+        private void NewPieChart()
+        {
+            pie = null;
+            if (File.Exists(strPieFile))
+            {
+                using (BinaryReader br = new BinaryReader(File.OpenRead(strPieFile)))
+                {
+                    pie = PieChart.FromFile(this, br);
+                }
+            }
+            if (pie == null)
+            {
+                pie = new PieChart(this, new Point(200, 620), 90, new double[] { 35, 20, 15, 20, 10 });
+                foreach (CommentToCircleSector cmnt in pie.SectorComments)
+                {
+                    cmnt.TextView = RoundPlotTextView.ValuePercent;
+                }
+                pie.AddComment(90, 14, "PieChart", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
+            }
+        }
+
+        /// <summary>
+        /// A set of two rings with the texts of their sectors; the left button moves it by a ring and
+        /// changes a radius by a border, the right one turns a ring, a right click opens its dialog
+        /// </summary>
+        private void NewRingSet()
+        {
+            ringset = new RingSet(this, new Point(480, 640), new int[] { 30, 62, 100 },
+                                  new double[][] { new double[] { 5, 3, 2 }, new double[] { 40, 25, 20, 15 } });
+            string[][] texts = { new string[] { "Coal", "Gas", "Oil" }, new string[] { "North", "East", "South", "West" } };
+            for (int i = 0; i < texts.Length; i++)
+            {
+                for (int j = 0; j < texts[i].Length; j++)
+                {
+                    ringset.Rings[i].Comments[j].PureText = texts[i][j];
+                }
+            }
+            ringset.AddComment(-90, 20, "Ring set", new Font(Font, FontStyle.Bold), 0, Color.DarkBlue);
         }
 
         /// <summary>
@@ -173,10 +239,14 @@ namespace LibraryExample
         private void RenewMover()
         {
             mover.Clear();
+            ringset.IntoMover(mover, mover.Count);
             group.IntoMover(mover, mover.Count);
             ccGeneral.IntoMover(mover, mover.Count);
             plot.IntoMover(mover, mover.Count);
             trackbar.IntoMover(mover, mover.Count);
+            scaleMonths.IntoMover(mover, mover.Count);
+            pie.IntoMover(mover, mover.Count);
+            chart.IntoMover(mover, mover.Count);
             msplot.IntoMover(mover, mover.Count);
         }
 
@@ -190,6 +260,11 @@ namespace LibraryExample
             e.Graphics.DrawString(strFormulaError, Font, Brushes.Red, textFormula.Left, textFormula.Bottom + 4);
             trackbar.Draw(e.Graphics);
             e.Graphics.DrawString("a = " + Amplitude.ToString("F2"), Font, Brushes.Black, trackbar.SliderArea.Right + 12, trackbar.SliderArea.Top);
+            e.Graphics.FillRectangle(Brushes.LightSteelBlue, rcMonths);
+            scaleMonths.Draw(e.Graphics);
+            ringset.Draw(e.Graphics);
+            pie.Draw(e.Graphics);
+            chart.Draw(e.Graphics);
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)
@@ -203,7 +278,10 @@ namespace LibraryExample
         private void OnMouseDown(object sender, MouseEventArgs e)
         {
             ptMouse_Down = e.Location;
-            mover.Catch(e.Location, e.Button);
+            if (mover.Catch(e.Location, e.Button) && e.Button == MouseButtons.Right && mover.CaughtSource == pie)
+            {
+                pie.StartRotation(e.Location);
+            }
         }
 
         private void OnMouseMove(object sender, MouseEventArgs e)
@@ -239,6 +317,10 @@ namespace LibraryExample
             {
                 ccGeneral.CommentsEnforcedRelocation(mover);
             }
+            else if (go == pie && pie.ParamsForm != null)
+            {
+                pie.ParamsForm.RefreshView();
+            }
             mover.CheckDependentFrames();
             Invalidate();
         }
@@ -248,9 +330,64 @@ namespace LibraryExample
         /// </summary>
         private void OpenTuningDialog(GraphicalObject go)
         {
-            if (go == plot || go.ParentID == plot.ID)
+            Point ptScreen = PointToScreen(ptMouse_Down);
+            Scale scale = go as Scale;
+            if (scale != null && scale.ParentID == plot.ID)
             {
-                plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, PointToScreen(ptMouse_Down));
+                Form form;
+                if (scale.LineDirection == LineDir.Hor && scale.HorParamsForm == null)
+                {
+                    Form_HorScaleParams formHor = new Form_HorScaleParams(scale, "Horizontal scale", RenewMover, ptScreen);
+                    formHor.Changed += delegate { Invalidate(); };
+                    form = formHor;
+                }
+                else if (scale.LineDirection == LineDir.Ver && scale.VerParamsForm == null)
+                {
+                    Form_VerScaleParams formVer = new Form_VerScaleParams(scale, "Vertical scale", RenewMover, ptScreen);
+                    formVer.Changed += delegate { Invalidate(); };
+                    form = formVer;
+                }
+                else
+                {
+                    return;
+                }
+                form.Owner = this;
+                form.Show();
+            }
+            else if (go == plot || go.ParentID == plot.ID)
+            {
+                // the plot has two dialogs: its parameters and its line
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.Items.Add("Plot's parameters...", null,
+                               delegate { plot.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, ptScreen); });
+                menu.Items.Add("Line...", null, delegate
+                {
+                    new Form_MarkedLineParams(plot.Line(0), ptScreen).ShowDialog();
+                    Invalidate();
+                });
+                menu.Show(ptScreen);
+            }
+            else if ((go == scaleMonths || go.ParentID == scaleMonths.ID) && scaleMonths.ParamsForm == null)
+            {
+                Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, PointToScreen(ptMouse_Down));
+                form.Owner = this;
+                form.Changed += delegate { Invalidate(); };
+                form.Show();
+            }
+            else if (go == pie)
+            {
+                pie.ParametersDialog(this, RenewMover, null, PointToScreen(ptMouse_Down));
+            }
+            else if (go == ringset)
+            {
+                ringset.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, "Ring set", PointToScreen(ptMouse_Down));
+            }
+            else if ((go == chart || go.ParentID == chart.ID) && chart.ParamsForm == null)
+            {
+                Form_BarChartParams form = new Form_BarChartParams(chart, "Bar chart", RenewMover, PointToScreen(ptMouse_Down));
+                form.Owner = this;
+                form.Changed += delegate { Invalidate(); };
+                form.Show();
             }
             else if (go == msplot || go.ParentID == msplot.ID)
             {
@@ -265,7 +402,12 @@ namespace LibraryExample
             ccGeneral.IntoRegistry(regkey, "General");
             plot.IntoRegistry(regkey, "Plot");
             trackbar.IntoRegistry(regkey, "Trackbar");
+            pie.IntoRegistry(regkey, "Pie");
             regkey.Close();
+            using (BinaryWriter bw = new BinaryWriter(File.Create(strPieFile)))
+            {
+                pie.IntoFile(bw);
+            }
         }
 
         private bool RestoreFromRegistry()
@@ -280,8 +422,9 @@ namespace LibraryExample
             ccGeneral = CommentedControl_General.FromRegistry(this, regkey, "General", textGeneral);
             plot = Plot.FromRegistry(this, regkey, "Plot");
             trackbar = Trackbar.FromRegistry(this, regkey, "Trackbar", null);
+            pie = PieChart.FromRegistry(this, regkey, "Pie");
             regkey.Close();
-            return group != null && ccGeneral != null && plot != null && trackbar != null;
+            return group != null && ccGeneral != null && plot != null && trackbar != null && pie != null;
         }
     }
 }
