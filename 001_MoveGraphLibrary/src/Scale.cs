@@ -8,38 +8,27 @@ using Microsoft.Win32;
 namespace MoveGraphLibrary
 {
     /// <summary>
-    /// Numeric scale along one side of a rectangle (the main area of a plot). Its line crosses the
-    /// rectangle at a coefficient (0 the top or left border, 1 the bottom or right one, pixels
-    /// beyond them as in Auxi_Geometry.CoorByCoefficient); the values at both ends of the line
-    /// give the value of each coordinate. Ticks and numbers stand at the grid values, which come
-    /// by a step or by the minimal number of lines; comments belong to the line's rectangle.
-    /// The mouse moves the scale across its direction.
+    /// Numeric scale along one side of a rectangle (the main area of a plot), on the line of a
+    /// LineScale: the values at both ends of the line give the value of each coordinate. Ticks and
+    /// numbers stand at the grid values, which come by a step or by the minimal number of lines.
     /// </summary>
-    public class Scale : GraphicalObject
+    public class Scale : LineScale
     {
         int version = 608;
-        Form formParent;
         double fLT, fRB;
         GridOrigin gridOrigin;
         double fGridStep = 1.0;
         int nMinGridLines = 2;
         bool bAdjustLT, bAdjustRB;
-        Rectangle rcRelated;
-        LineDir dirLine;
-        double coefPos;
-        Side sideTicks;
         TextBasis basisNums;
         int dxNums, dyNums;
         double angleNums;       // degrees
         Font fontNums;
         Color clrNums = Color.Black;
-        Color clrLine = Color.Black;
-        bool bShowLine = true, bShowEndTicks = true, bShowInnerTicks = true;
+        bool bShowEndTicks = true, bShowInnerTicks = true;
         bool bShowNumLT = true, bShowNumInner = true, bShowNumRB = true;
-        int lenTicks = 6, lenSubTicks = 3, nSubIntervals = 1;
+        int lenSubTicks = 3, nSubIntervals = 1;
         string strFormat = "G";
-        Immutable immutable = Immutable.None;
-        List<CommentToRect> m_comments = new List<CommentToRect>();
         Form_HorScaleParams formHorParams;
         Form_VerScaleParams formVerParams;
         // more grid values than this are not shown
@@ -51,11 +40,9 @@ namespace MoveGraphLibrary
         /// </summary>
         public Scale(Form form, double valLT, double valRB, GridOrigin origin, double paramGrid, bool adjustLT, bool adjustRB,
                      Rectangle rc, LineDir dir, double coefPosition, Side sideOfTicks, Lining lining)
+            : base(form, rc, dir)
         {
-            formParent = form;
             fontNums = form != null ? form.Font : SystemFonts.DefaultFont;
-            rcRelated = rc;
-            dirLine = dir;
             coefPos = coefPosition;
             sideTicks = sideOfTicks;
             basisNums = lining.Basis;
@@ -65,29 +52,6 @@ namespace MoveGraphLibrary
             bAdjustLT = adjustLT;
             bAdjustRB = adjustRB;
             Grid(valLT, valRB, origin, paramGrid);
-        }
-
-        public Form ParentForm
-        {
-            get { return formParent; }
-        }
-
-        public LineDir LineDirection
-        {
-            get { return dirLine; }
-        }
-
-        /// <summary>
-        /// Rectangle along which the scale goes; its comments follow it
-        /// </summary>
-        public Rectangle RelatedRect
-        {
-            get { return rcRelated; }
-            set
-            {
-                rcRelated = value;
-                InformComments();
-            }
         }
 
         /// <summary>
@@ -270,39 +234,9 @@ namespace MoveGraphLibrary
             return Math.Abs(val - fLT) <= eps || Math.Abs(val - fRB) <= eps;
         }
 
-        private int StartCoor
-        {
-            get { return dirLine == LineDir.Hor ? rcRelated.Left : rcRelated.Top; }
-        }
-
-        private int EndCoor
-        {
-            get { return dirLine == LineDir.Hor ? rcRelated.Right : rcRelated.Bottom; }
-        }
-
-        /// <summary>
-        /// Coordinate of the line across its direction
-        /// </summary>
-        private int LineCoor
-        {
-            get
-            {
-                return dirLine == LineDir.Hor ? Auxi_Geometry.CoorByCoefficient(rcRelated.Top, rcRelated.Bottom, coefPos)
-                                              : Auxi_Geometry.CoorByCoefficient(rcRelated.Left, rcRelated.Right, coefPos);
-            }
-        }
-
         private int ValueToCoor(double val)
         {
             return Auxi_Geometry.ValToCoor_Linear(StartCoor, EndCoor, fLT, fRB, val);
-        }
-
-        /// <summary>
-        /// Point of the line at the coordinate along it
-        /// </summary>
-        private Point LinePoint(int coor)
-        {
-            return dirLine == LineDir.Hor ? new Point(coor, LineCoor) : new Point(LineCoor, coor);
         }
 
         /// <summary>
@@ -311,16 +245,6 @@ namespace MoveGraphLibrary
         public int[] TickCoordinates
         {
             get { return MultiplesInRange(GridStep).ConvertAll(ValueToCoor).ToArray(); }
-        }
-
-        public Side TicksSide
-        {
-            get { return sideTicks; }
-        }
-
-        private int TicksSign
-        {
-            get { return (sideTicks == Side.N || sideTicks == Side.W || sideTicks == Side.WN) ? -1 : 1; }
         }
 
         public void FlipTicks()
@@ -365,18 +289,6 @@ namespace MoveGraphLibrary
             return true;
         }
 
-        public Immutable ImmutableParams
-        {
-            get { return immutable; }
-            set { immutable = value; }
-        }
-
-        public bool ShowLine
-        {
-            get { return bShowLine; }
-            set { bShowLine = value; }
-        }
-
         public bool ShowEndTicks
         {
             get { return bShowEndTicks; }
@@ -407,16 +319,6 @@ namespace MoveGraphLibrary
             set { bShowNumRB = value; }
         }
 
-        public int TicksLen
-        {
-            get { return lenTicks; }
-            set
-            {
-                lenTicks = value;
-                InformComments();
-            }
-        }
-
         public int SubTicksLen
         {
             get { return lenSubTicks; }
@@ -430,12 +332,6 @@ namespace MoveGraphLibrary
         {
             get { return nSubIntervals; }
             set { nSubIntervals = value; }
-        }
-
-        public Color LineColor
-        {
-            get { return clrLine; }
-            set { clrLine = value; }
         }
 
         public Color NumbersColor
@@ -529,24 +425,9 @@ namespace MoveGraphLibrary
         }
 
         /// <summary>
-        /// Rectangle of the line with its ticks; the comments of the scale belong to it
-        /// </summary>
-        public Rectangle LineRect
-        {
-            get
-            {
-                int before = Math.Max(2, TicksSign < 0 ? lenTicks : 0);
-                int after = Math.Max(2, TicksSign > 0 ? lenTicks : 0);
-                int c = LineCoor;
-                return dirLine == LineDir.Hor ? Rectangle.FromLTRB(StartCoor, c - before, EndCoor, c + after)
-                                              : Rectangle.FromLTRB(c - before, StartCoor, c + after, EndCoor);
-            }
-        }
-
-        /// <summary>
         /// Rectangle of the line, ticks and numbers
         /// </summary>
-        public Rectangle Frame
+        public override Rectangle Frame
         {
             get
             {
@@ -557,12 +438,7 @@ namespace MoveGraphLibrary
                     {
                         foreach (double val in ShownValues())
                         {
-                            PointF[] pts = SpottedTextSample.TextCorners(NumberAnchor(val), grfx.MeasureString(val.ToString(strFormat), fontNums),
-                                                                         basisNums, NumbersAngle_Radian);
-                            foreach (PointF pt in pts)
-                            {
-                                rc = Rectangle.Union(rc, new Rectangle(Point.Truncate(pt), new Size(1, 1)));
-                            }
+                            rc = WithText(rc, NumberAnchor(val), grfx.MeasureString(val.ToString(strFormat), fontNums), basisNums, NumbersAngle_Radian);
                         }
                     }
                 }
@@ -600,35 +476,6 @@ namespace MoveGraphLibrary
         public string Title
         {
             get { return m_comments.Count > 0 ? m_comments[0].Text.Replace("\r\n", " ").Trim() : null; }
-        }
-
-        public List<CommentToRect> Comments
-        {
-            get { return m_comments; }
-        }
-
-        public void AddComment(CommentToRect comment)
-        {
-            comment.ParentRect = LineRect;
-            comment.ParentID = ID;
-            m_comments.Add(comment);
-        }
-
-        public void RemoveComment(int iCmnt)
-        {
-            if (0 <= iCmnt && iCmnt < m_comments.Count)
-            {
-                m_comments.RemoveAt(iCmnt);
-            }
-        }
-
-        private void InformComments()
-        {
-            Rectangle rc = LineRect;
-            foreach (CommentToRect cmnt in m_comments)
-            {
-                cmnt.ParentRect = rc;
-            }
         }
 
         /// <summary>
@@ -829,73 +676,9 @@ namespace MoveGraphLibrary
             }
         }
 
-        private void DrawTick(Graphics grfx, Pen pen, int coor, int len)
-        {
-            Point pt = LinePoint(coor);
-            int d = TicksSign * len;
-            grfx.DrawLine(pen, pt, dirLine == LineDir.Hor ? new Point(pt.X, pt.Y + d) : new Point(pt.X + d, pt.Y));
-        }
-
-        /// <summary>
-        /// The scale, then its visible comments ahead of it
-        /// </summary>
-        public void IntoMover(Mover mover, int iPos)
-        {
-            if (iPos < 0 || mover.Count < iPos)
-            {
-                return;
-            }
-            mover.Insert(iPos, this);
-            foreach (CommentToRect cmnt in m_comments)
-            {
-                if (cmnt.Visible)
-                {
-                    mover.Insert(iPos, cmnt);
-                }
-            }
-        }
-
         public int PositionsInMover
         {
             get { return 1 + m_comments.FindAll(cmnt => cmnt.Visible).Count; }
-        }
-
-        /// <summary>
-        /// One node, the frame; it moves the scale across its line
-        /// </summary>
-        public override void DefineCover()
-        {
-            cover = new Cover(new CoverNode[] { new CoverNode(0, Frame, dirLine == LineDir.Hor ? Cursors.SizeNS : Cursors.SizeWE) });
-            if (!Movable)
-            {
-                cover.SetBehaviourCursor(Behaviour.Frozen, Cursors.Default);
-            }
-        }
-
-        /// <summary>
-        /// Only the shift across the line counts; the comments go with the line
-        /// </summary>
-        public override void Move(int dx, int dy)
-        {
-            if (dirLine == LineDir.Hor)
-            {
-                coefPos = Auxi_Geometry.CoefficientByCoor(rcRelated.Top, rcRelated.Bottom, LineCoor + dy);
-            }
-            else
-            {
-                coefPos = Auxi_Geometry.CoefficientByCoor(rcRelated.Left, rcRelated.Right, LineCoor + dx);
-            }
-            InformComments();
-        }
-
-        public override bool MoveNode(int i, int dx, int dy, Point ptM, MouseButtons catcher)
-        {
-            if (catcher == MouseButtons.Left)
-            {
-                Move(dx, dy);
-                return true;
-            }
-            return false;
         }
 
         public void IntoRegistry(RegistryKey regkey, string name)
