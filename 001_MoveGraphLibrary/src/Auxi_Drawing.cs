@@ -28,10 +28,6 @@ namespace MoveGraphLibrary
             }
         }
 
-        // Shares of the text width and height from the left top corner of the text to each TextBasis point
-        static float[] xBasis = { 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0f, 0f, 0.5f };
-        static float[] yBasis = { 0f, 0f, 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0.5f };
-
         /// <summary>
         /// Text whose basis point is at pt, turned around that point by the angle (radians,
         /// counterclockwise); pts gets the corners of the turned text, clockwise from its left top
@@ -41,23 +37,17 @@ namespace MoveGraphLibrary
                                     out Point[] pts)
         {
             SizeF size = grfx.MeasureString(txt, fnt);
-            float x0 = -size.Width * xBasis[(int)basis], y0 = -size.Height * yBasis[(int)basis];
-            float[,] xy = { { x0, y0 }, { x0 + size.Width, y0 }, { x0 + size.Width, y0 + size.Height }, { x0, y0 + size.Height },
-                            { x0 + size.Width / 2, y0 + size.Height / 2 } };
-            double cos = Math.Cos(angle), sin = Math.Sin(angle);
-            pts = new Point[5];
-            for (int i = 0; i < 5; i++)
-            {
-                // screen y goes down, so a counterclockwise turn is x cos + y sin, -x sin + y cos
-                pts[i] = Point.Round(new PointF((float)(pt.X + xy[i, 0] * cos + xy[i, 1] * sin),
-                                                (float)(pt.Y - xy[i, 0] * sin + xy[i, 1] * cos)));
-            }
+            PointF[] corners = Auxi_Geometry.TextCorners(pt, size, basis, angle);
+            pts = new Point[] { Point.Round(corners[0]), Point.Round(corners[1]), Point.Round(corners[2]), Point.Round(corners[3]),
+                                Point.Round(Auxi_Geometry.TextPoint(pt, size, basis, angle, TextBasis.Center)) };
+            // top left corner of the text that is not turned, from the basis point
+            PointF ptNW = Auxi_Geometry.TextPoint(Point.Empty, size, basis, 0.0, TextBasis.NW);
             GraphicsState state = grfx.Save();
             grfx.TranslateTransform(pt.X, pt.Y);
             grfx.RotateTransform(-(float)(angle * 180 / Math.PI));
             using (SolidBrush brush = new SolidBrush(clr))
             {
-                grfx.DrawString(txt, fnt, brush, x0, y0);
+                grfx.DrawString(txt, fnt, brush, ptNW);
             }
             grfx.Restore(state);
         }

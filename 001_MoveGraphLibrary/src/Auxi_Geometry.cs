@@ -18,6 +18,32 @@ namespace MoveGraphLibrary
             return Math.Sqrt(dx * dx + dy * dy);
         }
 
+        // shares of the width and height of a text at its basis points, in the order of TextBasis
+        static float[] xBasis = { 0, 0.5f, 1, 1, 1, 0.5f, 0, 0, 0.5f };
+        static float[] yBasis = { 0, 0, 0, 0.5f, 1, 1, 1, 0.5f, 0.5f };
+
+        /// <summary>
+        /// Basis point ptOfText of a text of the size whose basis point tb is at the anchor and
+        /// which is turned around it by the angle (radians, counterclockwise)
+        /// </summary>
+        public static PointF TextPoint(Point anchor, SizeF size, TextBasis tb, double angle, TextBasis ptOfText)
+        {
+            double u = (xBasis[(int)ptOfText] - xBasis[(int)tb]) * size.Width;
+            double v = (yBasis[(int)ptOfText] - yBasis[(int)tb]) * size.Height;
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            // screen y goes down, so a counterclockwise turn is x cos + y sin, -x sin + y cos
+            return new PointF((float)(anchor.X + u * cos + v * sin), (float)(anchor.Y - u * sin + v * cos));
+        }
+
+        /// <summary>
+        /// Corners of the same text, clockwise from its top left corner
+        /// </summary>
+        public static PointF[] TextCorners(Point anchor, SizeF size, TextBasis tb, double angle)
+        {
+            return new PointF[] { TextPoint(anchor, size, tb, angle, TextBasis.NW), TextPoint(anchor, size, tb, angle, TextBasis.NE),
+                                  TextPoint(anchor, size, tb, angle, TextBasis.SE), TextPoint(anchor, size, tb, angle, TextBasis.SW) };
+        }
+
         public static Point Middle(Rectangle rc)
         {
             return new Point(rc.Left + rc.Width / 2, rc.Top + rc.Height / 2);

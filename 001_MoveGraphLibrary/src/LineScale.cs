@@ -156,7 +156,7 @@ namespace MoveGraphLibrary
         /// </summary>
         protected static Rectangle WithText(Rectangle rc, Point anchor, SizeF size, TextBasis basis, double angle)
         {
-            foreach (PointF pt in SpottedTextSample.TextCorners(anchor, size, basis, angle))
+            foreach (PointF pt in Auxi_Geometry.TextCorners(anchor, size, basis, angle))
             {
                 rc = Rectangle.Union(rc, new Rectangle(Point.Truncate(pt), new Size(1, 1)));
             }

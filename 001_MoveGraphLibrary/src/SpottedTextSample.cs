@@ -11,9 +11,8 @@ namespace MoveGraphLibrary
     /// </summary>
     public class SpottedTextSample : GraphicalObject
     {
-        // fractions of the width and height of the text rectangle for NW, N, NE, E, SE, S, SW, W, Center
-        static float[] xFrac = { 0, 0.5f, 1, 1, 1, 0.5f, 0, 0, 0.5f };
-        static float[] yFrac = { 0, 0, 0, 0.5f, 1, 1, 1, 0.5f, 0.5f };
+        // basis points of a text, the nodes ahead of the text itself
+        const int nBasis = (int)TextBasis.Center + 1;
 
         Point ptAnchor;
         TextBasis basis;
@@ -47,7 +46,7 @@ namespace MoveGraphLibrary
             get { return basis; }
             set
             {
-                ptAnchor = Point.Round(TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[(int)value], yFrac[(int)value]));
+                ptAnchor = Point.Round(Auxi_Geometry.TextPoint(ptAnchor, sizeText, basis, m_angle, value));
                 basis = value;
             }
         }
@@ -72,34 +71,12 @@ namespace MoveGraphLibrary
             m_angle = Auxi_Convert.DegreeToRadian(angleDegree);
         }
 
-        /// <summary>
-        /// Point of the text rectangle at the fractions fx, fy of its width and height, when the
-        /// basis point of the rectangle is at the anchor and the rectangle is turned by angle
-        /// (radians, counterclockwise) around it
-        /// </summary>
-        static PointF TextPoint(Point anchor, SizeF size, TextBasis tb, double angle, float fx, float fy)
-        {
-            double u = (fx - xFrac[(int)tb]) * size.Width;
-            double v = (fy - yFrac[(int)tb]) * size.Height;
-            double cos = Math.Cos(angle), sin = Math.Sin(angle);
-            return new PointF((float)(anchor.X + u * cos + v * sin), (float)(anchor.Y - u * sin + v * cos));
-        }
-
-        /// <summary>
-        /// Corners of the turned text, clockwise from its top left corner
-        /// </summary>
-        internal static PointF[] TextCorners(Point anchor, SizeF size, TextBasis tb, double angle)
-        {
-            return new PointF[] { TextPoint(anchor, size, tb, angle, 0, 0), TextPoint(anchor, size, tb, angle, 1, 0),
-                                  TextPoint(anchor, size, tb, angle, 1, 1), TextPoint(anchor, size, tb, angle, 0, 1) };
-        }
-
         public void Draw(Graphics grfx)
         {
             Auxi_Drawing.DrawText(grfx, m_text, m_font, m_angle, m_color, ptAnchor, basis);
-            for (int i = 0; i < xFrac.Length; i++)
+            for (int i = 0; i < nBasis; i++)
             {
-                PointF pt = TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[i], yFrac[i]);
+                PointF pt = Auxi_Geometry.TextPoint(ptAnchor, sizeText, basis, m_angle, (TextBasis)i);
                 grfx.FillEllipse(i == (int)basis ? Brushes.Red : Brushes.DarkGray, pt.X - 2, pt.Y - 2, 4, 4);
             }
         }
@@ -109,12 +86,12 @@ namespace MoveGraphLibrary
         /// </summary>
         public override void DefineCover()
         {
-            CoverNode[] nodes = new CoverNode[xFrac.Length + 1];
-            for (int i = 0; i < xFrac.Length; i++)
+            CoverNode[] nodes = new CoverNode[nBasis + 1];
+            for (int i = 0; i < nBasis; i++)
             {
-                nodes[i] = new CoverNode(i, TextPoint(ptAnchor, sizeText, basis, m_angle, xFrac[i], yFrac[i]), 3, Cursors.Hand);
+                nodes[i] = new CoverNode(i, Auxi_Geometry.TextPoint(ptAnchor, sizeText, basis, m_angle, (TextBasis)i), 3, Cursors.Hand);
             }
-            nodes[xFrac.Length] = new CoverNode(xFrac.Length, TextCorners(ptAnchor, sizeText, basis, m_angle), Cursors.SizeAll);
+            nodes[nBasis] = new CoverNode(nBasis, Auxi_Geometry.TextCorners(ptAnchor, sizeText, basis, m_angle), Cursors.SizeAll);
             cover = new Cover(nodes);
         }
 

@@ -78,20 +78,7 @@ namespace MoveGraphLibrary
         /// </summary>
         public PointF[] Frame
         {
-            get
-            {
-                double cos = Math.Cos(Angle), sin = Math.Sin(Angle);
-                float w = sizeText.Width / 2, h = sizeText.Height / 2;
-                float[,] corners = { { -w, -h }, { w, -h }, { w, h }, { -w, h } };
-                PointF[] pts = new PointF[4];
-                for (int i = 0; i < 4; i++)
-                {
-                    // screen y goes down, so a counterclockwise turn is x cos + y sin, -x sin + y cos
-                    pts[i] = new PointF((float)(ptCenter.X + corners[i, 0] * cos + corners[i, 1] * sin),
-                                        (float)(ptCenter.Y - corners[i, 0] * sin + corners[i, 1] * cos));
-                }
-                return pts;
-            }
+            get { return Auxi_Geometry.TextCorners(ptCenter, sizeText, TextBasis.Center, Angle); }
         }
 
         /// <summary>
