@@ -63,11 +63,7 @@ namespace MoveGraphLibrary
         {
             try
             {
-                regkey.SetValue(name, new string[] {
-                    m_version.ToString(), ID.ToString(), ParentID.ToString(), Visible.ToString(), Movable.ToString(),
-                    AngleToCenter_Degree.ToString(), coef.ToString(), Text, Font.Name, Font.SizeInPoints.ToString(), ((int)Font.Style).ToString(),
-                    Angle_Degree.ToString(), Color.A.ToString(), Color.R.ToString(), Color.G.ToString(), Color.B.ToString() },
-                    RegistryValueKind.MultiString);
+                regkey.SetValue(name, RegistryStrings(m_version, AngleToCenter_Degree.ToString(), coef.ToString()), RegistryValueKind.MultiString);
             }
             catch { }
         }
@@ -99,17 +95,10 @@ namespace MoveGraphLibrary
         {
             try
             {
-                bw.Write(m_version);
-                bw.Write(ID);
-                bw.Write(ParentID);
-                bw.Write(Visible);
-                bw.Write(Movable);
+                StateIntoFile(bw, m_version);
                 bw.Write(AngleToCenter_Degree);
                 bw.Write(coef);
-                bw.Write(Text);
-                Auxi_IO.Write_Font(bw, Font);
-                bw.Write(Angle_Degree);
-                Auxi_IO.Write_Color(bw, Color);
+                ViewIntoFile(bw);
             }
             catch { }
         }

@@ -55,11 +55,6 @@ namespace MoveGraphLibrary
             Location = Auxi_Geometry.LocationByCoefficients(rcParent, xCoef, yCoef);
         }
 
-        public int PositionsInMover
-        {
-            get { return 1; }
-        }
-
         public override void Move(int dx, int dy)
         {
             base.Move(dx, dy);
@@ -70,12 +65,9 @@ namespace MoveGraphLibrary
         {
             try
             {
-                regkey.SetValue(name, new string[] {
-                    m_version.ToString(), ID.ToString(), ParentID.ToString(), Visible.ToString(), Movable.ToString(), TransparentForMover.ToString(),
-                    rcParent.Left.ToString(), rcParent.Top.ToString(), rcParent.Width.ToString(), rcParent.Height.ToString(),
-                    xCoef.ToString(), yCoef.ToString(), Text, Font.Name, Font.SizeInPoints.ToString(), ((int)Font.Style).ToString(),
-                    Angle_Degree.ToString(), Color.A.ToString(), Color.R.ToString(), Color.G.ToString(), Color.B.ToString() },
-                    RegistryValueKind.MultiString);
+                regkey.SetValue(name, RegistryStrings(m_version, TransparentForMover.ToString(),
+                                                      rcParent.Left.ToString(), rcParent.Top.ToString(), rcParent.Width.ToString(), rcParent.Height.ToString(),
+                                                      xCoef.ToString(), yCoef.ToString()), RegistryValueKind.MultiString);
             }
             catch { }
         }
@@ -108,19 +100,12 @@ namespace MoveGraphLibrary
         {
             try
             {
-                bw.Write(m_version);
-                bw.Write(ID);
-                bw.Write(ParentID);
-                bw.Write(Visible);
-                bw.Write(Movable);
+                StateIntoFile(bw, m_version);
                 bw.Write(TransparentForMover);
                 Auxi_IO.Write_Rectangle(bw, rcParent);
                 bw.Write(xCoef);
                 bw.Write(yCoef);
-                bw.Write(Text);
-                Auxi_IO.Write_Font(bw, Font);
-                bw.Write(Angle_Degree);
-                Auxi_IO.Write_Color(bw, Color);
+                ViewIntoFile(bw);
             }
             catch { }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace MoveGraphLibrary
@@ -136,6 +138,43 @@ namespace MoveGraphLibrary
         {
             ptCenter.X += dx;
             ptCenter.Y += dy;
+        }
+
+        /// <summary>
+        /// Strings of a comment in the registry: version, ID, parent's ID, visibility and
+        /// movability, the fields of the subclass, then text, font, angle and colour
+        /// </summary>
+        protected string[] RegistryStrings(int version, params string[] fields)
+        {
+            List<string> strs = new List<string> { version.ToString(), ID.ToString(), ParentID.ToString(), Visible.ToString(), Movable.ToString() };
+            strs.AddRange(fields);
+            strs.AddRange(new string[] { m_text, m_font.Name, m_font.SizeInPoints.ToString(), ((int)m_font.Style).ToString(), m_angle.ToString(),
+                                         m_color.A.ToString(), m_color.R.ToString(), m_color.G.ToString(), m_color.B.ToString() });
+            return strs.ToArray();
+        }
+
+        /// <summary>
+        /// Start of a comment in a file: version, ID, parent's ID, visibility and movability; the
+        /// fields of the subclass and ViewIntoFile follow
+        /// </summary>
+        protected void StateIntoFile(BinaryWriter bw, int version)
+        {
+            bw.Write(version);
+            bw.Write(ID);
+            bw.Write(ParentID);
+            bw.Write(Visible);
+            bw.Write(Movable);
+        }
+
+        /// <summary>
+        /// End of a comment in a file: text, font, angle and colour
+        /// </summary>
+        protected void ViewIntoFile(BinaryWriter bw)
+        {
+            bw.Write(m_text);
+            Auxi_IO.Write_Font(bw, m_font);
+            bw.Write(m_angle);
+            Auxi_IO.Write_Color(bw, m_color);
         }
 
         public override bool MoveNode(int i, int dx, int dy, Point ptM, MouseButtons catcher)
