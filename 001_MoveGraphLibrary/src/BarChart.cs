@@ -311,20 +311,8 @@ namespace MoveGraphLibrary
                 return true;
             }
             Rectangle rc = m_underlayer.Area;
-            int left = rc.Left, top = rc.Top, right = rc.Right, bottom = rc.Bottom;
-            if (i == 0 || i == 6 || i == 7) left += dx;
-            if (i == 2 || i == 3 || i == 4) right += dx;
-            if (i == 0 || i == 1 || i == 2) top += dy;
-            if (i == 4 || i == 5 || i == 6) bottom += dy;
-            if (right - left < Underlayer.MinSize)
-            {
-                left = rc.Left; right = rc.Right;
-            }
-            if (bottom - top < Underlayer.MinSize)
-            {
-                top = rc.Top; bottom = rc.Bottom;
-            }
-            m_underlayer.Area = Rectangle.FromLTRB(left, top, right, bottom);
+            m_underlayer.Area = Cover.ResizedRectangle(rc, Resizing.Any, i, dx, dy, new Size(Underlayer.MinSize, Underlayer.MinSize),
+                                                       new Size(int.MaxValue, int.MaxValue));
             InformRelatedElements();
             return m_underlayer.Area != rc;
         }

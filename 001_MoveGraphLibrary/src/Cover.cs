@@ -99,6 +99,39 @@ namespace MoveGraphLibrary
             }
         }
 
+        /// <summary>
+        /// rc after node i of Cover(rc, resize) has moved by dx, dy: a corner moves its two borders,
+        /// a side or a band its own one; a width or height outside min..max keeps its borders
+        /// </summary>
+        public static Rectangle ResizedRectangle(Rectangle rc, Resizing resize, int i, int dx, int dy, Size min, Size max)
+        {
+            int left = rc.Left, top = rc.Top, right = rc.Right, bottom = rc.Bottom;
+            if (resize == Resizing.Any)
+            {
+                if (i == 0 || i == 6 || i == 7) left += dx;
+                if (i == 2 || i == 3 || i == 4) right += dx;
+                if (i == 0 || i == 1 || i == 2) top += dy;
+                if (i == 4 || i == 5 || i == 6) bottom += dy;
+            }
+            else if (resize == Resizing.WE)
+            {
+                if (i == 0) left += dx; else if (i == 1) right += dx;
+            }
+            else if (resize == Resizing.NS)
+            {
+                if (i == 0) top += dy; else if (i == 1) bottom += dy;
+            }
+            if (right - left < min.Width || max.Width < right - left)
+            {
+                left = rc.Left; right = rc.Right;
+            }
+            if (bottom - top < min.Height || max.Height < bottom - top)
+            {
+                top = rc.Top; bottom = rc.Bottom;
+            }
+            return Rectangle.FromLTRB(left, top, right, bottom);
+        }
+
         public int NodesCount
         {
             get { return nodes.Length; }

@@ -88,21 +88,8 @@ namespace MoveGraphLibrary
                 Move(dx, dy);
                 return false;
             }
-            bool bLeft = (resize == Resizing.WE && i == 0) || (resize == Resizing.Any && (i == 0 || i == 6 || i == 7));
-            bool bRight = (resize == Resizing.WE && i == 1) || (resize == Resizing.Any && 2 <= i && i <= 4);
-            bool bTop = (resize == Resizing.NS && i == 0) || (resize == Resizing.Any && i <= 2);
-            bool bBottom = (resize == Resizing.NS && i == 1) || (resize == Resizing.Any && 4 <= i && i <= 6);
-            int left = rcFrame.Left + (bLeft ? dx : 0), right = rcFrame.Right + (bRight ? dx : 0);
-            int top = rcFrame.Top + (bTop ? dy : 0), bottom = rcFrame.Bottom + (bBottom ? dy : 0);
-            if (right - left < range.MinWidth || range.MaxWidth < right - left)
-            {
-                left = rcFrame.Left; right = rcFrame.Right;
-            }
-            if (bottom - top < range.MinHeight || range.MaxHeight < bottom - top)
-            {
-                top = rcFrame.Top; bottom = rcFrame.Bottom;
-            }
-            Rectangle rc = Rectangle.FromLTRB(left, top, right, bottom);
+            Rectangle rc = Cover.ResizedRectangle(rcFrame, resize, i, dx, dy, new Size(range.MinWidth, range.MinHeight),
+                                                  new Size(range.MaxWidth, range.MaxHeight));
             if (rc == rcFrame)
             {
                 return false;

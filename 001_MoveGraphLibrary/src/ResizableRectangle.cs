@@ -100,38 +100,13 @@ namespace MoveGraphLibrary
             {
                 return false;
             }
-            Resizing resize = Resizing;
             if (i == NodesCount - 1)
             {
                 Move(dx, dy);
                 return true;
             }
-            int left = rc.Left, top = rc.Top, right = rc.Right, bottom = rc.Bottom;
-            if (resize == Resizing.Any)
-            {
-                if (i == 0 || i == 6 || i == 7) left += dx;
-                if (i == 2 || i == 3 || i == 4) right += dx;
-                if (i == 0 || i == 1 || i == 2) top += dy;
-                if (i == 4 || i == 5 || i == 6) bottom += dy;
-            }
-            else if (resize == Resizing.WE)
-            {
-                if (i == 0) left += dx; else right += dx;
-            }
-            else
-            {
-                if (i == 0) top += dy; else bottom += dy;
-            }
-            if (right - left < sizeMin.Width || right - left > sizeMax.Width)
-            {
-                left = rc.Left; right = rc.Right;
-            }
-            if (bottom - top < sizeMin.Height || bottom - top > sizeMax.Height)
-            {
-                top = rc.Top; bottom = rc.Bottom;
-            }
             Rectangle rcOld = rc;
-            rc = Rectangle.FromLTRB(left, top, right, bottom);
+            rc = Cover.ResizedRectangle(rc, Resizing, i, dx, dy, sizeMin, sizeMax);
             if (rc != rcOld && onChange != null)
             {
                 onChange();

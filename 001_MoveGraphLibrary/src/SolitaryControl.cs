@@ -104,27 +104,11 @@ namespace MoveGraphLibrary
                 return false;
             }
             Rectangle rc = m_control.Bounds;
-            int left = rc.Left, top = rc.Top, right = rc.Right, bottom = rc.Bottom;
-            if (resize != Resizing.NS)
-            {
-                if (i == 0 || i == 6 || i == 7) left += dx;
-                if (i == 2 || i == 3 || i == 4) right += dx;
-            }
-            if (resize != Resizing.WE)
-            {
-                if (i == 0 || i == 1 || i == 2) top += dy;
-                if (i == 4 || i == 5 || i == 6) bottom += dy;
-            }
             Size min = m_control.MinimumSize, max = m_control.MaximumSize;
-            if (right - left < Math.Max(minsize, min.Width) || (max.Width > 0 && right - left > max.Width))
-            {
-                left = rc.Left; right = rc.Right;
-            }
-            if (bottom - top < Math.Max(minsize, min.Height) || (max.Height > 0 && bottom - top > max.Height))
-            {
-                top = rc.Top; bottom = rc.Bottom;
-            }
-            m_control.Bounds = Rectangle.FromLTRB(left, top, right, bottom);
+            // nodes 0 to 7 go as those of Cover(rc, Resizing.Any); a control resized WE or NS keeps its other size
+            m_control.Bounds = Cover.ResizedRectangle(rc, Resizing.Any, i, resize != Resizing.NS ? dx : 0, resize != Resizing.WE ? dy : 0,
+                                                      new Size(Math.Max(minsize, min.Width), Math.Max(minsize, min.Height)),
+                                                      new Size(max.Width > 0 ? max.Width : int.MaxValue, max.Height > 0 ? max.Height : int.MaxValue));
             return m_control.Bounds != rc;
         }
 
