@@ -92,6 +92,18 @@ namespace MoveGraphLibrary
         }
 
         /// <summary>
+        /// Angle (radians, counterclockwise) by which the mouse turned around the centre when it
+        /// moved by dx, dy to ptM
+        /// </summary>
+        public static double TurnAngle(Point ptCenter, Point ptM, int dx, int dy)
+        {
+            // screen y goes down, so an angle counted counterclockwise takes -y
+            double angleWas = -Math.Atan2(ptM.Y - dy - ptCenter.Y, ptM.X - dx - ptCenter.X);
+            double angleNow = -Math.Atan2(ptM.Y - ptCenter.Y, ptM.X - ptCenter.X);
+            return angleNow - angleWas;
+        }
+
+        /// <summary>
         /// Point on the ray from the centre of a circle at the angle (radians, counterclockwise): a
         /// coefficient up to 1 is a part of the radius, a bigger one the distance in pixels beyond the rim
         /// </summary>

@@ -230,9 +230,7 @@ namespace MoveGraphLibrary
             }
             else if (catcher == MouseButtons.Right && i >= radii.Length)
             {
-                double angleWas = -Math.Atan2(ptM.Y - dy - ptCenter.Y, ptM.X - dx - ptCenter.X);
-                double angleNow = -Math.Atan2(ptM.Y - ptCenter.Y, ptM.X - ptCenter.X);
-                rings[i - radii.Length].Rotate(angleNow - angleWas);
+                rings[i - radii.Length].Rotate(Auxi_Geometry.TurnAngle(ptCenter, ptM, dx, dy));
             }
             return false;
         }

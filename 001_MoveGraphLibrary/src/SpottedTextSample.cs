@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -113,9 +112,7 @@ namespace MoveGraphLibrary
             }
             if (catcher == MouseButtons.Right)
             {
-                double angleWas = -Math.Atan2(ptM.Y - dy - ptAnchor.Y, ptM.X - dx - ptAnchor.X);
-                double angleNow = -Math.Atan2(ptM.Y - ptAnchor.Y, ptM.X - ptAnchor.X);
-                m_angle += angleNow - angleWas;
+                m_angle += Auxi_Geometry.TurnAngle(ptAnchor, ptM, dx, dy);
                 return true;
             }
             return false;

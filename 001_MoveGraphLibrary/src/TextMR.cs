@@ -186,9 +186,7 @@ namespace MoveGraphLibrary
             }
             if (catcher == MouseButtons.Right)
             {
-                double angleWas = -Math.Atan2(ptM.Y - dy - ptCenter.Y, ptM.X - dx - ptCenter.X);
-                double angleNow = -Math.Atan2(ptM.Y - ptCenter.Y, ptM.X - ptCenter.X);
-                Angle = Angle + angleNow - angleWas;
+                Angle += Auxi_Geometry.TurnAngle(ptCenter, ptM, dx, dy);
                 return true;
             }
             return false;
