@@ -95,24 +95,17 @@ namespace MoveGraphLibrary
         }
 
         /// <summary>
-        /// The line unless the sample has markers only, then the marker unless it has no markers
+        /// The line through the centre with the marker in the middle (MarkedLine.DrawSample)
         /// </summary>
         public void Draw(Graphics grfx)
         {
-            if (line.Type != MarkedLineType.Markers)
+            if (dir == LineDir.Ver)
             {
-                if (dir == LineDir.Ver)
-                {
-                    grfx.DrawLine(line.Pen, ptCenter.X, ptCenter.Y - nHalfLength, ptCenter.X, ptCenter.Y + nHalfLength);
-                }
-                else
-                {
-                    grfx.DrawLine(line.Pen, ptCenter.X - nHalfLength, ptCenter.Y, ptCenter.X + nHalfLength, ptCenter.Y);
-                }
+                line.DrawSample(grfx, new PointF(ptCenter.X, ptCenter.Y - nHalfLength), new PointF(ptCenter.X, ptCenter.Y + nHalfLength), ptCenter);
             }
-            if (line.Type != MarkedLineType.PureLine)
+            else
             {
-                line.Marker.Draw(grfx, ptCenter);
+                line.DrawSample(grfx, new PointF(ptCenter.X - nHalfLength, ptCenter.Y), new PointF(ptCenter.X + nHalfLength, ptCenter.Y), ptCenter);
             }
         }
 

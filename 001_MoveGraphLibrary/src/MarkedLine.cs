@@ -78,5 +78,21 @@ namespace MoveGraphLibrary
             get { return marker.HalfSize; }
             set { marker.HalfSize = value; }
         }
+
+        /// <summary>
+        /// Sample of the line in a tuning dialog: the segment pt0 - pt1 unless the line has markers
+        /// only, then the marker at ptMarker unless it is a pure line
+        /// </summary>
+        public void DrawSample(Graphics grfx, PointF pt0, PointF pt1, Point ptMarker)
+        {
+            if (type != MarkedLineType.Markers)
+            {
+                grfx.DrawLine(pen, pt0, pt1);
+            }
+            if (type != MarkedLineType.PureLine)
+            {
+                marker.Draw(grfx, ptMarker);
+            }
+        }
     }
 }

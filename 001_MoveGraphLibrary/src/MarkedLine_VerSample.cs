@@ -68,14 +68,7 @@ namespace MoveGraphLibrary
 
         public void Draw(Graphics grfx)
         {
-            if (line.Type != MarkedLineType.Markers)
-            {
-                grfx.DrawLine(line.Pen, fX, rcArea.Top + 2, fX, rcArea.Bottom - 2);
-            }
-            if (line.Type != MarkedLineType.PureLine)
-            {
-                line.Marker.Draw(grfx, Point.Round(Center));
-            }
+            line.DrawSample(grfx, new PointF(fX, rcArea.Top + 2), new PointF(fX, rcArea.Bottom - 2), Point.Round(Center));
         }
 
         /// <summary>
