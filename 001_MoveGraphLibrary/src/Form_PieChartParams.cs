@@ -164,25 +164,24 @@ namespace MoveGraphLibrary
             }
         }
 
-        private void Click_btnFormatValues(object sender, EventArgs e)
+        /// <summary>
+        /// Format of the values or of the percents, by the button
+        /// </summary>
+        private void Click_btnFormat(object sender, EventArgs e)
         {
-            Form_SelectFormat dialog = new Form_SelectFormat(piechart.ValuesFormat);
+            bool bValues = sender == btnFormatValues;
+            Form_SelectFormat dialog = new Form_SelectFormat(bValues ? piechart.ValuesFormat : piechart.PercentsFormat);
             dialog.ShowDialog();
             if (dialog.SelectedIndex >= 0)
             {
-                piechart.ValuesFormat = Auxi_Convert.valueformats[dialog.SelectedIndex];
-                RefreshView();
-                ChartChanged();
-            }
-        }
-
-        private void Click_btnFormatPercents(object sender, EventArgs e)
-        {
-            Form_SelectFormat dialog = new Form_SelectFormat(piechart.PercentsFormat);
-            dialog.ShowDialog();
-            if (dialog.SelectedIndex >= 0)
-            {
-                piechart.PercentsFormat = Auxi_Convert.percentformats[dialog.SelectedIndex];
+                if (bValues)
+                {
+                    piechart.ValuesFormat = Auxi_Convert.valueformats[dialog.SelectedIndex];
+                }
+                else
+                {
+                    piechart.PercentsFormat = Auxi_Convert.percentformats[dialog.SelectedIndex];
+                }
                 RefreshView();
                 ChartChanged();
             }
@@ -260,9 +259,9 @@ namespace MoveGraphLibrary
             btnBorderClr = new Button { Name = "btnBorderClr", Text = "Border colour...", Bounds = new Rectangle(130, 196, 172, 26) };
             btnBorderClr.Click += new EventHandler(Click_btnBorderClr);
             btnFormatValues = new Button { Name = "btnFormatValues", Text = "Values format", Bounds = new Rectangle(12, 230, 140, 26) };
-            btnFormatValues.Click += new EventHandler(Click_btnFormatValues);
+            btnFormatValues.Click += new EventHandler(Click_btnFormat);
             btnFormatPercents = new Button { Name = "btnFormatPercents", Text = "Percents format", Bounds = new Rectangle(162, 230, 140, 26) };
-            btnFormatPercents.Click += new EventHandler(Click_btnFormatPercents);
+            btnFormatPercents.Click += new EventHandler(Click_btnFormat);
             checkFixedAngles = new CheckBox { Name = "checkFixedAngles", Text = "Fixed texts angles", Location = new Point(12, 264), AutoSize = true };
             checkFixedAngles.CheckedChanged += new EventHandler(CheckedChanged_checkFixedAngles);
             checkEasyToRead = new CheckBox { Name = "checkEasyToRead", Text = "Easy to read", Location = new Point(162, 264), AutoSize = true };
