@@ -86,11 +86,6 @@ namespace MoveGraphLibrary
             }
         }
 
-        public static Pen PenCopy(Pen pen)
-        {
-            return (Pen)pen.Clone();
-        }
-
         /// <summary>
         /// Sum of the values, or of their magnitudes when bAbsolute
         /// </summary>

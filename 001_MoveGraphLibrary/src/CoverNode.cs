@@ -12,7 +12,6 @@ namespace MoveGraphLibrary
     {
         enum NodeShape { Rectangle, Circle, Polygon }
 
-        int nNumber;
         NodeShape shape;
         RectangleF rc;
         PointF ptCenter;
@@ -22,9 +21,11 @@ namespace MoveGraphLibrary
         Cursor cursor;
         bool bClearance = false;
 
+        /// <summary>
+        /// i is the number of the node, which is its place in the cover
+        /// </summary>
         public CoverNode(int i, RectangleF rect, Cursor cursorShown)
         {
-            nNumber = i;
             shape = NodeShape.Rectangle;
             rc = rect;
             cursor = cursorShown;
@@ -33,7 +34,6 @@ namespace MoveGraphLibrary
 
         public CoverNode(int i, PointF center, float rad, Cursor cursorShown)
         {
-            nNumber = i;
             shape = NodeShape.Circle;
             ptCenter = center;
             radius = Math.Abs(rad);
@@ -43,7 +43,6 @@ namespace MoveGraphLibrary
 
         public CoverNode(int i, PointF[] corners, Cursor cursorShown)
         {
-            nNumber = i;
             shape = NodeShape.Polygon;
             pts = corners;
             cursor = cursorShown;
@@ -52,8 +51,6 @@ namespace MoveGraphLibrary
         public CoverNode(int i, Point[] corners, Cursor cursorShown)
             : this(i, Array.ConvertAll(corners, pt => (PointF)pt), cursorShown) { }
         public CoverNode(int i, Point[] corners) : this(i, corners, Cursors.SizeAll) { }
-
-        public int Number { get { return nNumber; } }
 
         public Behaviour Behaviour
         {

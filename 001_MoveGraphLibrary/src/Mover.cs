@@ -32,7 +32,6 @@ namespace MoveGraphLibrary
         int iCaught = -1;
         int iNode = -1;
         int iWasCaught = -1;
-        int iWasNode = -1;
         MouseButtons catcher = MouseButtons.None;
         Point ptLast;
 
@@ -129,11 +128,6 @@ namespace MoveGraphLibrary
         public int WasCaughtObject
         {
             get { return iWasCaught; }
-        }
-
-        public int WasCaughtNode
-        {
-            get { return iWasNode; }
         }
 
         public GraphicalObject WasCaughtSource
@@ -253,7 +247,6 @@ namespace MoveGraphLibrary
                 return false;
             }
             iWasCaught = iCaught;
-            iWasNode = iNode;
             iCaught = -1;
             catcher = MouseButtons.None;
             return true;

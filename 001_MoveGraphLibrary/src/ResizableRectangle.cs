@@ -8,14 +8,14 @@ namespace MoveGraphLibrary
     /// <summary>
     /// Rectangular area that the mover moves by its inside and resizes by its borders, inside the
     /// minimum and maximum sizes; a size can change only where the two limits differ. The owner
-    /// draws the area (the draw delegate) and may be told of every change of the rectangle.
+    /// draws the area itself (the draw delegate is its own) and may be told of every change of
+    /// the rectangle.
     /// The last node of the cover is the inside of the rectangle.
     /// </summary>
     public class ResizableRectangle : GraphicalObject
     {
         Rectangle rc;
         Size sizeMin, sizeMax;
-        Delegate_Draw onDraw;
         Delegate_NoParams onChange;
         Cursor cursorArea = Cursors.SizeAll;
         int m_version = 601;
@@ -25,7 +25,6 @@ namespace MoveGraphLibrary
             rc = rect;
             sizeMin = min;
             sizeMax = max;
-            onDraw = draw;
             onChange = changed;
         }
         public ResizableRectangle(Rectangle rect, Size min, Size max, Delegate_Draw draw) : this(rect, min, max, draw, null) { }
@@ -61,14 +60,6 @@ namespace MoveGraphLibrary
         public int NodesCount
         {
             get { return Resizing == Resizing.Any ? 9 : (Resizing == Resizing.None ? 1 : 3); }
-        }
-
-        public void Draw(Graphics grfx)
-        {
-            if (onDraw != null)
-            {
-                onDraw(grfx);
-            }
         }
 
         public override void DefineCover()

@@ -33,14 +33,7 @@ namespace MoveGraphLibrary
 
         public Control Control { get { return m_control; } }
 
-        public Resizing Resizing { get { return resize; } }
-
         public Rectangle RectAround { get { return m_control.Bounds; } }
-
-        public Rectangle FrameArea
-        {
-            get { Rectangle rc = m_control.Bounds; rc.Inflate(m_framewidth, m_framewidth); return rc; }
-        }
 
         public Font Font
         {

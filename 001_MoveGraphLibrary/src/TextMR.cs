@@ -37,8 +37,6 @@ namespace MoveGraphLibrary
             sizeText = Auxi_Geometry.MeasureString(formParent, m_text, m_font);
         }
 
-        public Form Form { get { return formParent; } }
-
         public Point Location
         {
             get { return ptCenter; }
