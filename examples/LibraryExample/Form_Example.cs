@@ -369,22 +369,22 @@ namespace LibraryExample
             }
             else if ((go == scaleMonths || go.ParentID == scaleMonths.ID) && scaleMonths.ParamsForm == null)
             {
-                Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, PointToScreen(ptMouse_Down));
+                Form_TextScaleParams form = new Form_TextScaleParams(scaleMonths, "Months", RenewMover, ptScreen);
                 form.Owner = this;
                 form.Changed += delegate { Invalidate(); };
                 form.Show();
             }
             else if (go == pie)
             {
-                pie.ParametersDialog(this, RenewMover, null, PointToScreen(ptMouse_Down));
+                pie.ParametersDialog(this, RenewMover, null, ptScreen);
             }
             else if (go == ringset)
             {
-                ringset.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, "Ring set", PointToScreen(ptMouse_Down));
+                ringset.ParametersDialog(this, RenewMover, delegate { Invalidate(); }, "Ring set", ptScreen);
             }
             else if ((go == chart || go.ParentID == chart.ID) && chart.ParamsForm == null)
             {
-                Form_BarChartParams form = new Form_BarChartParams(chart, "Bar chart", RenewMover, PointToScreen(ptMouse_Down));
+                Form_BarChartParams form = new Form_BarChartParams(chart, "Bar chart", RenewMover, ptScreen);
                 form.Owner = this;
                 form.Changed += delegate { Invalidate(); };
                 form.Show();
