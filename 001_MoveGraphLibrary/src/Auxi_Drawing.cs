@@ -44,7 +44,7 @@ namespace MoveGraphLibrary
             PointF ptNW = Auxi_Geometry.TextPoint(Point.Empty, size, basis, 0.0, TextBasis.NW);
             GraphicsState state = grfx.Save();
             grfx.TranslateTransform(pt.X, pt.Y);
-            grfx.RotateTransform(-(float)(angle * 180 / Math.PI));
+            grfx.RotateTransform(-(float)Auxi_Convert.RadianToDegree(angle));
             using (SolidBrush brush = new SolidBrush(clr))
             {
                 grfx.DrawString(txt, fnt, brush, ptNW);

@@ -21,11 +21,11 @@ namespace MoveGraphLibrary
         int m_version = 605;
 
         public CommentToCircle(Form form, Point ptC, int rad, double angleToC_Degree, double coefToCenter, string txt, Font fnt, double angleDegree, Color clr)
-            : base(form, Auxi_Geometry.CirclePointBySpecialCoefficient(ptC, rad, angleToC_Degree * Math.PI / 180, Math.Abs(coefToCenter)), txt, fnt, angleDegree, clr)
+            : base(form, Auxi_Geometry.CirclePointBySpecialCoefficient(ptC, rad, Auxi_Convert.DegreeToRadian(angleToC_Degree), Math.Abs(coefToCenter)), txt, fnt, angleDegree, clr)
         {
             ptCenterParent = ptC;
             radiusParent = rad;
-            angleToCenter = angleToC_Degree * Math.PI / 180;
+            angleToCenter = Auxi_Convert.DegreeToRadian(angleToC_Degree);
             coef = Math.Abs(coefToCenter);
         }
 
@@ -37,7 +37,7 @@ namespace MoveGraphLibrary
             return cmnt;
         }
 
-        public double AngleToCenter_Degree { get { return angleToCenter * 180 / Math.PI; } }
+        public double AngleToCenter_Degree { get { return Auxi_Convert.RadianToDegree(angleToCenter); } }
 
         public double PositionCoefficient { get { return coef; } }
 

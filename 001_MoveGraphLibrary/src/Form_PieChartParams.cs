@@ -141,7 +141,7 @@ namespace MoveGraphLibrary
         private void ValueChanged_numericStartAngle(object sender, EventArgs e)
         {
             if (bRefreshing) return;
-            piechart.StartingAngle = Convert.ToDouble(numericStartAngle.Value) * Math.PI / 180;
+            piechart.StartingAngle = Auxi_Convert.DegreeToRadian(Convert.ToDouble(numericStartAngle.Value));
             ChartChanged();
         }
 

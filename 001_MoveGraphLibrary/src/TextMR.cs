@@ -69,8 +69,8 @@ namespace MoveGraphLibrary
 
         public double Angle
         {
-            get { return m_angle * Math.PI / 180; }
-            set { m_angle = value * 180 / Math.PI; }
+            get { return Auxi_Convert.DegreeToRadian(m_angle); }
+            set { m_angle = Auxi_Convert.RadianToDegree(value); }
         }
 
         /// <summary>
