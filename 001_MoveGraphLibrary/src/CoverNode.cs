@@ -50,7 +50,6 @@ namespace MoveGraphLibrary
         public CoverNode(int i, PointF[] corners) : this(i, corners, Cursors.SizeAll) { }
         public CoverNode(int i, Point[] corners, Cursor cursorShown)
             : this(i, Array.ConvertAll(corners, pt => (PointF)pt), cursorShown) { }
-        public CoverNode(int i, Point[] corners) : this(i, corners, Cursors.SizeAll) { }
 
         public Behaviour Behaviour
         {
