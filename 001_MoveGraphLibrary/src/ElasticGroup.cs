@@ -289,9 +289,9 @@ namespace MoveGraphLibrary
             }
         }
 
-        private int TitleHeight
+        private Size TitleSize
         {
-            get { return string.IsNullOrEmpty(m_title) ? 0 : Auxi_Geometry.RoundMeasureString(formParent, m_title, fontTitle).Height; }
+            get { return string.IsNullOrEmpty(m_title) ? Size.Empty : Auxi_Geometry.RoundMeasureString(formParent, m_title, fontTitle); }
         }
 
         /// <summary>
@@ -299,6 +299,7 @@ namespace MoveGraphLibrary
         /// </summary>
         public void Update()
         {
+            Size szTitle = TitleSize;
             Rectangle rcElems = Rectangle.Empty;
             foreach (ElasticGroupElement elem in elements)
             {
@@ -310,13 +311,13 @@ namespace MoveGraphLibrary
             }
             if (rcElems.IsEmpty)
             {
-                rcElems = new Rectangle(rcFrame.Left + spaces[0], rcFrame.Top + spaces[1] + TitleHeight, 0, 0);
+                rcElems = new Rectangle(rcFrame.Left + spaces[0], rcFrame.Top + spaces[1] + szTitle.Height, 0, 0);
             }
-            rcFrame = Rectangle.FromLTRB(rcElems.Left - spaces[0], rcElems.Top - spaces[1] - TitleHeight,
+            rcFrame = Rectangle.FromLTRB(rcElems.Left - spaces[0], rcElems.Top - spaces[1] - szTitle.Height,
                                          rcElems.Right + spaces[2], rcElems.Bottom + spaces[3]);
-            if (!string.IsNullOrEmpty(m_title))
+            if (!szTitle.IsEmpty)
             {
-                rcFrame.Width = Math.Max(rcFrame.Width, Auxi_Geometry.RoundMeasureString(formParent, m_title, fontTitle).Width + 20);
+                rcFrame.Width = Math.Max(rcFrame.Width, szTitle.Width + 20);
             }
         }
 
@@ -326,8 +327,8 @@ namespace MoveGraphLibrary
             {
                 return;
             }
-            int hTitle = TitleHeight;
-            Rectangle rcLine = Rectangle.FromLTRB(rcFrame.Left, rcFrame.Top + hTitle / 2, rcFrame.Right, rcFrame.Bottom);
+            Size szTitle = TitleSize;
+            Rectangle rcLine = Rectangle.FromLTRB(rcFrame.Left, rcFrame.Top + szTitle.Height / 2, rcFrame.Right, rcFrame.Bottom);
             if (clrBack.A > 0)
             {
                 using (SolidBrush brush = new SolidBrush(clrBack))
@@ -339,9 +340,8 @@ namespace MoveGraphLibrary
             {
                 Auxi_Drawing.CurvedFrame(grfx, rcLine, penFrame);
             }
-            if (hTitle > 0)
+            if (!szTitle.IsEmpty)
             {
-                Size szTitle = Auxi_Geometry.RoundMeasureString(formParent, m_title, fontTitle);
                 Rectangle rcTitle = new Rectangle(rcFrame.Left + 10, rcFrame.Top, szTitle.Width, szTitle.Height);
                 using (SolidBrush brushBack = new SolidBrush(clrBack.A > 0 ? clrBack : formParent.BackColor))
                 using (SolidBrush brushText = new SolidBrush(clrTitle))
