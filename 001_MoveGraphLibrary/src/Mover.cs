@@ -31,6 +31,7 @@ namespace MoveGraphLibrary
         Clipping clipping = Clipping.Unsafe;
         int iCaught = -1;
         int iNode = -1;
+        bool bFrozenNode = false;
         int iWasCaught = -1;
         MouseButtons catcher = MouseButtons.None;
         Point ptLast;
@@ -160,6 +161,7 @@ namespace MoveGraphLibrary
                 {
                     iCaught = i;
                     iNode = node;
+                    bFrozenNode = objects[i].Source.Cover[node].Behaviour == Behaviour.Frozen;
                     catcher = mb;
                     ptLast = ptMouse;
                     return true;
@@ -196,7 +198,7 @@ namespace MoveGraphLibrary
             int dx = ptMouse.X - ptLast.X;
             int dy = ptMouse.Y - ptLast.Y;
             GraphicalObject go = objects[iCaught].Source;
-            if ((dx == 0 && dy == 0) || go.Cover[iNode].Behaviour == Behaviour.Frozen)
+            if ((dx == 0 && dy == 0) || bFrozenNode)
             {
                 return false;
             }

@@ -110,7 +110,10 @@ namespace LibraryExample
 
         private void AddControl(Control ctrl, string txt, Rectangle rc)
         {
-            ctrl.Text = txt;
+            if (txt != null)
+            {
+                ctrl.Text = txt;
+            }
             ctrl.Bounds = rc;
             Controls.Add(ctrl);
         }

@@ -70,6 +70,27 @@ namespace MoveGraphTests
         }
 
         [Fact]
+        public void ChartShrinksByItsLowerBorderThoughItsCoverLosesNodes()
+        {
+            using (Form form = new Form())
+            {
+                PieChart pie = NewPie(form);
+                Mover mover = new Mover(form);
+                pie.IntoMover(mover, 0);
+                int nodes = pie.Cover.NodesCount;
+                Assert.True(mover.Catch(new Point(300, 400), MouseButtons.Left));
+                Assert.True(mover.CaughtNode > nodes * 2 / 3);
+                for (int y = 390; y >= 330; y -= 10)
+                {
+                    mover.Move(new Point(300, y));
+                }
+                mover.Release();
+                Assert.Equal(30, pie.Radius);
+                Assert.True(pie.Cover.NodesCount < nodes / 2);
+            }
+        }
+
+        [Fact]
         public void ParamsDialogChangesTheChartAtOnce()
         {
             using (Form form = new Form())

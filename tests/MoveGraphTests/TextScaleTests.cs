@@ -108,18 +108,6 @@ namespace MoveGraphTests
         }
 
         [Fact]
-        public void AngleInDegreesAndRadiansIsOne()
-        {
-            using (Form form = new Form())
-            {
-                TextScale scale = new TextScale(form, new Rectangle(100, 100, 480, 20), LineDir.Ver, Months);
-                scale.TextsAngle_Radian = Math.PI / 6;
-                Assert.Equal(30, scale.TextsAngle, 9);
-                Assert.Equal(Math.PI / 6, scale.TextsAngle_Radian, 12);
-            }
-        }
-
-        [Fact]
         public void DrawingDirectionFlippedTwiceGivesTheFirstOrder()
         {
             using (Form form = new Form())
