@@ -472,6 +472,7 @@ namespace MoveGraphLibrary
             m_framewidth = Math.Max(Math.Abs(frwidth), 2);
             nodesOut = Math.Max(m_framewidth, Math.Abs(nodesize));
             m_comment = cmnt;
+            m_comment.ParentID = ID;
 
             ResizingAndRange();  // first
             DefineResize(resizeForced); // subsequently
@@ -1691,7 +1692,7 @@ namespace MoveGraphLibrary
         {
             get { return resize; }
             // This setter uses the same narrowing rules as DefineResize. For NS or WE, a value
-            // other than None leaves the current value unchanged rather than widening it.
+            // other than None keeps the direction found by the analysis rather than widening it.
             set
             {
                 if (resizeByAnalysis == Resizing.Any)
@@ -1700,7 +1701,7 @@ namespace MoveGraphLibrary
                 }
                 else if (resizeByAnalysis == Resizing.NS || resizeByAnalysis == Resizing.WE)
                 {
-                    if (value == Resizing.None) resize = Resizing.None;
+                    resize = (value == Resizing.None) ? Resizing.None : resizeByAnalysis;
                 }
                 else if (resizeByAnalysis == Resizing.None)
                 {
