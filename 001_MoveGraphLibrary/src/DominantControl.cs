@@ -1151,6 +1151,13 @@ namespace MoveGraphLibrary
 							if(s!=null)
 								dom.AddSubordinate(s);
 						}
+						for( ; i<anz; i++)
+						{
+							using(Control spare = new Control())
+							{
+								SubordinateControl.FromFile(br,spare,dom);
+							}
+						}
 						dom.TransparentForMover = br.ReadBoolean() ;
 					}
 					return dom;
