@@ -1188,9 +1188,9 @@ namespace MoveGraphLibrary{
 
         private void Opening_menuOnGroupLines(object sender, System.ComponentModel.CancelEventArgs e){
             ToolStripItemCollection items = menuOnGroupLines.Items;
-            // The first six menu items map by position to groupLines.Elements[0..5].
+            // The first six menu items map by position to groupLines.Elements[2..7].
             for (int i = 0; i < 6; i++)
-                ((ToolStripMenuItem)items[i]).Checked = groupLines.Elements[i].Visible;
+                ((ToolStripMenuItem)items[i]).Checked = groupLines.Elements[i + 2].Visible;
 
             items["miShowAllElements"].Enabled = (groupLines.ElementsInvisibleNumber > 0);
             bool bMovable = groupLines.Elements[0].Movable;
@@ -1222,10 +1222,10 @@ namespace MoveGraphLibrary{
         }
 
         /// <summary>
-        /// iPart is an element index in groupLines, in the order the elements were added.
+        /// iPart is a menu position; the element index in groupLines is iPart + 2, after the two buttons.
         /// </summary>
         private void SwitchVisibility(int iPart){
-            groupLines.Elements[iPart].Visible = !groupLines.Elements[iPart].Visible;
+            groupLines.Elements[iPart + 2].Visible = !groupLines.Elements[iPart + 2].Visible;
             groupLines.Update();
             RenewMover();
             Invalidate();
