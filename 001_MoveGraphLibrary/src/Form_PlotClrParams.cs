@@ -1439,7 +1439,10 @@ namespace MoveGraphLibrary
 
                 scOK.Font = fntSelected;
 
-                CreateLineSamples();
+                foreach( MarkedLine_VerSample mlvs in lineSamples )
+                {
+                    mlvs.Area = rrLineSamples.Rectangle;
+                }
                 RenewMover();
                 this.Invalidate();
             }
