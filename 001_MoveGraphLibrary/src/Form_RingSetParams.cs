@@ -634,7 +634,7 @@ namespace MoveGraphLibrary
 				// sectors give centres at 20, 70, 120, 170 and 220.
 				rcSamples.Add(
 					new RectSample(
-						new Point(xRight, top + dy * i / (sectors - 1)),
+						new Point(xRight, top + dy * i / Math.Max(sectors - 1, 1)),
 						sizeSample.Width, sizeSample.Height,
 						ringarea.Colors[i],
 						ringarea.Comments[i].Color,
@@ -671,7 +671,7 @@ namespace MoveGraphLibrary
 				{
 					// Relies on rcSamples holding exactly one sample per sector of the current
 					// ring, as CreateColorSamples builds it.
-					rcSamples[i].Center = new Point(xRight, top + dy * i / (sectors - 1));
+					rcSamples[i].Center = new Point(xRight, top + dy * i / Math.Max(sectors - 1, 1));
 				}
 				Invalidate(rcFrame);
 			} // if (this.bSourceDeclared)
