@@ -521,17 +521,17 @@ namespace MoveGraphLibrary
 
        // Title for the first check
        Auxi_Drawing.DrawTextToControl( g, checkTexts, Side.E, spaces.HorMin/2,
-                                       strsChecks[0], Font, ForeColor
+                                       strsChecks[0], fntSelected, ForeColor
                                      );
 
        // Title for the second check
         Auxi_Drawing.DrawTextToControl( g, checkLine, Side.E, spaces.HorMin/2, 
-                                        strsChecks[1], Font, ForeColor
+                                        strsChecks[1], fntSelected, ForeColor
                                       );
 
        // Title for the third check
        Auxi_Drawing.DrawTextToControl( g, checkTicks, Side.E, spaces.HorMin/2,
-                                       strsChecks[2], Font, ForeColor
+                                       strsChecks[2], fntSelected, ForeColor
                                      );
 
        groupComments.Draw( g );
