@@ -1843,7 +1843,7 @@ namespace MoveGraphLibrary
       int i;
       for(i = 0; i < 6; i++)
         {
-        ((ToolStripMenuItem)itc[ i ]).Checked = groupLines.Elements[ i ].Visible;
+        ((ToolStripMenuItem)itc[ i ]).Checked = groupLines.Elements[ i + 2 ].Visible;
         }
 
       itc[ "miShowAllElements" ].Enabled = groupLines.ElementsInvisibleNumber > 0;
@@ -1891,7 +1891,7 @@ namespace MoveGraphLibrary
     //-------------
     void SwitchVisibility( int iPart )
       {
-      groupLines.Elements[ iPart ].Visible = !groupLines.Elements[ iPart ].Visible;
+      groupLines.Elements[ iPart + 2 ].Visible = !groupLines.Elements[ iPart + 2 ].Visible;
       groupLines.Update();
       this.RenewMover();
       this.Invalidate();
