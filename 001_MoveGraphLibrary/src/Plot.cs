@@ -598,10 +598,10 @@ namespace MoveGraphLibrary
 		{
 			get
 			{
-				// The vertical controller gives the first pair (top and bottom), and the
-				// horizontal controller gives the second pair (left and right).
-				return new ValuesOnBorders(HorGridController.ValueLT, HorGridController.ValueRB,
-					VerGridController.ValueLT, VerGridController.ValueRB);
+				// The horizontal controller gives the first pair (left and right), and the
+				// vertical controller gives the second pair (top and bottom).
+				return new ValuesOnBorders(VerGridController.ValueLT, VerGridController.ValueRB,
+					HorGridController.ValueLT, HorGridController.ValueRB);
 			}
 		}
 		/// <summary>
@@ -1454,8 +1454,8 @@ namespace MoveGraphLibrary
 		{
 			get
 			{
-				// The horizontal controller's values are given first here, the opposite order from
-				// ControllersValuesOnBorders. Check which pair a caller expects.
+				// The horizontal controller's values are given first here, the same order as
+				// ControllersValuesOnBorders.
 				return new ValuesOnBorders(VerGridController.ValueLT, VerGridController.ValueRB,
 					HorGridController.ValueLT, HorGridController.ValueRB);
 			}
