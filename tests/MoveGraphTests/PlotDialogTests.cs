@@ -228,6 +228,9 @@ namespace MoveGraphTests
             Rectangle rcMarkers = ((ResizableRectangle)Field(dlg, "rrMarkers")).Rectangle;
             Drag(dlg, new Point(rcMarkers.Left + rcMarkers.Width * 3 / 18, rcMarkers.Top + 5), 0, 0);
             Assert.Equal(clrWas, plot.Line(1).Color);
+            // a new font for the dialog keeps the changes not yet saved
+            Answer(() => ((ContextMenuStrip)Field(dlg, "menuOnEmpty")).Items["miFont"].PerformClick(),
+                   f => f.Controls.OfType<Button>().First(btn => btn.Text == "OK").PerformClick());
 
             // Form_PlotParams calls it when the dialog is closed by OK
             ((Form_PlotClrParams)dlg).SaveColorParams();
@@ -298,6 +301,22 @@ namespace MoveGraphTests
             Ctrl<Button>(dlg, "btnFlipTicks").PerformClick();
             Assert.Equal(Side.W, scale.TicksSide);
             Assert.True(sketch.Cover[0].Contains(ptLeft));
+        }
+
+        [Theory]
+        [InlineData("Hor")]
+        [InlineData("Ver")]
+        public void LineGroupMenuHidesAndShowsTheNamedPart(string kind)
+        {
+            Form dlg = Open(kind);
+            ContextMenuStrip menu = (ContextMenuStrip)Field(dlg, "menuOnGroupLines");
+            ((ToolStripMenuItem)menu.Items["miMainLine"]).PerformClick();
+            Assert.False(Ctrl<CheckBox>(dlg, "checkMainLine").Visible);
+            Assert.True(Ctrl<Button>(dlg, "btnLineClr").Visible);
+            menu.Show(dlg, Point.Empty);
+            Assert.False(((ToolStripMenuItem)menu.Items["miMainLine"]).Checked);
+            Assert.True(((ToolStripMenuItem)menu.Items["miInnerTicks"]).Checked);
+            menu.Close();
         }
 
         [Theory]

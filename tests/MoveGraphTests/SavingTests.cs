@@ -88,6 +88,7 @@ namespace MoveGraphTests
                 cc.IntoFile(bw);
                 new CommentedControlLTP_Data(ltp).IntoFile(bw);
                 dc.IntoFile(bw);
+                dc.IntoFile(bw);
                 general.IntoFile(bw);
                 bw.Write("end");
 
@@ -96,6 +97,8 @@ namespace MoveGraphTests
                 CommentedControl ccNew = CommentedControl.FromFile(form, br, ctrlsNew[1]);
                 CommentedControlLTP ltpNew = new CommentedControlLTP(form, ctrlsNew[2], CommentedControlLTP_Data.FromFile(br));
                 DominantControl dcNew = DominantControl.FromFile(br, new Control[] { ctrlsNew[3], ctrlsNew[4], ctrlsNew[5] });
+                // fewer controls than the record's subordinates: the rest of the record is passed over
+                Assert.Single(DominantControl.FromFile(br, new Control[] { new Panel(), new Button() }).Subordinates);
                 CommentedControl_General generalNew = CommentedControl_General.FromFile(form, br, new TextBox());
                 Assert.Equal("end", br.ReadString());
 
