@@ -441,7 +441,7 @@ namespace MoveGraphLibrary
                 {
                     string[] strs = (string[])regKey.GetValue(nameMain);
                     if (strs != null)
-                        if ((strs.Length == 6) && (Convert.ToInt32(strs[0]) == 608))
+                        if ((strs.Length == 6) && (Convert.ToInt32(strs[0]) == version))
                         {
                             fntSelected = Auxi_Convert.ToFont(strs, 1);
                             ClientSize = Auxi_Convert.ToSize(strs, 4);

@@ -2072,10 +2072,10 @@ namespace MoveGraphLibrary
                 if (regkey != null)
                 {
                     string[] strTmp = (string[])regkey.GetValue(nameSizes);
-                    // A layout is accepted only when it has exactly 14 entries and a leading
-                    // version of 608. Anything else keeps bRestore false, and OnLoad then builds
-                    // the default layout.
-                    if (strTmp != null && strTmp.Length == 14 && Convert.ToInt32(strTmp[0]) == 608)
+                    // A layout is accepted only when it has exactly 14 entries and leads with
+                    // version. Anything else keeps bRestore false, and OnLoad then builds the
+                    // default layout.
+                    if (strTmp != null && strTmp.Length == 14 && Convert.ToInt32(strTmp[0]) == version)
                     {
                         // Шрифты:
                         Font = Auxi_Convert.ToFont(strTmp, 1);

@@ -336,11 +336,10 @@ namespace MoveGraphLibrary
 				{
 					// [0]
 					String[] arstr = (String[])myKey.GetValue(nameSizes);
-					// Only a value with exactly 10 elements and layout version 609 is accepted.
-					// Anything else, or any exception, leaves bRestore false so OnLoad falls back
-					// to DefaultView. This number must match the version field written by
-					// SaveInfoToRegistry.
-					if (arstr != null	&& arstr.Length == 10	&& Convert.ToInt32(arstr[0]) == 609)
+					// Only a value with exactly 10 elements and the layout version written by
+					// SaveInfoToRegistry is accepted. Anything else, or any exception, leaves
+					// bRestore false so OnLoad falls back to DefaultView.
+					if (arstr != null	&& arstr.Length == 10	&& Convert.ToInt32(arstr[0]) == version)
 					{
 						// Array layout: [0] version; [1..3] font name, size in points and style;
 						// [4..5] client size; [6..9] left, top, width and height of groupColors.

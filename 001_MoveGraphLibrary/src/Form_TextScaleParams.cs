@@ -1160,10 +1160,10 @@ namespace MoveGraphLibrary
         if ( regKey != null )
          {
           string[] strs = (string[])regKey.GetValue( nameSizes );  // Loading dimensions and the selected font
-           // A record is used only if it has all 13 entries and its first entry is 609. Any other
+           // A record is used only if it has all 13 entries and its first entry is version. Any other
            // record, or an exception while parsing, leaves bRestore false, so OnLoad builds the
            // default view instead.
-           if ( strs != null && strs.Length == 13 && Convert.ToInt32(strs[0]) == 609 )
+           if ( strs != null && strs.Length == 13 && Convert.ToInt32(strs[0]) == version )
             {
              // Indexes 1-2 hold the size, 3-5 the font, 6-9 the frame spaces, 10 the title space
              // and 11-12 the sketch anchor.
