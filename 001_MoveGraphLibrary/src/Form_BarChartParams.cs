@@ -329,12 +329,12 @@ public class Form_BarChartParams :Form
 
       #region event Validate
 
-      event EventHandler l = null;   // invoked if barchart on a form has been changed
+      event EventHandler changed = null;   // invoked if barchart on a form has been changed
 
          public event EventHandler Changed
             {
-            add    { l += value; }
-            remove { l -= value; }
+            add    { changed += value; }
+            remove { changed -= value; }
             }
       #endregion event Validate
 
@@ -1319,7 +1319,7 @@ public class Form_BarChartParams :Form
 
          groupArea.GroupVisibleParameters.TitleFont = fntSelected;
 
-         if (l != null)  l(this, new EventArgs());
+         if (changed != null)  changed(this, new EventArgs());
 
          Invalidate();
          }
@@ -1439,7 +1439,7 @@ public class Form_BarChartParams :Form
                             }
                      } // click on a strip switches the visibility of that border; else -- nothing
 
-                  if (l != null) l(this, new EventArgs());
+                  if (changed != null) changed(this, new EventArgs());
 
                   } // closing of case click on grid's or sketch's rectangle
 
@@ -1486,7 +1486,7 @@ public class Form_BarChartParams :Form
                toolTip1.SetToolTip(btnBackClr,
                                    Auxi_Convert.Clr_RGBTransparency(barchart.Underlayer.BackColor, ColorStr.IN_ROWS_WITH_LETTERS));
 
-               if (l != null) l(this, new EventArgs());
+               if (changed != null) changed(this, new EventArgs());
                }
             else
             if (goRelease is RectInsideRect)
@@ -1522,7 +1522,7 @@ public class Form_BarChartParams :Form
 
                   RenewMover(); // adding new rectangles
 
-                  if (l != null) l(this, new EventArgs());
+                  if (changed != null) changed(this, new EventArgs());
                   }
                } // closing of release on RectInsideRect
             else
@@ -1651,7 +1651,7 @@ public class Form_BarChartParams :Form
             {
             barchart.FillCoefficients(filler.LeftEmpty, filler.FilledPart);
 
-            if (l != null) l(this, new EventArgs());
+            if (changed != null) changed(this, new EventArgs());
             } // trying to shift filler
          else
          if (what is ResizableRectangle)
@@ -1778,7 +1778,7 @@ public class Form_BarChartParams :Form
       if (dlg.ShowDialog() == DialogResult.OK)
          {
          barchart.ChangeColor(iTouchedSample, dlg.Color);
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
 
          CreateRectSamples();
          RenewMover();
@@ -1791,7 +1791,7 @@ public class Form_BarChartParams :Form
    void Click_miDeleteColor(object sender, EventArgs e)
       {
       barchart.Colors.RemoveAt(iTouchedSample);
-      if (l != null) l(this, new EventArgs());
+      if (changed != null) changed(this, new EventArgs());
 
       CreateRectSamples();
       RenewMover();
@@ -1804,7 +1804,7 @@ public class Form_BarChartParams :Form
    void Click_miReverseColors(object sender, EventArgs e)
       {
       barchart.Colors.Reverse();
-      if (l != null) l(this, new EventArgs());
+      if (changed != null) changed(this, new EventArgs());
 
       CreateRectSamples();
       RenewMover();
@@ -1826,7 +1826,7 @@ public class Form_BarChartParams :Form
          toolTip1.SetToolTip(btnBorderClr,
                              Auxi_Convert.ClrToStr(barchart.Underlayer.BorderColor, ColorStr.IN_ROWS_WITH_LETTERS));
 
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
          }
       } // closing of method Click_btnBorderClr
 
@@ -1843,7 +1843,7 @@ public class Form_BarChartParams :Form
          barchart.Underlayer.BackColor = dlg.Color;
          toolTip1.SetToolTip(btnBackClr,
                              Auxi_Convert.Clr_RGBTransparency(barchart.Underlayer.BackColor, ColorStr.IN_ROWS_WITH_LETTERS));
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
          }
       } // closing of method Click_btnBackClr
 
@@ -1853,7 +1853,7 @@ public class Form_BarChartParams :Form
       {
       barchart.ShowTextScale = (sender as CheckBox).Checked;
 
-      if (l != null) l(this, new EventArgs());
+      if (changed != null) changed(this, new EventArgs());
 
      // Below -- trial repetition to follow the possible change of the form's layout
      // - making the chart visible, in particular.
@@ -1866,7 +1866,7 @@ public class Form_BarChartParams :Form
       {
         barchart.ShowNumScale = (sender as CheckBox).Checked;
 
-        if (l != null) l(this, new EventArgs());
+        if (changed != null) changed(this, new EventArgs());
 
      // Below -- trial repetition to follow the possible change of the form's layout
      // - making the chart visible, in particular.
@@ -1887,7 +1887,7 @@ public class Form_BarChartParams :Form
          toolTip1.SetToolTip(btnVerGridClr,
                              Auxi_Convert.ClrToStr(barchart.Underlayer.VerGridColor, ColorStr.IN_ROWS_WITH_LETTERS));
 
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
          }
       } // closing of method Click_btnVerGridClr
 
@@ -1904,7 +1904,7 @@ public class Form_BarChartParams :Form
          barchart.Underlayer.HorGridColor = dlg.Color;
          toolTip1.SetToolTip(btnHorGridClr, Auxi_Convert.ClrToStr(barchart.Underlayer.HorGridColor, ColorStr.IN_ROWS_WITH_LETTERS));
 
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
          }
       } // closing of method Click_btnHorGridClr
 
@@ -1924,7 +1924,7 @@ public class Form_BarChartParams :Form
 
             tBox.Text = barchart.BaseLevel.ToString(barchart.NumScale.ValuesFormat);
 
-           if (l != null) l(this, new EventArgs());
+           if (changed != null) changed(this, new EventArgs());
             }
          }
       } // closing of method KeyDown_textBaseLevel
@@ -1963,7 +1963,7 @@ public class Form_BarChartParams :Form
 
          MoverRenewAttempt();
 
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
          }
       } // closing of method ItemCheck_listComments
 
@@ -1991,8 +1991,8 @@ public class Form_BarChartParams :Form
 
           barchart.Comments[iSelected].Color = clrComment;
 
-          if (barchart.Comments[iSelected].Visible && l != null)
-             l(this, new EventArgs());
+          if (barchart.Comments[iSelected].Visible && changed != null)
+             changed(this, new EventArgs());
            }
         }
     } // closing of method Click_btnCommentClr
@@ -2016,8 +2016,8 @@ public class Form_BarChartParams :Form
 
           MoverRenewAttempt();
 
-          if (barchart.Comments[iSelected].Visible && l != null)
-             l(this, new EventArgs());
+          if (barchart.Comments[iSelected].Visible && changed != null)
+             changed(this, new EventArgs());
           }
        }
     } // closing of method Click_btnCommentFont
@@ -2033,8 +2033,8 @@ public class Form_BarChartParams :Form
 
          MoverRenewAttempt();
 
-         if (l != null)
-             l(this, new EventArgs());
+         if (changed != null)
+             changed(this, new EventArgs());
 
          FillCommentsList();
          }
@@ -2060,7 +2060,7 @@ public class Form_BarChartParams :Form
 
          MoverRenewAttempt();
 
-         if (l != null) l(this, new EventArgs());
+         if (changed != null) changed(this, new EventArgs());
 
          FillCommentsList();
          }
@@ -2081,7 +2081,7 @@ public class Form_BarChartParams :Form
             barchart.Comments[iSelected].Text = strModified;
             barchart.Comments[iSelected].DefineCover();
 
-            if (l != null) l(this, new EventArgs());
+            if (changed != null) changed(this, new EventArgs());
 
             FillCommentsList();
             }
@@ -2179,19 +2179,19 @@ public class Form_BarChartParams :Form
 
          if (subkey != null)
             {
-            string[] ronliveSizes = subkey.GetValue(nameSizes) as string[];
-            if (ronliveSizes != null && ronliveSizes.Length == 14 &&
-                Convert.ToInt32(ronliveSizes[0]) == version)
+            string[] strSizes = subkey.GetValue(nameSizes) as string[];
+            if (strSizes != null && strSizes.Length == 14 &&
+                Convert.ToInt32(strSizes[0]) == version)
                {
               // Retrieve the font and adjust corresponding sizes
-               fntSelected = Auxi_Convert.ToFont(ronliveSizes, 1);
+               fntSelected = Auxi_Convert.ToFont(strSizes, 1);
 
-               ClientSize = Auxi_Convert.ToSize(ronliveSizes, 4);
+               ClientSize = Auxi_Convert.ToSize(strSizes, 4);
 
-               btnBorderClr.Location  = Auxi_Convert.ToPoint(ronliveSizes, 6);
-               btnVerGridClr.Location = Auxi_Convert.ToPoint(ronliveSizes, 8);
-               btnHorGridClr.Location = Auxi_Convert.ToPoint(ronliveSizes, 10);
-               btnBackClr.Location    = Auxi_Convert.ToPoint(ronliveSizes, 12);
+               btnBorderClr.Location  = Auxi_Convert.ToPoint(strSizes, 6);
+               btnVerGridClr.Location = Auxi_Convert.ToPoint(strSizes, 8);
+               btnHorGridClr.Location = Auxi_Convert.ToPoint(strSizes, 10);
+               btnBackClr.Location    = Auxi_Convert.ToPoint(strSizes, 12);
 
                rrSamples = ResizableRectangle.FromRegistry(subkey, "RR_Samples", Draw_RR_Samples, null);
                if (rrSamples != null)

@@ -35,7 +35,7 @@ namespace MoveGraphLibrary
         /// This stores the Changed subscribers. Every handler that edits the plot raises it with
         /// this form as the sender.
         /// </summary>
-        private EventHandler o;
+        private EventHandler changed;
         private Point ptInit;
         /// <summary>
         /// A press and a release closer than 3 pixels count as a click. The release point also
@@ -459,8 +459,8 @@ namespace MoveGraphLibrary
         /// </summary>
         public event EventHandler Changed
         {
-            add { o += value; }
-            remove { o -= value; }
+            add { changed += value; }
+            remove { changed -= value; }
         }
         #region Графическое окружение
         //------------------------------------------------------------------------------------------
@@ -616,7 +616,7 @@ namespace MoveGraphLibrary
         {
             ptMouse_Up = e.Location;
             // A move of at most 3 pixels between press and release counts as a click, not a drag.
-            double dx = Auxi_Geometry.Distance(ptMouse_Down, e.Location);
+            double dist = Auxi_Geometry.Distance(ptMouse_Down, e.Location);
             int iGroup, iCtrl;
             if (mover.Release(out iGroup, out iCtrl))
             {
@@ -631,7 +631,7 @@ namespace MoveGraphLibrary
                         // A style choice is made only for a press-and-release within 3 pixels that
                         // was caught by the rectangle's last node. Longer drags count as moving or
                         // resizing.
-                        if (dx <= 3 && ((objectCaught as ResizableRectangle).NodesCount - 1) == iCtrl)
+                        if (dist <= 3 && ((objectCaught as ResizableRectangle).NodesCount - 1) == iCtrl)
                         {
                             // Brush styles control:
                             Rectangle rect = (objectCaught as ResizableRectangle).Rectangle;
@@ -678,8 +678,8 @@ namespace MoveGraphLibrary
                                     }
                                 }
                             }
-                            if (o != null)
-                                o(this, new System.EventArgs());
+                            if (changed != null)
+                                changed(this, new System.EventArgs());
                         }
                         // After the sketch or the styles area is dropped onto the other, the
                         // sketch is pushed 8 pixels to the right of the styles area and aligned to
@@ -711,8 +711,8 @@ namespace MoveGraphLibrary
                         plot.Underlayer.Transparency = (objectCaught as TrackbarSlider).PositionCoefficient;
                         toolTip1.SetToolTip(btnBackClr,
                             Auxi_Convert.Clr_RGBTransparency(plot.Underlayer.BackColor, ColorStr.IN_ROWS_WITH_LETTERS));
-                        if (o != null)
-                            o(this, new System.EventArgs());
+                        if (changed != null)
+                            changed(this, new System.EventArgs());
                     }
                     else if (objectCaught is MarkedLine_VerSample)
                     {
@@ -743,8 +743,8 @@ namespace MoveGraphLibrary
 
                             CreateLineSamples();
                             RenewMover();
-                            if (o != null)
-                                o(this, new System.EventArgs());
+                            if (changed != null)
+                                changed(this, new System.EventArgs());
                         }
                         else
                             lineSamples[iLine].Order = iLine;
@@ -796,7 +796,7 @@ namespace MoveGraphLibrary
                     }
                     Invalidate();
                 }
-                else if (e.Button == MouseButtons.Right && dx <= 3)
+                else if (e.Button == MouseButtons.Right && dist <= 3)
                     if (objectCaught is MarkedLine_VerSample)
                     {
                         // The search runs from the end; when it finds the sample's ID,
@@ -821,7 +821,7 @@ namespace MoveGraphLibrary
                         ContextMenuStrip = menuOnLines;
                     }
             }
-            else if (e.Button == MouseButtons.Right && dx <= 3)
+            else if (e.Button == MouseButtons.Right && dist <= 3)
                 ContextMenuStrip = menuOnEmpty;
         }
         //------------------------------------------------------------------------------
@@ -1574,8 +1574,8 @@ namespace MoveGraphLibrary
                 trackbarTransparency.AddComment(1, trackbarShift, "1", dlg.Font, 0, ForeColor, false);
 
                 groupArea.GroupVisibleParameters.TitleFont = dlg.Font;
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
                 //--------------------------------------        
                 Invalidate();
             }
@@ -1600,8 +1600,8 @@ namespace MoveGraphLibrary
             plot.AddComment(0.5, 0.5, strNew, fontComment, 0, clrComment);
             // The parent's mover is refreshed so that the new comment can be moved on the plot.
             MoverRenewAttempt();
-            if (o != null)
-                o(this, new System.EventArgs());
+            if (changed != null)
+                changed(this, new System.EventArgs());
             //-------------------------
             FillCommentsList();
             // The list is refilled, and its last row is selected and scrolled into view.
@@ -1627,8 +1627,8 @@ namespace MoveGraphLibrary
                     // New text changes the comment's size, so its cover is redefined.
                     plot.Comments[iComment].DefineCover();
                     //--------------------------
-                    if (o != null)
-                        o(this, new System.EventArgs());
+                    if (changed != null)
+                        changed(this, new System.EventArgs());
                     //--------------------------
                     FillCommentsList();
                     // FillCommentsList clears the list, so the edited row is selected again.
@@ -1660,8 +1660,8 @@ namespace MoveGraphLibrary
                 // parent's mover is refreshed.
                 plot.DefineCover();
                 MoverRenewAttempt();        // Обновление Mover'а клиентского окна.
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         //------------------------------------------------------------------------------
@@ -1702,8 +1702,8 @@ namespace MoveGraphLibrary
                 int nDel = listComments.SelectedIndices[0];
                 plot.RemoveComment(nDel);
                 MoverRenewAttempt();
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
                 //------------------ 
                 FillCommentsList();
             }
@@ -1733,8 +1733,8 @@ namespace MoveGraphLibrary
                     plot.Comments[iComment].Color = clrComment;
                     // The plot is notified only when the recoloured comment is visible.
                     if (plot.Comments[iComment].Visible)
-                        if (o != null)
-                            o(this, new System.EventArgs());
+                        if (changed != null)
+                            changed(this, new System.EventArgs());
                 }
             }
         }
@@ -1759,8 +1759,8 @@ namespace MoveGraphLibrary
                     // A new font changes the comment's size, so the parent's mover is refreshed.
                     MoverRenewAttempt();
                     if (plot.Comments[iComment].Visible)
-                        if (o != null)
-                            o(this, new System.EventArgs());
+                        if (changed != null)
+                            changed(this, new System.EventArgs());
                 }
             }
         }
@@ -1794,8 +1794,8 @@ namespace MoveGraphLibrary
                     plot.VerScale(i - plot.HorScalesCount, out bHor).Visible = e.NewValue == CheckState.Checked;
                 plot.DefineCover();
                 MoverRenewAttempt();        // Обновление Mover'а клиентского окна.
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         //----------------------------------------------------------------------
@@ -1815,8 +1815,8 @@ namespace MoveGraphLibrary
                     plot.HorScaleSelected = index;
                 else if (index < plot.HorScalesCount + plot.VerScalesCount)
                     plot.VerScaleSelected = index - plot.HorScalesCount;
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         //----------------------------------------------------------------------
@@ -1834,8 +1834,8 @@ namespace MoveGraphLibrary
                 plot.Underlayer.BorderColor = dlg.Color;
                 toolTip1.SetToolTip(btnBorderClr,
                     Auxi_Convert.ClrToStr(plot.Underlayer.BorderColor, ColorStr.IN_ROWS_WITH_LETTERS));
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         /// <summary>
@@ -1852,8 +1852,8 @@ namespace MoveGraphLibrary
                 plot.Underlayer.VerGridColor = dlg.Color;
                 toolTip1.SetToolTip(btnVerGridClr,
                     Auxi_Convert.ClrToStr(plot.Underlayer.VerGridColor, ColorStr.IN_ROWS_WITH_LETTERS));
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         //----------------------------------------------------------------------
@@ -1871,8 +1871,8 @@ namespace MoveGraphLibrary
                 plot.Underlayer.HorGridColor = dlg.Color;
                 toolTip1.SetToolTip(btnHorGridClr,
                     Auxi_Convert.ClrToStr(plot.Underlayer.HorGridColor, ColorStr.IN_ROWS_WITH_LETTERS));
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
             }
         }
         //----------------------------------------------------------------------
@@ -1896,8 +1896,8 @@ namespace MoveGraphLibrary
                 // then.
                 if (bDrawUnderlayer)
                     brushUnderlayer = new SolidBrush(plot.Underlayer.BackColor);
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
                 Invalidate();
             }
         }
@@ -1939,8 +1939,8 @@ namespace MoveGraphLibrary
             Color clr = Auxi_Colours.ColorPredefined(plot.Lines.Count);
             plot.AddLine(new MarkedLine(MarkedLineType.PureLine, new Pen(clr), new Marker(MarkerType.Circle, clr,
                 2 * Marker.MinHalfSize)));
-            if (o != null)
-                o(this, new System.EventArgs());
+            if (changed != null)
+                changed(this, new System.EventArgs());
             //------------------------------
             CreateLineSamples();
             RenewMover();
@@ -1970,8 +1970,8 @@ namespace MoveGraphLibrary
             {
                 plot.RemoveLine(iTouchedSample);
                 //-------------------------------
-                if (o != null)
-                    o(this, new System.EventArgs());
+                if (changed != null)
+                    changed(this, new System.EventArgs());
                 //----------------------------
                 CreateLineSamples();
                 RenewMover();
@@ -1991,8 +1991,8 @@ namespace MoveGraphLibrary
            {
               dlg.SaveColorParams();
               // График оповещается об изменениях:
-              if (o != null)
-                 o(this, new System.EventArgs());
+              if (changed != null)
+                 changed(this, new System.EventArgs());
               CreateLineSamples();
               RenewMover();
               Invalidate();
