@@ -184,14 +184,14 @@ namespace MoveGraphLibrary{
             Control[] ctrlsList2 = new Control[] { textNewComment, btnModify, btnAdd };
 
             Size sizeRef = Auxi_Geometry.RoundMeasureString(this, "String", fntSelected);
-            int yVertCenter = sizeRef.Height;
+            int hLine = sizeRef.Height;
 
             // установка вертикальных координат
             // изображение группы "Comments"
             int xL = groupNumbers.RectAround.Left + spacesFrame[0];
             // Comments frame starts below the numbers frame with room for half a text line for its
             // title plus the frame's inner space.
-            int yT = groupNumbers.RectAround.Bottom + spaces.Ver_betweenFrames + (yVertCenter / 2) + spacesFrame[1];
+            int yT = groupNumbers.RectAround.Bottom + spaces.Ver_betweenFrames + (hLine / 2) + spacesFrame[1];
             listComments.Location = new Point(xL, yT);
             textNewComment.Location = new Point(xL, listComments.Bottom + spaces.VerMin);
             
@@ -386,7 +386,7 @@ namespace MoveGraphLibrary{
             int xL_ctrl = cxL_frame + spacesFrame[0];
 
             Size sizeRef = Auxi_Geometry.RoundMeasureString(this, strsLines[0], fntSelected);
-            int yV = sizeRef.Height; // высота striff
+            int yV = sizeRef.Height; // высота строки
 
             // вычислить yT_ctrl для btnLineClr (выравнивание по центу кнопки)
             int yT_Clr = cyT_frame + (yV / 2) + spacesFrame[1]
@@ -1156,12 +1156,12 @@ namespace MoveGraphLibrary{
             ListView lv = sender as ListView;
             if (lv.SelectedIndices.Count > 0){
                 int i = lv.SelectedIndices[0];
-                CommentToRect cd = scale.Comments[i];
+                CommentToRect cmt = scale.Comments[i];
                 // Selecting a comment loads its font, colour and text into the editing fields, so
                 // Modify starts from the current text and Add from its style.
-                fontComment = cd.Font;
-                clrComment = cd.Color;
-                textNewComment.Text = cd.Text;
+                fontComment = cmt.Font;
+                clrComment = cmt.Color;
+                textNewComment.Text = cmt.Text;
 
                 toolTip1.SetToolTip(btnCommentFont, Auxi_Convert.FontInDetails(fontComment));
                 toolTip1.SetToolTip(btnCommentClr, Auxi_Convert.ClrToStr(clrComment, ColorStr.IN_ROWS));

@@ -479,14 +479,14 @@ namespace MoveGraphLibrary
 			// the samples location
 			int iLines = plot.Lines.Count;
 			// The plot must hold at least one line, or this divides by zero. With width 359 and 3
-			// lines, h = 119 and the centres are at x = 59, 178 and 297.
-			int h = panelLines.Width / iLines;
+			// lines, w = 119 and the centres are at x = 59, 178 and 297.
+			int w = panelLines.Width / iLines;
 			int cy = panelLines.Height / 2;
 			for (int i = 0; i < iLines; i++)
 			{
 				lineSamples.Add
 					(new LineSample
-						(new System.Drawing.Point(h / 2 + i * h, cy), 5, cy, plot.LineCopy(i), LineDir.Ver) ); 
+						(new System.Drawing.Point(w / 2 + i * w, cy), 5, cy, plot.LineCopy(i), LineDir.Ver) ); 
 				moverLines.Add(lineSamples[i]);
 			}
 		} // CreateLineSamples
@@ -495,13 +495,13 @@ namespace MoveGraphLibrary
 		private void RelocateLineSamples()
 		{
 			int iLines = lineSamples.Count;
-			int h = panelLines.Width / iLines;
+			int w = panelLines.Width / iLines;
 			int cy = panelLines.Height / 2;
 
 			// Relocate and recreate lines samples in their new order
 			for (int i = 0; i < iLines; i++)
 			{
-				lineSamples[i].Center = new System.Drawing.Point(h / 2 + i * h, cy);
+				lineSamples[i].Center = new System.Drawing.Point(w / 2 + i * w, cy);
 			}
 			moverLines.Clear();
 			for (int i = 0; i < lineSamples.Count; i++)

@@ -447,7 +447,7 @@ namespace MoveGraphLibrary {
         // index.
         moverLines.Clear();
         for (int i = 0; i < lineSamples.Count; i++)
-          moverLines.Add((GraphicalObject)lineSamples[i]);
+          moverLines.Add(lineSamples[i]);
       }
     }
 
@@ -646,10 +646,10 @@ namespace MoveGraphLibrary {
       }
       else if (e.Button == MouseButtons.Right) {
         int width = ((Panel)sender).Width;
-        int iSample = width / lineSamples.Count;
+        int cellWidth = width / lineSamples.Count;
         // Integer cell width leaves spare pixels on the right, hence the clamp. Width 337 with 4
         // samples gives cells of 84; X 336 gives 4, clamped to 3.
-        iTouchedLineSample = Math.Min(Math.Max(0, e.X / iSample), lineSamples.Count - 1);
+        iTouchedLineSample = Math.Min(Math.Max(0, e.X / cellWidth), lineSamples.Count - 1);
         menuOnLines.Items["miModifySamples"].Enabled = iTouchedLineSample >= 0;
         // Deleting is offered only while more than MSPlot.MinLines lines remain.
         menuOnLines.Items["miDeleteSample"].Enabled = lineSamples.Count > MSPlot.MinLines;
@@ -668,8 +668,8 @@ namespace MoveGraphLibrary {
 
       Panel panel = (Panel)sender;
       int width = panel.Width;
-      int iSample = width / lineSamples.Count;
-      int i = e.X / iSample;
+      int cellWidth = width / lineSamples.Count;
+      int i = e.X / cellWidth;
       i = Math.Min(Math.Max(0, i), lineSamples.Count - 1);
 
       TuneColorParams(i);

@@ -215,9 +215,9 @@ namespace MoveGraphLibrary
 
         void Paint_panelLineStyles(object sender, PaintEventArgs e)
         {
-            // In markers-only mode the styles are drawn without caps.
-            bool useCaps = !(line.Type == MarkedLineType.Markers);
-            Auxi_Drawing.LineStyles(e.Graphics, (Panel)sender, (int)line.Pen.DashStyle, useCaps, LineDir.Ver);
+            // In markers-only mode no style is shown as selected.
+            bool bShowSelected = !(line.Type == MarkedLineType.Markers);
+            Auxi_Drawing.LineStyles(e.Graphics, (Panel)sender, (int)line.Pen.DashStyle, bShowSelected, LineDir.Ver);
         }
 
         void MouseDown_panelStyle(object sender, MouseEventArgs e)
@@ -228,8 +228,8 @@ namespace MoveGraphLibrary
             // Each of the five dash styles gets width/5 pixels; an 80-pixel panel gives 16 per
             // style, so a click at X = 40 picks style 2. The index is taken from X even though
             // styles are drawn with LineDir.Ver.
-            int styleHeight = width / stylesCount;
-            int n_style = e.Location.X / styleHeight;
+            int styleWidth = width / stylesCount;
+            int n_style = e.Location.X / styleWidth;
             if (n_style < 5)
                 line.Pen.DashStyle = (DashStyle)n_style;
             panel.Invalidate();

@@ -743,14 +743,14 @@ namespace MoveGraphLibrary
                 int iMarkerWidth = rc.Width / iCountInLine;
                 int iMarkerHeight = rc.Height / 2;
 
-                int iRow, iRow2, iCol;
+                int iRow, iMarker, iCol;
                 if( lineSamples[iLine].MarkedLine.Type != MarkedLineType.PureLine )
                 {
                     // A marker value maps to row = value / 9 and column = value % 9; e.g. 12 gives
                     // row 1, column 3.
-                    iRow2 = (int) lineSamples[iLine].MarkedLine.MarkerType;
-                    iRow = iRow2 / iCountInLine;
-                    iCol = iRow2 % iCountInLine;
+                    iMarker = (int) lineSamples[iLine].MarkedLine.MarkerType;
+                    iRow = iMarker / iCountInLine;
+                    iCol = iMarker % iCountInLine;
                 }
                 else
                 {

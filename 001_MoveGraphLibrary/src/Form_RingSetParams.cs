@@ -622,7 +622,7 @@ namespace MoveGraphLibrary
 			int top = rcFrame.Top + spaces.Top_inFrame + sizeSample.Height / 2,
 				  btm = rcFrame.Bottom - (spaces.Btm_inFrame + sizeSample.Height / 2),
 				  dy = btm - top,
-				  xRight = (rcFrame.Left + rcFrame.Right) / 2;
+				  xCenter = (rcFrame.Left + rcFrame.Right) / 2;
 			double[] percents = ringarea.Percents;
 
 			// Create samples of sector colors.
@@ -633,7 +633,7 @@ namespace MoveGraphLibrary
 				// sectors give centres at 20, 70, 120, 170 and 220.
 				rcSamples.Add(
 					new RectSample(
-						new Point(xRight, top + dy * i / Math.Max(sectors - 1, 1)),
+						new Point(xCenter, top + dy * i / Math.Max(sectors - 1, 1)),
 						sizeSample.Width, sizeSample.Height,
 						ringarea.Colors[i],
 						ringarea.Comments[i].Color,
@@ -662,7 +662,7 @@ namespace MoveGraphLibrary
 				int top = rcFrame.Top + spaces.Top_inFrame + sizeSample.Height / 2,
 					  btm = rcFrame.Bottom - (spaces.Btm_inFrame + sizeSample.Height / 2),
 					  dy = btm - top,
-					  xRight = (rcFrame.Left + rcFrame.Right) / 2;
+					  xCenter = (rcFrame.Left + rcFrame.Right) / 2;
 
 				int sectors = ringarea.Sectors;
 
@@ -670,7 +670,7 @@ namespace MoveGraphLibrary
 				{
 					// Relies on rcSamples holding exactly one sample per sector of the current
 					// ring, as CreateColorSamples builds it.
-					rcSamples[i].Center = new Point(xRight, top + dy * i / Math.Max(sectors - 1, 1));
+					rcSamples[i].Center = new Point(xCenter, top + dy * i / Math.Max(sectors - 1, 1));
 				}
 				Invalidate(rcFrame);
 			} // if (this.bSourceDeclared)

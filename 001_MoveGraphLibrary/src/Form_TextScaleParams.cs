@@ -232,13 +232,13 @@ namespace MoveGraphLibrary
       int fromFrameToButtonsHeight_Hor = Math.Max( Math.Max(strHeight, btnTextsClr.Height), posintTicksLen.Height );
 
       // First, checks locations are fixed
-      int x_right = ptFrame.X + spacesFrame[0];
+      int x_left = ptFrame.X + spacesFrame[0];
       checkTexts.Location = new Point(
-                                       x_right,
+                                       x_left,
                                        ptFrame.Y + spacesFrame[1] + fromFrameToButtonsHeight_Hor/2 - checkTexts.Height/2
                                      );
-      checkLine.Location = new Point( x_right, checkTexts.Top + fromFrameToButtonsHeight_Hor );
-      checkTicks.Location = new Point( x_right, checkLine.Top + fromFrameToButtonsHeight_Hor );
+      checkLine.Location = new Point( x_left, checkTexts.Top + fromFrameToButtonsHeight_Hor );
+      checkTicks.Location = new Point( x_left, checkLine.Top + fromFrameToButtonsHeight_Hor );
 
       // Locations of buttons related to checks
       int x = checkTexts.Left + checkTexts.Width + spaces.HorMin/2 +

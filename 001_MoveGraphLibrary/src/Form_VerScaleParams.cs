@@ -562,12 +562,12 @@ namespace MoveGraphLibrary
       // The text box column starts right of the widest of three things: the "Top" label, the
       // "Bottom" label, and the origin panel plus the longer of "step" and "lines".
       int
-        max_1_2 = Math.Max( comm_LT_Right, comm_RB.RectAround.Right ),
-        max1_2 = Math.Max( max_1_2, line2_x +
+        xLabelsRight = Math.Max( comm_LT_Right, comm_RB.RectAround.Right ),
+        xWidestRight = Math.Max( xLabelsRight, line2_x +
                                    Math.Max( sizeStrsNumbers[ 4 ].Width, sizeStrsNumbers[ 5 ].Width )
                        );
 
-      int x0 = max1_2 + spaces.HorMin;
+      int x0 = xWidestRight + spaces.HorMin;
 
       textLT.Location = new Point( x0, (checkNumLT.Top + checkNumLT.Bottom) / 2 - textLT.Height / 2 );
 
@@ -807,7 +807,7 @@ namespace MoveGraphLibrary
       if(RenewParentMover == null)
         DisableGroupComments();
       }
-    // ViewByMoverrStatus
+    // ViewByMoverStatus
     //--------------------
     /// <summary>
     /// Запрещает изменение параметров, объявленных шкалой неизменными.
@@ -1479,10 +1479,10 @@ namespace MoveGraphLibrary
     //--------
     private void TextChanged_numericTicksLen( object sender, EventArgs e )
       {
-      string sec = ((PositiveIntTextBox)sender).Text;
+      string s = ((PositiveIntTextBox)sender).Text;
       int len = 0;
-      if(!String.IsNullOrEmpty( sec ))
-        len = Convert.ToInt32( sec );
+      if(!String.IsNullOrEmpty( s ))
+        len = Convert.ToInt32( s );
       scale.TicksLen = len;
       // TicksLen is set before the clamp and before posintSubTicksLen.Text is assigned, because
       // the subticks handler clamps against scale.TicksLen. Ticks 8 and subticks 5 with new ticks
@@ -1504,10 +1504,10 @@ namespace MoveGraphLibrary
       {
       // Empty text counts as 0, and a length above scale.TicksLen is cut to it: with ticks 6,
       // typing 9 shows 6.
-      string sec = ((PositiveIntTextBox)sender).Text;
+      string s = ((PositiveIntTextBox)sender).Text;
       int len = 0;
-      if(!String.IsNullOrEmpty( sec ))
-        len = Convert.ToInt32( sec );
+      if(!String.IsNullOrEmpty( s ))
+        len = Convert.ToInt32( s );
 
       //----- Подделения не длиннее делений
       len = Math.Min( len, scale.TicksLen );
@@ -1522,8 +1522,7 @@ namespace MoveGraphLibrary
     private void ValueChanged_numericSubIntervals( object sender, EventArgs e )
       {
       // The designer limits this value to 1 to 10.
-      int len = (int)((NumericUpDown)sender).Value;
-      scale.SubIntervals = len;
+      scale.SubIntervals = (int)((NumericUpDown)sender).Value;
 
       if(Changed != null)
         Changed( this, new EventArgs() );
@@ -1760,13 +1759,13 @@ namespace MoveGraphLibrary
         }
 
       // Номер направления шкалы
-      int indSide = (int)scale.LineDirection;
+      int indDir = (int)scale.LineDirection;
       // Горизонтальная ориентация - индекс 0
 
       Rectangle rectLine = scale.LineRect;
       // Direction index 0, the horizontal one, writes the comment at 0 degrees; any other index
       // writes it at 90.
-      int angle = (indSide == 0 ? 0 : 90);
+      int angle = (indDir == 0 ? 0 : 90);
 
       // Координаты текста зависят от положения линии шкалы относительно связанной с ней области.
       Point ptAnchor;
