@@ -2020,11 +2020,10 @@ namespace MoveGraphLibrary
 			h=rc.Height;
 
 			// Borders and the whole area
-			Plot plt=this;
 			// Each border node is a band 2*dh = 6 px wide centred on the edge. Node indices 0 to 3
 			// must match the cases in MoveNode.
 			int dh=3;
-			plt.cover=new Cover(new CoverNode[] {
+			cover=new Cover(new CoverNode[] {
 					new CoverNode(0,
 					new RectangleF(xl-dh, xt, 2*dh, h), Cursors.SizeWE),
 					new CoverNode(1, new RectangleF(
@@ -2908,11 +2907,11 @@ namespace MoveGraphLibrary
 			grfx.SetClip(rc);
 			for (int y=0; y<ncy; y++)
 			{
-				int left=cy[y];
-				int height=cy[y+1]-left;
+				int top=cy[y];
+				int height=cy[y+1]-top;
 				for (int x=0; x<ncx; x++)
 				{
-					grfx.FillRectangle(brushes[y, x], cx[x], left, cx[x+1]-cx[x], height);
+					grfx.FillRectangle(brushes[y, x], cx[x], top, cx[x+1]-cx[x], height);
 				}
 			}
 			grfx.ResetClip();
@@ -4038,17 +4037,17 @@ namespace MoveGraphLibrary
 
 			// Drawing outer cycle
 			double fleftup;
-			double fleftbottom;
 			double frightup;
+			double fleftbottom;
 			double frightbottom;
 			for (int j=niyup; j<niybottom-1; j++)
 			{
 				ValueInsideGrid(fX, fY, fVal, fXpixels[ixleft],
 					fYpixels[j], out fleftup);
 				ValueInsideGrid(fX, fY, fVal, fXpixels[ixleft+1],
-					fYpixels[j], out fleftbottom);
+					fYpixels[j], out frightup);
 				ValueInsideGrid(fX, fY, fVal, fXpixels[ixleft],
-					fYpixels[j+1], out frightup);
+					fYpixels[j+1], out fleftbottom);
 				ValueInsideGrid(fX, fY, fVal, fXpixels[ixleft+1],
 					fYpixels[j+1], out frightbottom);
 				// Each pixel where the iso value falls between the current sample and its
@@ -4057,18 +4056,18 @@ namespace MoveGraphLibrary
 				for (int i=ixleft; i<ixright-1; i++)
 				{
 					// Checking out for crossing of horicontal and vertical lines
-					if (Auxi_Common.ValueInRange(fIso, fleftup, fleftbottom,
+					if (Auxi_Common.ValueInRange(fIso, fleftup, frightup,
 						ValueInRangeMask.EXCLUDE_SECOND)
-						|| Auxi_Common.ValueInRange(fIso, fleftup, frightup,
+						|| Auxi_Common.ValueInRange(fIso, fleftup, fleftbottom,
 						ValueInRangeMask.EXCLUDE_SECOND))
 					{
 						grfx.FillRectangle(myBrush, rectMain.Left+i, rectMain.Top+j, 1, 1);
 					}
 
 					// Shifting to right
-					fleftup=fleftbottom;
-					frightup=frightbottom;
-					ValueInsideGrid(fX, fY, fVal, fXpixels[i+2], fYpixels[j], out fleftbottom);
+					fleftup=frightup;
+					fleftbottom=frightbottom;
+					ValueInsideGrid(fX, fY, fVal, fXpixels[i+2], fYpixels[j], out frightup);
 					ValueInsideGrid(fX, fY, fVal, fXpixels[i+2], fYpixels[j+1], out frightbottom);
 				}
 			}
