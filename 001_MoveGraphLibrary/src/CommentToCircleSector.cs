@@ -76,8 +76,8 @@ namespace MoveGraphLibrary
             string textValue = this.piechartParent.Values[this.iSector].ToString(this.piechartParent.ValuesFormat);
             // If the array sums to zero, this division gives infinity or NaN, which then shows up
             // in the percent text.
-            double num = (this.piechartParent.Values[this.iSector] * 100.0) / Auxi_Common.SumArray(this.piechartParent.Values, false);
-            string textPercent = num.ToString(this.piechartParent.PercentsFormat);
+            double percent = (this.piechartParent.Values[this.iSector] * 100.0) / Auxi_Common.SumArray(this.piechartParent.Values, false);
+            string textPercent = percent.ToString(this.piechartParent.PercentsFormat);
             switch (this.m_textView)
             {
                 case RoundPlotTextView.Value:
@@ -124,11 +124,10 @@ namespace MoveGraphLibrary
         /// </summary>
         public static CommentToCircleSector FromFile(Form form, PieChart pcParent, BinaryReader br)
         {
-            CommentToCircleSector sector;
             try
             {
-                int num = br.ReadInt32();
-                if ((form == null) || (num < 0x25d))
+                int nVersion = br.ReadInt32();
+                if ((form == null) || (nVersion < 0x25d))
                 {
                     return null;
                 }
@@ -150,13 +149,12 @@ namespace MoveGraphLibrary
                     br.ReadInt64();
                     item.Visible = br.ReadBoolean();
                 }
-                sector = item;
+                return item;
             }
             catch
             {
-                sector = null;
+                return null;
             }
-            return sector;
         }
 
         /// <summary>
@@ -165,7 +163,6 @@ namespace MoveGraphLibrary
         /// </summary>
         public static CommentToCircleSector FromRegistry(Form form, PieChart pcParent, RegistryKey regkey, string name)
         {
-            CommentToCircleSector sector;
             try
             {
                 string[] strArray = (string[]) regkey.GetValue(name);
@@ -180,13 +177,12 @@ namespace MoveGraphLibrary
                     }
                     return item;
                 }
-                sector = null;
+                return null;
             }
             catch
             {
-                sector = null;
+                return null;
             }
-            return sector;
         }
 
         /// <summary>
@@ -221,13 +217,11 @@ namespace MoveGraphLibrary
         {
             try
             {
-                RegistryKey local1 = regkey;
-                string local2 = name;
                 string[] strArray = new string[] { 
                     this.version.ToString(), this.iSector.ToString(), this.angleToSectorStart.ToString(), this.coef.ToString(), ((int) this.m_textView).ToString(), this.m_puretext, base.Font.Name.ToString(), base.Font.SizeInPoints.ToString(), ((int) base.Font.Style).ToString(), base.Angle_Degree.ToString(), base.Color.A.ToString(), base.Color.R.ToString(), base.Color.G.ToString(), base.Color.B.ToString(), base.ID.ToString(), base.ParentID.ToString(), 
                     base.Visible.ToString()
                  };
-                local1.SetValue(local2, strArray, RegistryValueKind.MultiString);
+                regkey.SetValue(name, strArray, RegistryValueKind.MultiString);
             }
             catch
             {
@@ -244,7 +238,7 @@ namespace MoveGraphLibrary
         {
             base.Move(cx, cy);
             double a = Auxi_Geometry.Distance(this.ptCenterParent, base.Location);
-            this.coef = (a <= ((double) this.radiusParent)) ? (a / ((double) this.radiusParent)) : Math.Max((double) 1.0, (double) (a - this.radiusParent));
+            this.coef = (a <= ((double) this.radiusParent)) ? (a / ((double) this.radiusParent)) : Math.Max(1.0, a - this.radiusParent);
             double angle = this.piechartParent.SectorStartAngle(this.iSector);
             // The Y difference is negated because screen Y grows downward, so angles count
             // counterclockwise as usual.

@@ -206,8 +206,6 @@ namespace MoveGraphLibrary
         {
             try
             {
-                RegistryKey local1 = regkey;
-                string local2 = name;
                 // Numbers and booleans use the current culture's ToString and are parsed back with
                 // the current culture. A value saved under one culture may not parse under
                 // another.
@@ -216,7 +214,7 @@ namespace MoveGraphLibrary
                     this.m_spaceToCmnt.ToString(), this.m_cmnt, this.fontCmnt.Name.ToString(), this.fontCmnt.SizeInPoints.ToString(), ((int) this.fontCmnt.Style).ToString(), this.clrCmnt.A.ToString(), this.clrCmnt.R.ToString(), this.clrCmnt.G.ToString(), this.clrCmnt.B.ToString(), this.idParent.ToString(), this.fontControl.Name.ToString(), this.fontControl.SizeInPoints.ToString(), ((int) this.fontControl.Style).ToString(), this.bControlColorChanged.ToString(), 
                     this.clrbackControl.A.ToString(), this.clrbackControl.R.ToString(), this.clrbackControl.G.ToString(), this.clrbackControl.B.ToString(), this.bTransparent.ToString()
                  };
-                local1.SetValue(local2, strArray, RegistryValueKind.MultiString);
+                regkey.SetValue(name, strArray, RegistryValueKind.MultiString);
             }
             catch
             {
@@ -231,10 +229,10 @@ namespace MoveGraphLibrary
         {
             try
             {
-                int num = br.ReadInt32();
+                int nVersion = br.ReadInt32();
                 // Arguments are evaluated left to right, so this sequence of reads must mirror the
                 // write order in IntoFile exactly.
-                return ((num != 0x261) ? null : new CommentedControlLTP_Data(br.ReadInt64(), br.ReadBoolean(), br.ReadBoolean(), Auxi_IO.Read_Rectangle(br), Auxi_IO.Read_Size(br), Auxi_IO.Read_Size(br), br.ReadInt32(), br.ReadInt32(), (Side) br.ReadInt32(), (SideAlignment) br.ReadInt32(), br.ReadInt32(), br.ReadString(), Auxi_IO.Read_Font(br), Auxi_IO.Read_Color(br), br.ReadInt64(), Auxi_IO.Read_Font(br), br.ReadBoolean(), Auxi_IO.Read_Color(br), br.ReadBoolean()));
+                return ((nVersion != 0x261) ? null : new CommentedControlLTP_Data(br.ReadInt64(), br.ReadBoolean(), br.ReadBoolean(), Auxi_IO.Read_Rectangle(br), Auxi_IO.Read_Size(br), Auxi_IO.Read_Size(br), br.ReadInt32(), br.ReadInt32(), (Side) br.ReadInt32(), (SideAlignment) br.ReadInt32(), br.ReadInt32(), br.ReadString(), Auxi_IO.Read_Font(br), Auxi_IO.Read_Color(br), br.ReadInt64(), Auxi_IO.Read_Font(br), br.ReadBoolean(), Auxi_IO.Read_Color(br), br.ReadBoolean()));
             }
             catch
             {

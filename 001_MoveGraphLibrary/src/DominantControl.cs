@@ -678,8 +678,7 @@ namespace MoveGraphLibrary
 			bool b=false;
 			for(int i=0; i<m_subordinates.Count; i++)
 			{
-				bool x = m_subordinates[i].CheckLocation();
-				if(x) b = x;
+				if(m_subordinates[i].CheckLocation()) b = true;
 			}
 			return b;
 		}

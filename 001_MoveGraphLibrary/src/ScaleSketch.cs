@@ -275,13 +275,12 @@ namespace MoveGraphLibrary
                 {
                     // Positions 2 and 3 make the point and positions 6 to 9 make the color,
                     // matching the order used by IntoRegistry.
-                    ScaleSketch tag = new ScaleSketch((ScaleSketchOrigin)Convert.ToInt32(asValue[0]),
+                    return new ScaleSketch((ScaleSketchOrigin)Convert.ToInt32(asValue[0]),
                                                             (LineDir)Convert.ToInt32(asValue[1]),
                                                             Auxi_Convert.ToPoint(asValue, 2),
                                                             Convert.ToInt32(asValue[4]),
                                                             Convert.ToInt32(asValue[5]),
                                                             Auxi_Convert.ToColor(asValue, 6));
-                    return tag;
                 }
                 return null;
             }
@@ -314,13 +313,12 @@ namespace MoveGraphLibrary
         {
             try
             {
-                ScaleSketch tag = new ScaleSketch((ScaleSketchOrigin)br.ReadInt32(),
+                return new ScaleSketch((ScaleSketchOrigin)br.ReadInt32(),
                                                     (LineDir)br.ReadInt32(),
                                                     Auxi_IO.Read_Point(br),
                                                     br.ReadInt32(),
                                                     br.ReadInt32(),
                                                     Auxi_IO.Read_Color(br));
-                return tag;
             }
             catch { return null; }
         }

@@ -339,7 +339,7 @@ namespace MoveGraphLibrary
                 DrawTrackbar(grfx);
             if (bShowTicks)
             {
-                int qs;
+                int coor;
                 switch (m_slider.HeadSide)
                 {
                     case Side.N:
@@ -349,8 +349,8 @@ namespace MoveGraphLibrary
                             // rcTicks, so ticks 0 and nTicks-1 sit on the two edges.
                             for (int i = 0; i < nTicks; i++)
                             {
-                                qs = Auxi_Geometry.CoorByCoefficient(rcTicks.Left, rcTicks.Right, (i / (double)(nTicks - 1)));
-                                grfx.DrawLine(penTicks, qs, rcTicks.Top, qs, rcTicks.Bottom);
+                                coor = Auxi_Geometry.CoorByCoefficient(rcTicks.Left, rcTicks.Right, (i / (double)(nTicks - 1)));
+                                grfx.DrawLine(penTicks, coor, rcTicks.Top, coor, rcTicks.Bottom);
                             }
                             break;
                         }
@@ -359,8 +359,8 @@ namespace MoveGraphLibrary
                         {
                             for (int i = 0; i < nTicks; i++)
                             {
-                                qs = Auxi_Geometry.CoorByCoefficient(rcTicks.Top, rcTicks.Bottom, (i / (double)(nTicks - 1)));
-                                grfx.DrawLine(penTicks, rcTicks.Left, qs, rcTicks.Right, qs);
+                                coor = Auxi_Geometry.CoorByCoefficient(rcTicks.Top, rcTicks.Bottom, (i / (double)(nTicks - 1)));
+                                grfx.DrawLine(penTicks, rcTicks.Left, coor, rcTicks.Right, coor);
                             }
                             break;
                         }
@@ -428,23 +428,23 @@ namespace MoveGraphLibrary
                 if (bDependent)
                 {
                     rcParent = value;
-                    int pers;
+                    int coor;
                     Point ptA, ptB;
                     switch (m_slider.HeadSide)
                     {
                         case Side.S:
                         case Side.N:
                             {
-                                pers = Auxi_Geometry.CoorByCoefficient(rcParent.Top, rcParent.Bottom, coef);
-                                ptA = new Point(rcParent.Left, pers);
-                                ptB = new Point(rcParent.Right, pers);
+                                coor = Auxi_Geometry.CoorByCoefficient(rcParent.Top, rcParent.Bottom, coef);
+                                ptA = new Point(rcParent.Left, coor);
+                                ptB = new Point(rcParent.Right, coor);
                                 break;
                             }
                         default:
                             {
-                                pers = Auxi_Geometry.CoorByCoefficient(rcParent.Left, rcParent.Right, coef);
-                                ptA = new Point(pers, rcParent.Top);
-                                ptB = new Point(pers, rcParent.Bottom);
+                                coor = Auxi_Geometry.CoorByCoefficient(rcParent.Left, rcParent.Right, coef);
+                                ptA = new Point(coor, rcParent.Top);
+                                ptB = new Point(coor, rcParent.Bottom);
                                 break;
                             }
                     }
@@ -795,11 +795,11 @@ namespace MoveGraphLibrary
                     // rebuilt trackbar. Any change to how areas are computed will drop previously
                     // saved comments.
                     int cmntscount = Convert.ToInt32(param[24]);
-                    Rectangle rcSlider = tbar.SliderTicksArea;
+                    Rectangle rcSliderTicks = tbar.SliderTicksArea;
                     for (int i = 0; i < cmntscount; i++)
                     {
                         CommentToRect cmnt = CommentToRect.FromRegistry(form, regkey, name + "_Cmnt_" + i.ToString());
-                        if (cmnt != null && cmnt.ParentID == tbar.ID && cmnt.ParentRect == rcSlider)
+                        if (cmnt != null && cmnt.ParentID == tbar.ID && cmnt.ParentRect == rcSliderTicks)
                         {
                             tbar.AddComment(cmnt);
                         }
@@ -861,11 +861,11 @@ namespace MoveGraphLibrary
                 }
                 long trackbarID = br.ReadInt64();
                 long parentID = br.ReadInt64();
-                bool bDepblank = br.ReadBoolean();
+                bool bDependent = br.ReadBoolean();
                 Rectangle rcParent = Auxi_IO.Read_Rectangle(br);
                 double coef = br.ReadDouble();
                 Trackbar tbar;
-                if (bDepblank)
+                if (bDependent)
                 {
                     tbar = new Trackbar(form, rcParent, coef, slider.HeadSide, slider.PositionCoefficient, slider.Shape, slider.HeadLength, slider.BodyLength, slider.TailLength, slider.HalfWidth,
                         br.ReadBoolean(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), onDrawBar);
@@ -889,13 +889,13 @@ namespace MoveGraphLibrary
                     tbar.BorderPen(Auxi_IO.Read_Color(br));
 
                     int cmntscount = br.ReadInt32();
-                    Rectangle rcSlider = tbar.SliderTicksArea;
+                    Rectangle rcSliderTicks = tbar.SliderTicksArea;
                     for (int i = 0; i < cmntscount; i++)
                     {
                         // Every stored comment is read even if it is rejected, so the stream stays
                         // aligned for whatever follows.
                         CommentToRect cmnt = CommentToRect.FromFile(form, br);
-                        if (cmnt != null && cmnt.ParentID == tbar.ID && cmnt.ParentRect == rcSlider)
+                        if (cmnt != null && cmnt.ParentID == tbar.ID && cmnt.ParentRect == rcSliderTicks)
                         {
                             tbar.AddComment(cmnt);
                         }

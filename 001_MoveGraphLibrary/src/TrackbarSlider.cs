@@ -201,10 +201,9 @@ namespace MoveGraphLibrary
 			{
 				// Keeps the current total length and spreads it over the parts the new shape uses.
 				// Parts the new shape ignores keep their old values.
-				SliderShape new_sh = value;
 				int totalLength = this.TotalLength;
 
-				switch( new_sh ) {
+				switch( value ) {
 					case SliderShape.Triangle:
 						{
 							this.m_head = totalLength;
@@ -869,17 +868,17 @@ namespace MoveGraphLibrary
 				long pid = br.ReadInt64();
 				// Arguments are evaluated left to right, so the reads follow the write order:
 				// side, two points, coef, shape, head, body, tail, half width.
-				TrackbarSlider gtrb = new TrackbarSlider( (Side)br.ReadInt32(), Auxi_IO.Read_Point( br ), Auxi_IO.Read_Point( br ), br.ReadDouble(), (SliderShape)br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32() );
-				if( gtrb != null ) {
-					gtrb.ID = id;
-					gtrb.ParentID = pid;
+				TrackbarSlider ts = new TrackbarSlider( (Side)br.ReadInt32(), Auxi_IO.Read_Point( br ), Auxi_IO.Read_Point( br ), br.ReadDouble(), (SliderShape)br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32() );
+				if( ts != null ) {
+					ts.ID = id;
+					ts.ParentID = pid;
 					// These reads must stay in the order IntoFile writes after the half width:
 					// edge flag, pen, then inner colour.
-					gtrb.ShowEdge = br.ReadBoolean();
-					gtrb.Pen = Auxi_IO.Read_Pen( br );
-					gtrb.Brush = new SolidBrush( Auxi_IO.Read_Color( br ) );
+					ts.ShowEdge = br.ReadBoolean();
+					ts.Pen = Auxi_IO.Read_Pen( br );
+					ts.Brush = new SolidBrush( Auxi_IO.Read_Color( br ) );
 				}
-				return gtrb;
+				return ts;
 			}
 			catch {
 				return null;
