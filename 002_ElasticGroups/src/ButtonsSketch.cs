@@ -174,10 +174,8 @@ namespace ElasticGroups
                     for (int i = 0; i < n; i++)
                         iplaces[i] = Convert.ToInt32(restPlaces[i]);
                     //
-                    ButtonsSketch todo = new ButtonsSketch(Convert.ToInt32(restData[1]), Convert.ToBoolean(restData[2]),
+                    return new ButtonsSketch(Convert.ToInt32(restData[1]), Convert.ToBoolean(restData[2]),
                         Auxi_Convert.ToPoint(restData, 3), iplaces, new SolidBrush(Auxi_Convert.ToColor(restData, 6)));
-                    //
-                    return todo;
                 }
                 else
                     return null;
@@ -218,9 +216,7 @@ namespace ElasticGroups
                 for (int i = 0; i < nRest; i++)
                     iplaces[i] = br.ReadInt32();
                 //
-                ButtonsSketch bSk = new ButtonsSketch(restIdCode, restbSelected, ptRest, iplaces, new SolidBrush(restBrushColor));
-                //
-                return bSk;
+                return new ButtonsSketch(restIdCode, restbSelected, ptRest, iplaces, new SolidBrush(restBrushColor));
             }
             catch
             { return null; }

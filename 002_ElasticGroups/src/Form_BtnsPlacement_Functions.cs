@@ -271,12 +271,12 @@ namespace ElasticGroups
                         // sketch and clears all the others, like a set of radio buttons.
                         if (j == 0)
                         {
-                            ButtonsSketch bsDum = (ButtonsSketch)mover[i].Source;
+                            ButtonsSketch sketch = (ButtonsSketch)mover[i].Source;
                             for (int j1 = 0; j1 < sketches.Count; j1++)
                                 sketches[j1].Selected = false;
-                            bsDum.Selected = true;
-                            viewSelected = (Calculator_FunctionsGroupView)bsDum.Code;
-                            places = bsDum.Places;
+                            sketch.Selected = true;
+                            viewSelected = (Calculator_FunctionsGroupView)sketch.Code;
+                            places = sketch.Places;
                             Invalidate();
                             return;
                         }
