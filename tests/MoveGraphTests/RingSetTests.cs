@@ -103,27 +103,12 @@ namespace MoveGraphTests
                     ringset.ParametersDialog(form, null, null, "Rings", new Point(500, 100));
                     Assert.Equal(size, ringset.ParamsForm.ClientSize);
                     ringset.ParamsForm.Close();
-                }
-                finally
-                {
-                    Registry.CurrentUser.DeleteSubKeyTree(strKey, false);
-                }
-            }
-        }
 
-        [Fact]
-        public void ParamsDialogOpensOnARingOfOneSector()
-        {
-            string strKey = Auxi_DLL_Internal.PathDefinedByExecutable() + "Form_RingSetParams";
-            using (Form form = new Form())
-            {
-                try
-                {
-                    form.Show();
-                    RingSet ringset = new RingSet(form, new Point(300, 300), new int[] { 30, 60 }, new double[][] { new double[] { 7 } });
-                    ringset.ParametersDialog(form, null, null, "Ring", new Point(500, 100));
-                    Assert.True(ringset.ParamsForm.Visible);
-                    ringset.ParamsForm.Close();
+                    // a ring of one sector
+                    RingSet single = new RingSet(form, new Point(300, 300), new int[] { 30, 60 }, new double[][] { new double[] { 7 } });
+                    single.ParametersDialog(form, null, null, "Ring", new Point(500, 100));
+                    Assert.True(single.ParamsForm.Visible);
+                    single.ParamsForm.Close();
                 }
                 finally
                 {
