@@ -616,11 +616,7 @@ namespace MoveGraphLibrary
             rcTriangle.Location += sz;
             rrLineSamples.Move( dx, dy );
             // rrLineSamples MUST be firstly moved, as center of triangle moves:
-            foreach( MarkedLine_VerSample mlvs in lineSamples )
-            {
-                // Samples take their positions from Area, so each is reset to the moved rectangle.
-                mlvs.Area = rrLineSamples.Rectangle;
-            }
+            RelocateLineSamples();
             rrStyles.Move( dx, dy );
             rrMarkers.Move( dx, dy );
             
@@ -917,7 +913,11 @@ namespace MoveGraphLibrary
 
         private void RelocateLineSamples()
         {
-
+            foreach( MarkedLine_VerSample mlvs in lineSamples )
+            {
+                // Samples take their positions from Area, so each is reset to rrLineSamples.
+                mlvs.Area = rrLineSamples.Rectangle;
+            }
         }
 
         #endregion Interface as set and get (plot's internal - line samples)
@@ -1439,10 +1439,7 @@ namespace MoveGraphLibrary
 
                 scOK.Font = fntSelected;
 
-                foreach( MarkedLine_VerSample mlvs in lineSamples )
-                {
-                    mlvs.Area = rrLineSamples.Rectangle;
-                }
+                RelocateLineSamples();
                 RenewMover();
                 this.Invalidate();
             }
