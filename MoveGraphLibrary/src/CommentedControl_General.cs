@@ -154,7 +154,7 @@ namespace MoveGraphLibrary
         }
 
         /// <summary>
-        /// If the analysis allows Any, the forced value is taken as is. For NS or WE, a forced Any
+        /// If the analysis allows Any, the forced value is taken as is. For NS or WE, a forced None
         /// is kept and any other forced value yields the analysed direction. For None, resizing
         /// stays off whatever was forced.
         /// </summary>
@@ -163,7 +163,7 @@ namespace MoveGraphLibrary
             switch (resizeByAnalysis)
             {
                 case Resizing.Any: resize = resizeForced; return;
-                case Resizing.NS: case Resizing.WE: resize = (resizeForced == Resizing.Any) ? resizeForced : resizeByAnalysis; return;
+                case Resizing.NS: case Resizing.WE: resize = (resizeForced == Resizing.None) ? resizeForced : resizeByAnalysis; return;
                 case Resizing.None: resize = resizeByAnalysis; return;
                 // The default branch leaves resize at its default value.
                 default: return;

@@ -104,6 +104,15 @@ namespace MoveGraphTests
                 Assert.Equal(new Point(240, 260), text.Location);
                 Assert.Equal(ptNorth + new Size(40, 60), north.Location);
                 Assert.Equal(ptEast + new Size(40, 60), east.Location);
+
+                TextBox line = new TextBox();
+                line.Bounds = new Rectangle(400, 400, 100, 24);
+                line.MinimumSize = new Size(60, 24);
+                line.MaximumSize = new Size(300, 24);
+                form.Controls.Add(line);
+                new CommentedControl_General(form, line, Resizing.None, Side.N, SideAlignment.Left, 4, "fixed", form.Font, 0, Color.Blue).IntoMover(mover, 0);
+                Drag(mover, new Point(503, 412), 40, 0);
+                Assert.Equal(new Rectangle(440, 400, 100, 24), line.Bounds);
             }
         }
 
