@@ -248,9 +248,9 @@ namespace MoveGraphLibrary
             get => vals;
             set { 
                 if ( value != null ) {
-                    // Only an array of the same length with no negative entries is accepted;
-                    // otherwise the old values stay unchanged.
-                    if ( value.Length == vals.Length ) {
+                    // Only an array of the same length with no negative entries and a positive
+                    // sum is accepted; otherwise the old values stay unchanged.
+                    if ( value.Length == vals.Length && Auxi_Common.SumArray( value , true ) > 0 ) {
                         foreach ( double ds in value ) {
                             if ( ds < 0 ) {
                                 return;

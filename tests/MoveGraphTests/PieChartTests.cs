@@ -136,6 +136,10 @@ namespace MoveGraphTests
                 cmnt.TextView = RoundPlotTextView.TextValuePercent;
                 pie.PercentsFormat = "F1";
                 Assert.Equal("B - 3 (" + 75.0.ToString("F1") + "%)", cmnt.Text);
+
+                pie.Values = new double[] { 0, 0 };
+                Assert.Equal(new double[] { 1, 3 }, pie.Values);
+                Assert.Equal(1 + Math.PI / 2, pie.SectorStartAngle(1), 6);
             }
         }
 
